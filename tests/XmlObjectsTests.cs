@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Xml;
+using BraraTia.XmlObjects;
+using Xunit;
+
+namespace Tests
+{
+	[MappingTo("Sub")]
+	public class TSub : XmlItem { public int N; }
+	[Key("Name")]
+	public class TRow : XmlItem { public string Name = ""; public decimal Price; }
+	[XmlItemType(typeof(TRow))]
+	public class TRows : XmlItemCollection
+	{
+		public TRow this[int i] { get { return (TRow)GetItem(i); } }
+		public TRow this[string key] { get { return (TRow)GetItem(key); } }
+	}
+	[XmlItemType(typeof(TRow), Direct = true)]
+	public class TDirectRows : XmlItemCollection { }
+	public class TList : XmlItem { public TDirectRows Items = new TDirectRows(); }
+	[MappingTo("Doc")]
+	public class TDoc : XmlItem
+	{
+		public string Plain = "";
+		[MappingTo("b")] public bool Flag;
+		public DayOfWeek Day;
+		[MappingAsNode] public string Note = "";
+		[NonPersistent] public string Temp = "";
+		public int Size { get; set; }
+		public TSub Sub = new TSub();
+		public TRows Rows;
+
+		public static TDoc Make()
+		{
+			TDoc d = new TDoc { Plain = "a\"<&", Flag = true, Day = DayOfWeek.Friday, Note = "n", Temp = "t", Size = 7 };
+			d.Sub.N = 3;
+			d.Rows = new TRows();
+			d.Rows.Add(new TRow { Name = "k1", Price = 1.5m });
+			d.Rows.Add(new TRow { Name = "k2", Price = 2m });
+			return d;
+		}
+		public void Check()
+		{
+			Assert.Equal("a\"<&", Plain);
+			Assert.True(Flag);
+			Assert.Equal(DayOfWeek.Friday, Day);
+			Assert.Equal("n", Note);
+			Assert.Equal("", Temp);
+			Assert.Equal(7, Size);
+			Assert.Equal(3, Sub.N);
+			Assert.Equal(2, Rows.Count);
+			Assert.Equal("k1", Rows[0].Name);
+			Assert.Equal(2m, Rows["k2"].Price);
+			Assert.Null(Rows["none"]);
+		}
+	}
+
+	public class XmlObjectsTests
+	{
+		[Fact]
+		public void ItemRoundTrip()
+		{
+			string xml = TDoc.Make().ToXmlString();
+			Assert.Contains(" b=\"true\"", xml);
+			Assert.Contains("<Note>n</Note>", xml);
+			Assert.DoesNotContain("Temp", xml);
+			TDoc d = new TDoc();
+			Assert.True(d.FromXmlString(xml));
+			d.Check();
+		}
+
+		[Fact]
+		public void DirectCollectionRoundTrip()
+		{
+			TList l = new TList();
+			l.Items.Add(new TRow { Name = "x" });
+			l.Items.Add(new TRow { Name = "y" });
+			string xml = l.ToXmlString();
+			Assert.StartsWith("<TList><TRow ", xml);
+			TList r = new TList();
+			r.FromXmlString(xml);
+			Assert.Equal(2, r.Items.Count);
+			Assert.Equal("y", ((TRow)r.Items.GetItem(1)).Name);
+		}
+
+		[Fact]
+		public void MessagePack()
+		{
+			string s = new XmlMessagePack().ToString(TDoc.Make(), "Save");
+			XmlMessagePack p = new XmlMessagePack(s);
+			Assert.Equal("Save", p.Type);
+			TDoc d = new TDoc();
+			Assert.True(d.FromXmlString(p.Message));
+			d.Check();
+		}
+
+		[Fact]
+		public void PropertyList()
+		{
+			XmlPropertyList l = new XmlPropertyList { NodeName = "Opt" };
+			l["a"] = "1";
+			l["b"] = true;
+			l["c"] = new int[] { 4, 5 };
+			XmlPropertyList r = new XmlPropertyList();
+			Assert.True(r.FromAttribute(XmlHelper.BuildNode(l.ToXmlString())));
+			Assert.Equal(new[] { "a", "b", "c" }, r.GetAllKeys());
+			Assert.Equal("1", r[0]);
+			Assert.Equal("true", r["b"]);
+			Assert.Equal(new int[] { 4, 5 }, (int[])r["c"]);
+		}
+
+		[Fact]
+		public void HelperOnFileAndLoad()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "<root><a><Doc Plain=\"old\" /></a><x>1</x></root>");
+			XmlDocument doc = XmlHelper.ReplaceNode(file, "Doc", TDoc.Make().ToXmlString());
+			doc.Save(file);
+			Assert.Equal("1", XmlHelper.GetInnerValue(File.ReadAllText(file), "x"));
+			Assert.Equal("a\"<&", XmlHelper.GetNode(doc, "Doc").Attributes["Plain"].Value);
+			TDoc d = new TDoc();
+			Assert.True(d.Load(file));
+			d.Check();
+			File.Delete(file);
+			Assert.False(new TDoc().Load(file));
+		}
+	}
+}
