@@ -6,7 +6,6 @@ namespace BraraTia.zkCRM
 	using System.ComponentModel;
 	
 	using BraraTia.Utils;
-	using BraraTia.zkCRM.Letter;
 
 	public class AppSettings
 	{

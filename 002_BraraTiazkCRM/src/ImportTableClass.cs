@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Data;
-using BraraTia.Db;
 
 namespace BraraTia.zkCRM
 {

@@ -4,7 +4,6 @@ namespace BraraTia.zkCRM
 	using System.Data.OleDb;
 	using System.Data.SqlClient;
 	using BraraTia.zkCRM.XmlObject;
-	using BraraTia.Utils;
 
 	public class SqlHelper
 	{
@@ -71,6 +70,8 @@ namespace BraraTia.zkCRM
 		{
 			if (Value == null)
 				return "''";
+			else if (Value is DBNull)
+				return "null";
 			else if (Value is string)
 			{
 				string s = Value.ToString();

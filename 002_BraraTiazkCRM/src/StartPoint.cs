@@ -7,8 +7,6 @@ using BraraTia.zkCRM.Utils;
 using BraraTia.zkCRM.XmlObject;
 
 using BraraTia.Utils;
-using BraraTia.Controls;
-using BraraTia.Mime;
 
 
 using DevExpress.XtraEditors;

@@ -14,7 +14,6 @@ using System.Data;
 using BraraTia.zkCRM;
 using DevExpress.XtraCharts ;
 using BraraTia.zkCRM.Utils;
-using BraraTia.zkCRM.Settings;
 using BraraTia.zkCRM.XmlObject;
 
 namespace BraraTia.zkCRM.Customer

@@ -3,7 +3,6 @@ namespace BraraTia.zkCRM.Office
 	using DevExpress.XtraScheduler;
 	using DevExpress.XtraScheduler.UI;
 
-	using BraraTia.Utils;
 
 	public class MyAppointmentFormController : AppointmentFormController
 	{

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Registrator;
 using Lassalle.Flow;
 
 namespace BraraTia.zkCRM.Utils

@@ -1,0 +1,5 @@
+namespace BraraTia.zkCRM {
+	public class CoverForm : DevExpress.XtraEditors.XtraForm {
+		public DevExpress.XtraEditors.ProgressBarControl prgProgress;
+	}
+}

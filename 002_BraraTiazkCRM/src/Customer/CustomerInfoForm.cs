@@ -1,0 +1,3 @@
+namespace BraraTia.zkCRM.Customer {
+	public class CustomerInfoForm : DevExpress.XtraEditors.XtraForm { public int Id; public int CloneId; }
+}

@@ -1,0 +1,12 @@
+namespace BraraTia.zkCRM
+{
+    /// <summary>
+    /// 主窗体加载状态
+    /// </summary>
+    public enum FormStatus
+    {
+        Waiting,
+        Succeed,
+        Failed
+    }
+}

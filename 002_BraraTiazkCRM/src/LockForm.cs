@@ -1,0 +1,3 @@
+namespace BraraTia.zkCRM {
+	public class LockForm : DevExpress.XtraEditors.XtraForm { }
+}

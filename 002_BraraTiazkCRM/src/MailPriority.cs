@@ -1,0 +1,12 @@
+namespace BraraTia.zkCRM
+{
+    /// <summary>
+    /// 邮件优先级
+    /// </summary>
+    public enum MailPriority
+    {
+        Low,
+        Normal,
+        High
+    }
+}

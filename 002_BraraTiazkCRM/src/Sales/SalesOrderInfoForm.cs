@@ -1,0 +1,3 @@
+namespace BraraTia.zkCRM.Sales {
+	public class SalesOrderInfoForm : DevExpress.XtraEditors.XtraForm { public int Id; public int CustomerId; }
+}

@@ -1,0 +1,3 @@
+namespace BraraTia.zkCRM.Sales {
+	public class SalesProductInfoForm : DevExpress.XtraEditors.XtraForm { public int Id; }
+}

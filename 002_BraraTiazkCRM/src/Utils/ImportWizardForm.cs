@@ -1,0 +1,3 @@
+namespace BraraTia.zkCRM.Utils {
+	public class ImportWizardForm : DevExpress.XtraEditors.XtraForm { public string ImportTable; }
+}
