@@ -47,7 +47,7 @@ namespace Aspose.Cells
     {
         internal Worksheet(ISheet sheet, int index) { Name = sheet.SheetName; Index = index; Cells = new Cells(sheet); }
 
-        internal string Name { get; private set; }
+        public string Name { get; private set; }
         public int Index { get; private set; }
         public Cells Cells { get; private set; }
     }

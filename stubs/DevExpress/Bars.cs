@@ -245,7 +245,7 @@ namespace DevExpress.XtraBars
             if (host == null) return;
             bar.Strip.Dock = host is BarDockControl ? DockStyle.Top : want;
             host.Controls.Add(bar.Strip);
-            bar.Strip.BringToFront();
+            bar.Strip.SendToBack(); // docks before the form's Fill control, not over it
         }
 
         ToolStripItem[] MakeItems(BarItemLinkCollection links, bool top)

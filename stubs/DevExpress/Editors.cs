@@ -59,6 +59,7 @@ namespace DevExpress.XtraEditors
         protected TextEdit(RepositoryItem p) : base(p, new TextBox())
         {
             Box.TextChanged += (s, e) => { UserValue(TextToValue(Box.Text)); OnTextChanged(e); };
+            P.Changed += () => Box.PasswordChar = Properties.PasswordChar;
         }
         public RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)P; } }
         public override string Text { get { return Box.Text; } set { Box.Text = value; } }

@@ -56,12 +56,18 @@ namespace DevExpress.XtraEditors.Controls
 
     public class CheckedListBoxItem
     {
+        internal CheckedListBoxItemCollection Owner;
+        CheckState state;
         public string Description { get; set; }
         public object Value { get; set; }
-        public CheckState CheckState { get; set; }
+        // A state set in code shows in the owner editor too.
+        public CheckState CheckState { get { return state; } set { state = value; if (Owner != null) Owner.OnChanged(); } }
         public override string ToString() { return Description ?? (Value == null ? "" : Value.ToString()); }
     }
-    public class CheckedListBoxItemCollection : ItemCollectionBase<CheckedListBoxItem> { }
+    public class CheckedListBoxItemCollection : ItemCollectionBase<CheckedListBoxItem>
+    {
+        protected override void InsertItem(int index, CheckedListBoxItem item) { item.Owner = this; base.InsertItem(index, item); }
+    }
 
     public class ImageListBoxItem
     {

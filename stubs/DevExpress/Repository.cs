@@ -24,7 +24,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemCollection : ItemCollectionBase<RepositoryItem> { }
 
-    public class RepositoryItemTextEdit : RepositoryItem { }
+    public class RepositoryItemTextEdit : RepositoryItem
+    {
+        char passwordChar;
+        public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnChanged(); } }
+    }
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit { }
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {

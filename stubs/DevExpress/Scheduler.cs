@@ -7,6 +7,7 @@ namespace DevExpress.XtraScheduler
 {
     public class Appointment
     {
+        public object Id { get; set; }
         public string Subject { get; set; } = "";
         public string Description { get; set; } = "";
         public DateTime Start { get; set; }
@@ -26,10 +27,20 @@ namespace DevExpress.XtraScheduler
             view.Columns.Add("开始", 130);
             view.Columns.Add("结束", 130);
             view.Columns.Add("主题", 300);
+            view.DoubleClick += (s, e) => OnDoubleClick(e);
             Controls.Add(view);
             Appointments.Changed += RefreshData;
         }
         public AppointmentCollection Appointments { get; } = new AppointmentCollection();
+        public AppointmentCollection SelectedAppointments
+        {
+            get
+            {
+                AppointmentCollection list = new AppointmentCollection();
+                foreach (ListViewItem i in view.SelectedItems) list.Add((Appointment)i.Tag);
+                return list;
+            }
+        }
         public void RefreshData()
         {
             view.BeginUpdate();

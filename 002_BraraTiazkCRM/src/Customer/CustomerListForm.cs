@@ -244,7 +244,7 @@ namespace BraraTia.zkCRM.Customer
                 DateTime d2 = DateTime.Now.AddDays(+7);
                 sb.Append("Id In (Select CustomerId From Customer_MemoDay Where (");
                 // Rows with a null MemoDate take the 1<>1 branch, so they never match.
-                sb.Append("IIf(MemoDate<>null,");
+                sb.Append("IIf(MemoDate Is Not Null,");
                 // MemoDate is moved into the year of today and into the year of today + 7, and
                 // each result is tested against the 7-day window. Testing both years catches dates
                 // near the turn of the year. For example, if today is 28 December, a memo day of 2
