@@ -508,8 +508,9 @@ namespace BraraTia.zkCRM {
             shortcut.Description = "知客善谋 灵动销售";
             shortcut.IconLocation = shortcut.TargetPath;
             shortcut.Save();
-            string fileName2 = Environment.GetFolderPath(Environment.SpecialFolder.StartMenu) + @"\知客CRM创业版.lnk";
-            File.Copy(fileName1, fileName2, true);
+            string startMenu = Environment.GetFolderPath(Environment.SpecialFolder.StartMenu);
+            // Mono has no start menu folder (""): the copy would go to the file system root and fail unless root.
+            if (startMenu != "") File.Copy(fileName1, startMenu + @"\知客CRM创业版.lnk", true);
         } // end CreateShortCut
         /// <summary>
         /// 读取Excel数据工作表到DataTable中
