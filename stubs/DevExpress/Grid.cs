@@ -310,6 +310,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override void Rebuild()
         {
             sync = true;
+            // Mono's DataGridView keeps its first shown column when the columns are replaced and then paints and
+            // selects past the new ones (a crash after scrolling right): scroll back to the first column first.
+            typeof(DataGridView).GetMethod("OnHScrollBarScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                ?.Invoke(g, new object[] { null, new ScrollEventArgs(ScrollEventType.First, 0) });
             g.DataSource = null;
             g.Columns.Clear();
             g.MultiSelect = OptionsSelection.MultiSelect;
