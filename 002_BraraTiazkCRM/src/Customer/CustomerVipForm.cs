@@ -382,7 +382,7 @@ namespace BraraTia.zkCRM.Customer
             {
                 // Unlike Conditions in Count28, this string carries its own " Where " and is empty
                 // when no year is checked. That lets it be pasted straight after the table name in
-                // both queries below.
+                // the queries below.
                 strWhere = " Where DatePart('yyyy',OrderDate) In (" + strYears + ")";
             }
 
@@ -480,7 +480,7 @@ namespace BraraTia.zkCRM.Customer
                 // Matching customer ids are resolved first, and the sales for those ids are then
                 // summed in a separate query.
                 string strIdSql = "(" + SqlHelper.GetIdString("Select Id From Customer_List Where " + strWhere1) + ")";
-                strSql = string.Format("Select Sum({0}) From Sales_Order_List Where CustomerId In {1}", strField, strIdSql);
+                strSql = string.Format("Select Sum({0}) From (Select * From Sales_Order_List{2}) Where CustomerId In {1}", strField, strIdSql, strWhere);
                 decimal Value = Convert.ToDecimal(AppObjects.AccessDB.GetValue(strSql, 0));
                 row[i + 1] = Value;
             }
