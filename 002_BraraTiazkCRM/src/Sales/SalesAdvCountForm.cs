@@ -1357,8 +1357,8 @@ namespace BraraTia.zkCRM.Sales
 			}
 			else if (this.ddlHistoryType.SelectedIndex == 3) // 本周和上周
 			{
-				DateTime BeginDate1 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)+7));
-				DateTime EndDate1 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)+1));
+				DateTime BeginDate1 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)+6));
+				DateTime EndDate1 = dt.AddDays(-Convert.ToInt32(dt.DayOfWeek));
 				// DayOfWeek counts Sunday as 0. For a Wednesday (3) this starts two days back on
 				// Monday, and EndDate2 ends four days ahead on Sunday.
 				DateTime BeginDate2 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)-1));
