@@ -961,7 +961,7 @@ namespace BraraTia.zkCRM.Sales
 			{
 				DevExpress.XtraEditors.Controls.CheckedListBoxItem item = new DevExpress.XtraEditors.Controls.CheckedListBoxItem();
 				item.Description = typeTable.DataTypes[i].Name;
-				item.Value = typeTable.DataTypes[i].Id;
+				item.Value = enumCategory.StartsWith("CustomField") ? (object)typeTable.DataTypes[i].Name : typeTable.DataTypes[i].Id;
 
 				// Items are added only to the editor of the current mode. The other editor stays
 				// cleared until a nav item of its mode is chosen.
