@@ -961,7 +961,7 @@ namespace BraraTia.zkCRM.Sales
 			{
 				DevExpress.XtraEditors.Controls.CheckedListBoxItem item = new DevExpress.XtraEditors.Controls.CheckedListBoxItem();
 				item.Description = typeTable.DataTypes[i].Name;
-				item.Value = typeTable.DataTypes[i].Id;
+				item.Value = enumCategory.StartsWith("CustomField") ? (object)typeTable.DataTypes[i].Name : typeTable.DataTypes[i].Id;
 
 				// Items are added only to the editor of the current mode. The other editor stays
 				// cleared until a nav item of its mode is chosen.
@@ -1357,8 +1357,8 @@ namespace BraraTia.zkCRM.Sales
 			}
 			else if (this.ddlHistoryType.SelectedIndex == 3) // 本周和上周
 			{
-				DateTime BeginDate1 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)+7));
-				DateTime EndDate1 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)+1));
+				DateTime BeginDate1 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)+6));
+				DateTime EndDate1 = dt.AddDays(-Convert.ToInt32(dt.DayOfWeek));
 				// DayOfWeek counts Sunday as 0. For a Wednesday (3) this starts two days back on
 				// Monday, and EndDate2 ends four days ahead on Sunday.
 				DateTime BeginDate2 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)-1));
