@@ -239,12 +239,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowGroupPanel { get; set; } = true;
     }
 
-    // Ctrl+click toggles a row here, because Mono's DataGridView drops the whole selection on Ctrl+click.
+    // Ctrl+click toggles a row here, because Mono's DataGridView drops the whole selection on Ctrl+click (and on a right click).
     class Dgv : DataGridView
     {
         protected override void OnMouseDown(MouseEventArgs e)
         {
             HitTestInfo h = HitTest(e.X, e.Y);
+            // A right click on a selected row keeps the selection for the context menu.
+            if (e.Button == MouseButtons.Right && h.Type == DataGridViewHitTestType.Cell && Rows[h.RowIndex].Selected) return;
             if (!MultiSelect || ModifierKeys != Keys.Control || e.Button != MouseButtons.Left || h.Type != DataGridViewHitTestType.Cell) { base.OnMouseDown(e); return; }
             List<int> keep = SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).ToList();
             if (!keep.Remove(h.RowIndex)) keep.Add(h.RowIndex);

@@ -378,12 +378,13 @@ namespace BraraTia.zkCRM.Customer
 					{
 						int id=(int)gridView1.GetRowCellValue(rows[i],"Id");
                         // A customer with order lines is never deleted. Deletion stops at the
-                        // first such customer, and customers removed before it stay removed.
+                        // first such customer; customers removed before it stay removed and
+                        // leave the list when it is reloaded below.
                         if (AppObjects.AccessDB.Count("Sales_Order_Product_View", "CustomerId=" + id) > 0)
                         {
                             DevExpress.Utils.ToolTipControllerShowEventArgs args = Tools.CreateShowArgs(ttc, "该客户看来是您的正式客户，且有购买记录，因此无法删除。");
                             ttc.ShowHint(args, gridControl1);
-                            return;
+                            break;
                         }
 						record.ChangeId(id);
 						record.Delete();
