@@ -50,6 +50,8 @@ namespace DevExpress.XtraEditors
         public object MenuManager { get; set; }
         public SuperToolTip SuperTip { get; set; }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (Inner != null) Inner.Focus(); }
+        // Mono's TextBox takes its one-line height again when its handle is made: lay it out anew.
+        protected override void OnCreateControl() { base.OnCreateControl(); PerformLayout(); }
     }
 
     public class TextEdit : BaseEdit
@@ -59,7 +61,7 @@ namespace DevExpress.XtraEditors
         protected TextEdit(RepositoryItem p) : base(p, new TextBox())
         {
             Box.TextChanged += (s, e) => { UserValue(TextToValue(Box.Text)); OnTextChanged(e); };
-            P.Changed += () => Box.PasswordChar = Properties.PasswordChar;
+            P.Changed += () => { Box.PasswordChar = Properties.PasswordChar; Box.ReadOnly = P.ReadOnly; };
         }
         public RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)P; } }
         public override string Text { get { return Box.Text; } set { Box.Text = value; } }

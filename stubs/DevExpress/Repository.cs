@@ -15,7 +15,8 @@ namespace DevExpress.XtraEditors.Repository
         public string Name { get; set; }
         public bool AllowFocused { get; set; } = true;
         public bool AutoHeight { get; set; } = true;
-        public bool ReadOnly { get; set; }
+        bool readOnly;
+        public bool ReadOnly { get { return readOnly; } set { readOnly = value; OnChanged(); } }
         public BorderStyles BorderStyle { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public void BeginInit() { }

@@ -45,7 +45,15 @@ namespace Lassalle.Flow
 
         public void BeginUpdate() { updating++; }
         public void EndUpdate() { if (updating > 0) updating--; Changed(); }
-        internal void Changed() { if (updating == 0) Invalidate(); }
+        internal void Changed()
+        {
+            if (updating > 0) return;
+            // As AddFlow does, the scrollable area grows to hold every node.
+            Size min = AutoScrollMinSize;
+            foreach (Node n in Nodes.All) min = new Size(Math.Max(min.Width, (int)Math.Ceiling(n.Rect.Right) + 4), Math.Max(min.Height, (int)Math.Ceiling(n.Rect.Bottom) + 4));
+            if (min != AutoScrollMinSize) AutoScrollMinSize = min;
+            Invalidate();
+        }
         internal void Select(Item item) { SelectedItem = item; Changed(); }
 
         /// <summary>Deletes the selected link (or node with its links).</summary>
