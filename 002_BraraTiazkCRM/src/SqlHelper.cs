@@ -117,6 +117,8 @@ namespace BraraTia.zkCRM
 		public static string GetDateFilter(string fieldName, DateMode mode)
 		{
 			DateTime now = DateTime.Now;
+			// Weeks run Monday to Sunday: Sunday is the seventh day.
+			int day = now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
 			string filter = "";
 
 			if (mode == DateMode.Today)
@@ -138,42 +140,42 @@ namespace BraraTia.zkCRM
 				filter = string.Format(
 					"int({0})>=#{1}#", 
 					fieldName, 
-					now.AddDays(-((int)now.DayOfWeek - 1)).ToString("yyyy-MM-dd"));
+					now.AddDays(-(day - 1)).ToString("yyyy-MM-dd"));
 
 				filter += " And ";
 
 				filter += string.Format(
 					"int({0})<=#{1}#", 
 					fieldName, 
-					now.AddDays(7 - (int)now.DayOfWeek).ToString("yyyy-MM-dd"));
+					now.AddDays(7 - day).ToString("yyyy-MM-dd"));
 			}
 			else if(mode == DateMode.PrevWeek)
 			{
 				filter = string.Format(
 					"int({0})>=#{1}#", 
 					fieldName, 
-					now.AddDays(-((int)now.DayOfWeek + 7)).ToString("yyyy-MM-dd"));
+					now.AddDays(-(day + 6)).ToString("yyyy-MM-dd"));
 
 				filter += " And ";
 
 				filter += string.Format(
 					"int({0})<=#{1}#", 
 					fieldName, 
-					now.AddDays(-((int)now.DayOfWeek + 1)).ToString("yyyy-MM-dd"));
+					now.AddDays(-day).ToString("yyyy-MM-dd"));
 			}
 			else if(mode == DateMode.NextWeek)
 			{
 				filter = string.Format(
 					"int({0})>=#{1}#", 
 					fieldName, 
-					now.AddDays(-(int)now.DayOfWeek + 8).ToString("yyyy-MM-dd"));
+					now.AddDays(-day + 8).ToString("yyyy-MM-dd"));
 
 				filter += " And ";
 
 				filter += string.Format(
 					"int({0})<=#{1}#", 
 					fieldName, 
-					now.AddDays(-(int)now.DayOfWeek + 14).ToString("yyyy-MM-dd"));
+					now.AddDays(-day + 14).ToString("yyyy-MM-dd"));
 			}
 			else if(mode == DateMode.ThisMonth)
 			{
