@@ -28,6 +28,12 @@ namespace Tests
 			return (int)AppObjects.AccessDB.GetMaxValue(table, "Id");
 		}
 
+		// Closes the window after the answer whatever happens, so that a failure ends the test.
+		static Action<Form> Closing(Action<Form> answer)
+		{
+			return f => { try { answer(f); } finally { f.Close(); } };
+		}
+
 		// Types 1 to 7 on enabled fields (CustomField8 stays off); filled in for a new customer, saved, shown again.
 		[Fact]
 		public void CustomerInfoFormShowsAndSavesEachCustomFieldType()
@@ -37,7 +43,7 @@ namespace Tests
 				AppObjects.AccessDB.ExecuteNoQuery(string.Format("Update System_CustomFields Set Type={0}, Arg='{1}', Enabled={2} Where TableName='Customer_List' And Name='CustomField{0}'", i, args[i - 1], i < 8));
 			string kinds = "", shown = "";
 			Func<Form, Control.ControlCollection> fields = f => Ui.Get<XtraScrollableControl>(f, "scrCustomFields").Controls;
-			Ui.Modal(() => new CustomerInfoForm().ShowDialog(), f =>
+			Ui.Modal(() => new CustomerInfoForm().ShowDialog(), Closing(f =>
 			{
 				Control.ControlCollection c = fields(f);
 				kinds = string.Join(",", c.Cast<Control>().Where(x => !(x is LabelControl)).Select(x => x.Name + ":" + x.GetType().Name));
@@ -52,7 +58,7 @@ namespace Tests
 				((ButtonEdit)c["CustomField7"]).EditValue = "/tmp/合同.pdf";
 				Ui.Get<TextEdit>(f, "txtName").Text = "测试客户";
 				Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-			});
+			}));
 			Assert.Equal("CustomField1:TextEdit,CustomField2:ImageComboBoxEdit,CustomField3:CheckedComboBoxEdit,CustomField4:MemoEdit,"
 				+ "CustomField5:CalcEdit,CustomField6:TrackBarControl,CustomField7:ButtonEdit", kinds);
 			Assert.Equal("默认文本", shown);
@@ -60,13 +66,12 @@ namespace Tests
 			int id = (int)AppObjects.AccessDB.GetValue("Select Id From Customer_List Where Name='测试客户'");
 			Assert.Equal(saved, AppObjects.AccessDB.GetRowValues("Select CustomField1, CustomField2, CustomField3, CustomField4, CustomField5, CustomField6, CustomField7 From Customer_List Where Id=" + id).ToArray());
 
-			Ui.Modal(() => new CustomerInfoForm { Id = id }.ShowDialog(), f =>
+			Ui.Modal(() => new CustomerInfoForm { Id = id }.ShowDialog(), Closing(f =>
 			{
 				Control.ControlCollection c = fields(f);
 				shown = string.Join("|", c["CustomField1"].Text, ((ImageComboBoxEdit)c["CustomField2"]).EditValue, c["CustomField3"].Text,
 					c["CustomField4"].Text, ((CalcEdit)c["CustomField5"]).EditValue, ((TrackBarControl)c["CustomField6"]).Value, ((ButtonEdit)c["CustomField7"]).EditValue);
-				f.Close();
-			});
+			}));
 			Assert.Equal("abc|银|读书, 运动|第一行\r\n第二行|12.5|5|/tmp/合同.pdf", shown);
 		}
 

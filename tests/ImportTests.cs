@@ -40,22 +40,28 @@ namespace Tests
 		{
 			return new Action<Form>[] { f =>
 			{
-				ButtonEdit txt = Ui.Get<ButtonEdit>(f, "txtFile");
-				Ui.Call(txt, "OnButtonClick", txt.Properties.Buttons[0]);
-				Ui.Get<ImageComboBoxEdit>(f, "ddlTable").SelectedIndex = sheet;
-				Click(f, "btnMap");
-				Click(f, "btnImport");
-				while (!Ui.Get<SimpleButton>(f, "btnClose").Enabled) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
-				Click(f, "btnClose");
+				try
+				{
+					ButtonEdit txt = Ui.Get<ButtonEdit>(f, "txtFile");
+					Ui.Call(txt, "OnButtonClick", txt.Properties.Buttons[0]);
+					Ui.Get<ImageComboBoxEdit>(f, "ddlTable").SelectedIndex = sheet;
+					Click(f, "btnMap");
+					Click(f, "btnImport");
+					while (!Ui.Get<SimpleButton>(f, "btnClose").Enabled) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+				}
+				finally { f.Close(); }
 			}, Pick(file), m =>
 			{
 				AddFlow flow = Ui.Get<AddFlow>(m, "flowAppoint");
-				if (fromIndex >= 0)
+				try
 				{
-					Ui.Call(flow, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 19 + fromIndex * 40, 0));
-					Ui.Call(flow, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 410, 19 + toIndex * 40, 0));
+					if (fromIndex >= 0)
+					{
+						Ui.Call(flow, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 19 + fromIndex * 40, 0));
+						Ui.Call(flow, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 410, 19 + toIndex * 40, 0));
+					}
 				}
-				Click(m, "btnOk");
+				finally { Click(m, "btnOk"); }
 			}, Ui.Reply(DialogResult.OK) };
 		}
 
