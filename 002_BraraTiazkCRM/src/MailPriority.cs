@@ -5,8 +5,6 @@ namespace BraraTia.zkCRM
     /// </summary>
     public enum MailPriority
     {
-        Low,
-        Normal,
-        High
+        Normal
     }
 }

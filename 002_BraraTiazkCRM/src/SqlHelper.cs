@@ -4,6 +4,7 @@ namespace BraraTia.zkCRM
 	using System.Data.OleDb;
 	using System.Data.SqlClient;
 	using BraraTia.zkCRM.XmlObject;
+	using BraraTia.Utils;
 
 	public class SqlHelper
 	{

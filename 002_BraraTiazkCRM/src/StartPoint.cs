@@ -7,6 +7,7 @@ using BraraTia.zkCRM.Utils;
 using BraraTia.zkCRM.XmlObject;
 
 using BraraTia.Utils;
+using BraraTia.Controls;
 
 
 using DevExpress.XtraEditors;

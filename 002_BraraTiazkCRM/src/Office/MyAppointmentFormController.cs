@@ -3,6 +3,7 @@ namespace BraraTia.zkCRM.Office
 	using DevExpress.XtraScheduler;
 	using DevExpress.XtraScheduler.UI;
 
+	using BraraTia.Utils;
 
 	public class MyAppointmentFormController : AppointmentFormController
 	{
