@@ -101,6 +101,13 @@ namespace Tests
 				Assert.Equal("第1天(2024-05-27比对2024-06-03)", Caption(form, 1));
 				Assert.Equal("第7天(2024-06-02比对2024-06-09)", Caption(form, 7));
 				Assert.Equal("上周,0,0,0,0,0,0,100,100;本周,300,0,0,0,0,0,0,300;增长幅度,#,#,#,#,#,#,#," + (2m).ToString("p"), table);
+
+				// A Sunday is the last day of this week, not the eve of the next.
+				Ui.Get<DateEdit>(form, "CurrentDate").DateTime = new DateTime(2024, 6, 9);
+				string sunday;
+				Start(form, out sunday);
+				Assert.Equal(table, sunday);
+				Assert.Equal("第7天(2024-06-02比对2024-06-09)", Caption(form, 7));
 			}
 		}
 

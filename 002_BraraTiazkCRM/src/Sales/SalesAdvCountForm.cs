@@ -1357,12 +1357,14 @@ namespace BraraTia.zkCRM.Sales
 			}
 			else if (this.ddlHistoryType.SelectedIndex == 3) // 本周和上周
 			{
-				DateTime BeginDate1 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)+6));
-				DateTime EndDate1 = dt.AddDays(-Convert.ToInt32(dt.DayOfWeek));
-				// DayOfWeek counts Sunday as 0. For a Wednesday (3) this starts two days back on
+				// Weeks run Monday to Sunday: Sunday, which DayOfWeek counts as 0, is the seventh day.
+				int day = dt.DayOfWeek == DayOfWeek.Sunday ? 7 : Convert.ToInt32(dt.DayOfWeek);
+				DateTime BeginDate1 = dt.AddDays(-(day+6));
+				DateTime EndDate1 = dt.AddDays(-day);
+				// For a Wednesday (3) BeginDate2 starts two days back on
 				// Monday, and EndDate2 ends four days ahead on Sunday.
-				DateTime BeginDate2 = dt.AddDays(-(Convert.ToInt32(dt.DayOfWeek)-1));
-				DateTime EndDate2 = dt.AddDays(7-Convert.ToInt32(dt.DayOfWeek));
+				DateTime BeginDate2 = dt.AddDays(-(day-1));
+				DateTime EndDate2 = dt.AddDays(7-day);
 
 				while (BeginDate1 <= EndDate1)
 				{
