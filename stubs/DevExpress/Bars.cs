@@ -10,9 +10,9 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
+    public enum BarCanDockStyle { Bottom }
+    public enum BarDockStyle { Top, Bottom }
+    public enum BarItemPaintStyle { CaptionInMenu, CaptionGlyph }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
     public class ItemClickEventArgs : EventArgs
@@ -24,23 +24,20 @@ namespace DevExpress.XtraBars
 
     public class BarShortcut
     {
-        public BarShortcut(Keys key) { Key = key; }
-        public Keys Key { get; private set; }
+        public BarShortcut(Keys key) { }
     }
 
     public class BarItem : Component
     {
         internal BarManager Manager;
         string caption = "";
-        bool enabled = true, visible = true;
+        bool enabled = true;
         internal void Changed() { if (Manager != null) Manager.Invalidate(); }
         public string Caption { get { return caption; } set { caption = value; Changed(); } }
         public bool Enabled { get { return enabled; } set { enabled = value; Changed(); } }
-        public bool Visible { get { return visible; } set { visible = value; Changed(); } }
         public string Hint { get; set; }
         public int Id { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public Image Glyph { get; set; }
         public BarShortcut ItemShortcut { get; set; }
         public string Name { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
@@ -129,8 +126,8 @@ namespace DevExpress.XtraBars
     {
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
-        public BarItem Item { get; private set; }
-        public bool BeginGroup { get; private set; }
+        internal BarItem Item;
+        internal bool BeginGroup;
     }
 
     // Designer links of a bar or sub-menu; they become its first ItemLinks.
@@ -160,7 +157,7 @@ namespace DevExpress.XtraBars
         public BarCanDockStyle CanDockStyle { get; set; }
         public int DockCol { get; set; }
         public int DockRow { get; set; }
-        public BarDockStyle DockStyle { get; set; } = BarDockStyle.Top;
+        public BarDockStyle DockStyle { get; set; }
         public Point FloatLocation { get; set; }
         public BarOptions OptionsBar { get; } = new BarOptions();
         public BarItemLinkCollection ItemLinks { get; private set; }
@@ -193,8 +190,7 @@ namespace DevExpress.XtraBars
     public class BarManager : Component, ISupportInitialize
     {
         bool init = true, pending;
-        public BarManager() { Bars = new Bars(this); Items = new BarItems(this); }
-        public BarManager(IContainer container) : this() { if (container != null) container.Add(this); }
+        public BarManager(IContainer container) { Bars = new Bars(this); Items = new BarItems(this); if (container != null) container.Add(this); }
         public Bars Bars { get; private set; }
         public BarItems Items { get; private set; }
         public BarDockControls DockControls { get; } = new BarDockControls();
@@ -255,7 +251,7 @@ namespace DevExpress.XtraBars
             {
                 BarItem item = link.Item;
                 if (item.Manager == null) item.Manager = this;
-                if (!link.Visible || !item.Visible) continue;
+                if (!link.Visible) continue;
                 if (link.BeginGroup && list.Count > 0) list.Add(new ToolStripSeparator());
                 list.Add(MakeItem(link, top));
             }
@@ -278,7 +274,7 @@ namespace DevExpress.XtraBars
             else if (top) t = new ToolStripButton { Checked = check != null && check.Checked };
             else t = new ToolStripMenuItem { Checked = check != null && check.Checked };
             t.Text = item.Caption;
-            t.Image = item.Glyph ?? ImageCollection.Get(Images, item.ImageIndex);
+            t.Image = ImageCollection.Get(Images, item.ImageIndex);
             t.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
             t.Enabled = item.Enabled;
             t.ToolTipText = item.Hint;

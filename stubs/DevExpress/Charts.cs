@@ -10,13 +10,13 @@ using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraCharts
 {
-    public enum ViewType { Bar, StackedBar, Pie, Doughnut, Point, Line, StepLine, Spline, Area, RadarPoint, RadarArea, Bar3D, StackedBar3D, Pie3D, Doughnut3D, StepLine3D, Area3D }
-    public enum FillMode { Empty, Solid, Gradient, Hatch }
-    public enum FillMode3D { Empty, Solid, Gradient }
-    public enum MarkerKind { Square, Diamond, Triangle, InvertedTriangle, Circle, Plus, Cross, Star, Pentagon, Hexagon }
-    public enum NumericFormat { General, Scientific, FixedPoint, Currency, Percent, Number }
-    public enum PointView { ArgumentAndValues, Argument, Values, SeriesName, Undefined }
-    public enum RotationOrder { XYZ, XZY, YXZ, YZX, ZXY, ZYX }
+    public enum ViewType { Bar, Pie, Doughnut, Point, Line, StepLine, Spline, Area, RadarPoint, RadarArea, Bar3D, StackedBar3D, Pie3D, Doughnut3D, StepLine3D, Area3D }
+    public enum FillMode { Hatch }
+    public enum FillMode3D { Gradient }
+    public enum MarkerKind { Circle, Star, Pentagon }
+    public enum NumericFormat { General, Percent }
+    public enum PointView { ArgumentAndValues }
+    public enum RotationOrder { ZXY }
 
     public class ChartTitle
     {
@@ -321,7 +321,7 @@ namespace DevExpress.XtraCharts
         void DrawXY(Graphics g, Rectangle r, List<Series> list)
         {
             ViewType k = Kind;
-            bool stacked = Is(k, ViewType.StackedBar, ViewType.StackedBar3D), bars = stacked || Is(k, ViewType.Bar, ViewType.Bar3D);
+            bool stacked = k == ViewType.StackedBar3D, bars = stacked || Is(k, ViewType.Bar, ViewType.Bar3D);
             string[] args = list.SelectMany(s => s.Points.Select(p => p.Argument)).Distinct().ToArray();
             Func<Series, string, double> val = (s, a) => s.Points.Where(p => p.Argument == a).Select(p => p.Value).FirstOrDefault();
             IEnumerable<double> all = stacked ? args.Select(a => list.Sum(s => val(s, a))) : list.SelectMany(s => s.Points.Select(p => p.Value));

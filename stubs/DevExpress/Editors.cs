@@ -10,7 +10,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public enum LabelAutoSizeMode { Default, Horizontal, Vertical, None }
+    public enum LabelAutoSizeMode { Default, Vertical }
 
     public class XtraForm : Form { }
 
@@ -71,15 +71,13 @@ namespace DevExpress.XtraEditors
 
     public class MemoEdit : TextEdit
     {
-        public MemoEdit() : base(new RepositoryItemMemoEdit()) { Box.Multiline = true; Box.ScrollBars = ScrollBars.Vertical; Box.AcceptsReturn = true; }
-        public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)P; } }
+        public MemoEdit() { Box.Multiline = true; Box.ScrollBars = ScrollBars.Vertical; Box.AcceptsReturn = true; }
     }
 
     public class ButtonEdit : TextEdit
     {
         Panel buttons = new Panel { Dock = DockStyle.Right, Width = 0 };
-        public ButtonEdit() : this(new RepositoryItemButtonEdit()) { }
-        protected ButtonEdit(RepositoryItem p) : base(p)
+        public ButtonEdit() : base(new RepositoryItemButtonEdit())
         {
             Controls.Add(buttons);
             Properties.Buttons.Changed += ShowButtons;
@@ -104,8 +102,6 @@ namespace DevExpress.XtraEditors
 
     public class CalcEdit : ButtonEdit
     {
-        public CalcEdit() : base(new RepositoryItemCalcEdit()) { }
-        public new RepositoryItemCalcEdit Properties { get { return (RepositoryItemCalcEdit)P; } }
         protected override object TextToValue(string text) { decimal d; return decimal.TryParse(text, out d) ? d : 0m; }
     }
 
@@ -145,11 +141,7 @@ namespace DevExpress.XtraEditors
             if (SelectedIndex != old && SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
         }
         protected override void ShowValue() { int i = SelectedIndex; if (i < Combo.Items.Count) Combo.SelectedIndex = i; }
-        public override string Text
-        {
-            get { int i = SelectedIndex; return i < 0 ? "" : Properties.Items[i].Description; }
-            set { base.Text = value; }
-        }
+        public override string Text { get { int i = SelectedIndex; return i < 0 ? "" : Properties.Items[i].Description; } }
     }
 
     public class CheckedComboBoxEdit : BaseEdit
@@ -277,7 +269,7 @@ namespace DevExpress.XtraEditors
         public LabelAutoSizeMode AutoSizeMode { get; set; }
         protected override void OnCreateControl()
         {
-            if (AutoSizeMode == LabelAutoSizeMode.Default || AutoSizeMode == LabelAutoSizeMode.Horizontal) AutoSize = true;
+            if (AutoSizeMode == LabelAutoSizeMode.Default) AutoSize = true;
             if (Appearance.Font != null) Font = Appearance.Font;
             if (!Appearance.ForeColor.IsEmpty) ForeColor = Appearance.ForeColor;
             if (!Appearance.BackColor.IsEmpty) BackColor = Appearance.BackColor;

@@ -5,10 +5,10 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
-    public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Combo, Ellipsis, Delete, DropDown, SpinUp, SpinDown, SpinRight, SpinLeft }
-    public enum PictureSizeMode { Clip, Stretch, Zoom, Squeeze, StretchHorizontal, StretchVertical }
-    public enum PictureStoreMode { Default, Image, ByteArray }
+    public enum BorderStyles { NoBorder }
+    public enum ButtonPredefines { Combo, Ellipsis }
+    public enum PictureSizeMode { Zoom }
+    public enum PictureStoreMode { ByteArray }
 
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
     public class ButtonPressedEventArgs : EventArgs
@@ -24,8 +24,6 @@ namespace DevExpress.XtraEditors.Controls
         internal void OnChanged() { if (Changed != null) Changed(); }
         public void AddRange(T[] items) { foreach (T i in items) Items.Add(i); OnChanged(); }
         protected override void InsertItem(int index, T item) { base.InsertItem(index, item); OnChanged(); }
-        protected override void RemoveItem(int index) { base.RemoveItem(index); OnChanged(); }
-        protected override void SetItem(int index, T item) { base.SetItem(index, item); OnChanged(); }
         protected override void ClearItems() { base.ClearItems(); OnChanged(); }
     }
 
@@ -80,8 +78,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         ListBox.ObjectCollection list;
         internal ImageListBoxItemCollection(ListBox.ObjectCollection list) { this.list = list; }
-        public int Count { get { return list.Count; } }
-        public ImageListBoxItem this[int index] { get { return (ImageListBoxItem)list[index]; } }
         public void Add(object value, int imageIndex) { list.Add(new ImageListBoxItem(value, imageIndex)); }
         public void Clear() { list.Clear(); }
     }

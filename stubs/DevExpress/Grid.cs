@@ -45,7 +45,7 @@ namespace DevExpress.XtraGrid
         public void BeginInit() { }
         public void EndInit() { }
         public void ShowPrintPreview() { if (view != null) PrintHelper.Preview(this, view.PrintSize, view.PrintTo); }
-        internal DataTable Table { get { return src as DataTable ?? (src as DataView)?.Table; } }
+        internal DataTable Table { get { return src as DataTable; } }
         internal void RaiseKeyDown(KeyEventArgs e) { OnKeyDown(e); }
         internal void RaiseDoubleClick(MouseEventArgs e) { OnMouseDoubleClick(e); }
         protected override void OnContextMenuStripChanged(EventArgs e)
@@ -58,16 +58,11 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public enum GridAnimationType { Default, AnimateAllContent, AnimateFocusedItem, NeverAnimate }
-    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+    public enum GridAnimationType { AnimateAllContent }
+    public enum ShowFilterPanelMode { ShowAlways }
     public delegate void RowAllowEventHandler(object sender, RowAllowEventArgs e);
 
-    public class RowAllowEventArgs : EventArgs
-    {
-        public RowAllowEventArgs(int rowHandle, bool allow) { RowHandle = rowHandle; Allow = allow; }
-        public int RowHandle { get; }
-        public bool Allow { get; set; }
-    }
+    public class RowAllowEventArgs : EventArgs { public bool Allow { get; set; } = true; }
 
     // Rows are the bound DataTable seen through a DataView (sorted by SortInfo); a row handle is its index there.
     public abstract class BaseView : Component, ISupportInitialize
@@ -103,8 +98,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public void MoveBy(int delta) { SetFocus(Math.Max(Focus, 0) + delta); }
         public void MoveFirst() { SetFocus(0); }
         public void MoveLast() { SetFocus(RowCount - 1); }
-        public void MoveNext() { MoveBy(1); }
-        public void MovePrev() { MoveBy(-1); }
         public void DeleteRow(int rowHandle)
         {
             if (rowHandle < 0 || rowHandle >= RowCount) return;
@@ -147,7 +140,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal string SortString()
         {
             DataTable t = GridControl == null ? null : GridControl.Table;
-            return t == null ? "" : string.Join(",", Sorts.Where(s => s.Column != null && s.SortOrder != ColumnSortOrder.None && t.Columns.Contains(s.Column.FieldName))
+            return t == null ? "" : string.Join(",", Sorts.Where(s => s.Column != null && t.Columns.Contains(s.Column.FieldName))
                 .Select(s => "[" + s.Column.FieldName + "]" + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : "")));
         }
 
@@ -216,7 +209,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus }
+    public enum DrawFocusRectStyle { None }
     public class GridOptionsBehavior { public bool Editable { get; set; } = true; }
     public class GridOptionsCustomization
     {

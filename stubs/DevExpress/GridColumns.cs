@@ -14,7 +14,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowEdit { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
         public bool AllowSize { get; set; } = true;
-        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean AllowSort { get; set; }
         public bool FixedWidth { get; set; }
         public bool ShowInCustomizationForm { get; set; } = true;
     }
@@ -45,17 +45,6 @@ namespace DevExpress.XtraGrid.Columns
         }
         public int VisibleIndex { get { return vis ? vi : -1; } set { vi = value; vis = value >= 0; Changed(); } }
         public int Width { get { return w; } set { w = value; Changed(); } }
-        public ColumnSortOrder SortOrder
-        {
-            get { GridColumnSortInfo s = View == null ? null : View.Sorts.Find(i => i.Column == this); return s == null ? ColumnSortOrder.None : s.SortOrder; }
-            set
-            {
-                if (View == null) return;
-                View.Sorts.RemoveAll(i => i.Column == this);
-                if (value != ColumnSortOrder.None) View.Sorts.Add(new GridColumnSortInfo(this, value));
-                View.RefreshData();
-            }
-        }
         public void BestFit() { if (View != null) Width = View.BestWidth(this); }
         public override string ToString() { return Caption; }
     }

@@ -15,14 +15,13 @@ namespace DevExpress.XtraLayout.Utils
 {
     public struct Padding
     {
-        public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
-        public int Left, Right, Top, Bottom;
+        public Padding(int left, int right, int top, int bottom) { }
     }
 }
 
 namespace DevExpress.XtraLayout
 {
-    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
+    public enum SizeConstraintsType { Custom }
 
     public class BaseLayoutItem : Component, ISupportInitialize
     {
@@ -37,8 +36,8 @@ namespace DevExpress.XtraLayout
 
 namespace DevExpress.XtraGrid.Views.Layout
 {
-    public enum FieldTextAlignMode { AutoSize, AlignInGroups, AlignInLayoutControl, CustomSize }
-    public enum LayoutViewMode { SingleRecord, Row, Column, MultiRow, MultiColumn, Carousel }
+    public enum FieldTextAlignMode { AutoSize }
+    public enum LayoutViewMode { Carousel }
 
     public class LayoutItemCollection : List<BaseLayoutItem> { }
     public class OptionsItemText { public int TextToControlDistance { get; set; } }
@@ -119,7 +118,7 @@ namespace DevExpress.XtraGrid.Views.Layout
 
         internal bool RaiseCollapsing()
         {
-            RowAllowEventArgs e = new RowAllowEventArgs(Focus, true);
+            RowAllowEventArgs e = new RowAllowEventArgs();
             if (CardCollapsing != null) CardCollapsing(this, e);
             return e.Allow;
         }

@@ -8,7 +8,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraNavBar
 {
-    public enum NavBarViewKind { Default, BaseView, FlatView, Office1View, Office2View, Office3View, VSToolBoxView, XP1View, XP2View, ExplorerBarView, UltraFlatExplorerBarView, AdvExplorerBarView, NavigationPane, SkinExplorerBarView, SkinNavigationPane }
+    public enum NavBarViewKind { NavigationPane }
     public delegate void NavBarLinkEventHandler(object sender, NavBarLinkEventArgs e);
 
     public class NavBarLinkEventArgs : EventArgs

@@ -30,15 +30,12 @@ namespace DevExpress.XtraEditors.Repository
         char passwordChar;
         public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnChanged(); } }
     }
-    public class RepositoryItemMemoEdit : RepositoryItemTextEdit { }
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         public RepositoryItemButtonEdit() { Buttons.Changed += OnChanged; }
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
     }
-    public class RepositoryItemCalcEdit : RepositoryItemButtonEdit { }
     public class RepositoryItemImageEdit : RepositoryItemButtonEdit { }
-    public class RepositoryItemTimeEdit : RepositoryItemButtonEdit { }
 
     public class RepositoryItemImageComboBox : RepositoryItemButtonEdit
     {
@@ -55,7 +52,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemDateEdit : RepositoryItemButtonEdit
     {
         public DefaultBoolean AllowNullInput { get; set; }
-        public RepositoryItemTimeEdit VistaTimeProperties { get; } = new RepositoryItemTimeEdit();
+        public RepositoryItemButtonEdit VistaTimeProperties { get; } = new RepositoryItemButtonEdit();
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem

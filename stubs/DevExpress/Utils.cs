@@ -8,13 +8,13 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
-    public enum FormatType { None, Numeric, DateTime, Custom }
-    public enum GroupElementLocation { Default, BeforeText, AfterText }
-    public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning }
-    public enum ToolTipLocation { Default, BottomLeft, BottomCenter, BottomRight, TopLeft, TopCenter, TopRight, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom }
+    public enum DefaultBoolean { True, False }
+    public enum FormatType { Numeric }
+    public enum GroupElementLocation { AfterText }
+    public enum HorzAlignment { Far }
+    public enum VertAlignment { Center }
+    public enum ToolTipIconType { Asterisk, Information }
+    public enum ToolTipLocation { TopLeft, RightBottom }
 
     public class AppearanceOptions
     {
@@ -52,39 +52,27 @@ namespace DevExpress.Utils
     [TypeConverter(typeof(ImageCollectionStreamerConverter))]
     public class ImageCollectionStreamer
     {
-        public Size Size;
-        public int Count;
-        public static ImageCollectionStreamer Parse(string s)
-        {
-            string[] p = s.Split(',');
-            return new ImageCollectionStreamer { Size = new Size(int.Parse(p[0].Trim()), int.Parse(p[1].Trim())), Count = int.Parse(p[2].Trim()) };
-        }
-        public override string ToString() { return Size.Width + "," + Size.Height + "," + Count; }
+        internal Size Size;
+        internal int Count;
     }
 
     public class ImageCollectionStreamerConverter : TypeConverter
     {
         public override bool CanConvertFrom(ITypeDescriptorContext c, Type t) { return t == typeof(string) || base.CanConvertFrom(c, t); }
-        public override bool CanConvertTo(ITypeDescriptorContext c, Type t) { return t == typeof(string) || base.CanConvertTo(c, t); }
         public override object ConvertFrom(ITypeDescriptorContext c, CultureInfo ci, object v)
         {
-            return v is string ? ImageCollectionStreamer.Parse((string)v) : base.ConvertFrom(c, ci, v);
-        }
-        public override object ConvertTo(ITypeDescriptorContext c, CultureInfo ci, object v, Type t)
-        {
-            return t == typeof(string) && v != null ? v.ToString() : base.ConvertTo(c, ci, v, t);
+            string[] p = ((string)v).Split(',');
+            return new ImageCollectionStreamer { Size = new Size(int.Parse(p[0]), int.Parse(p[1])), Count = int.Parse(p[2]) };
         }
     }
 
     public class ImageCollection : Component, ISupportInitialize
     {
-        public ImageCollection() { }
         public ImageCollection(IContainer container) { if (container != null) container.Add(this); }
         public Size ImageSize { get; set; } = new Size(16, 16);
         public Images Images { get; } = new Images();
         public ImageCollectionStreamer ImageStream
         {
-            get { return new ImageCollectionStreamer { Size = ImageSize, Count = Images.Count }; }
             set
             {
                 Images.Clear();
@@ -142,7 +130,6 @@ namespace DevExpress.Utils
     public class ToolTipController : Component
     {
         ToolTip tip = new ToolTip();
-        public ToolTipController() { }
         public ToolTipController(IContainer container) { if (container != null) container.Add(this); }
         public int AutoPopDelay { get; set; } = 5000;
         public int RoundRadius { get; set; }
@@ -165,11 +152,11 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Drawing
 {
-    public enum ProgressAnimationMode { Default, Cycle, PingPong }
+    public enum ProgressAnimationMode { PingPong }
 }
 
 namespace DevExpress.Data
 {
-    public enum ColumnSortOrder { None, Ascending, Descending }
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+    public enum ColumnSortOrder { Ascending, Descending }
+    public enum UnboundColumnType { Object }
 }
