@@ -2,7 +2,7 @@
 -- Types as the OleDb stand-in hands them on: INTEGER PRIMARY KEY = AutoNumber, INT = Long, SMALLINT = Integer,
 -- BIT = Yes/No (0/1), DATETIME = Date/Time (ISO text), CURRENCY = Currency, DOUBLE = Double, VARCHAR/TEXT = Text/Memo, BLOB = OLE Object.
 CREATE TABLE System_Settings (Name VARCHAR(50) NOT NULL PRIMARY KEY, CurrentValue VARCHAR(255), DefaultValue VARCHAR(255));
-CREATE TABLE System_TypeTables (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name VARCHAR(50) NOT NULL UNIQUE, Caption VARCHAR(50));
+CREATE TABLE System_TypeTables (Name VARCHAR(50) NOT NULL PRIMARY KEY, Caption VARCHAR(50));
 CREATE TABLE Customer_Type (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name VARCHAR(50) NOT NULL, ParentId INT NOT NULL DEFAULT 0);
 CREATE TABLE Customer_OriginType (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name VARCHAR(50) NOT NULL, ParentId INT NOT NULL DEFAULT 0);
 CREATE TABLE Customer_AreaType (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name VARCHAR(50) NOT NULL, ParentId INT NOT NULL DEFAULT 0);
@@ -11,8 +11,7 @@ CREATE TABLE System_CustomFields (Id INTEGER PRIMARY KEY AUTOINCREMENT, TableNam
   Caption VARCHAR(50), Type SMALLINT NOT NULL DEFAULT 1, Arg TEXT, Enabled BIT NOT NULL DEFAULT 0);
 CREATE TABLE System_GridLayout (Id INTEGER PRIMARY KEY AUTOINCREMENT, Type INT NOT NULL, Name VARCHAR(50) NOT NULL,
   LayoutFile VARCHAR(255), Selected BIT NOT NULL DEFAULT 0, CreateDate DATETIME DEFAULT (datetime('now','localtime')));
-CREATE TABLE System_Trigger (Id INTEGER PRIMARY KEY AUTOINCREMENT, TriggerTable VARCHAR(50), TriggerId INT, RecordId INT,
-  CreateDate DATETIME DEFAULT (datetime('now','localtime')));
+CREATE TABLE System_Trigger (Id INTEGER PRIMARY KEY AUTOINCREMENT, TriggerTable VARCHAR(50), TriggerId INT, RecordId INT);
 CREATE TABLE Customer_List (Id INTEGER PRIMARY KEY AUTOINCREMENT, Title VARCHAR(50), Name VARCHAR(100), Alpha VARCHAR(10),
   Mobile VARCHAR(50), Tel VARCHAR(50), Fax VARCHAR(50), Email VARCHAR(100), Web VARCHAR(100), PostalCode VARCHAR(20),
   Address VARCHAR(255), Description TEXT, Type INT NOT NULL DEFAULT 0, OriginType INT NOT NULL DEFAULT 0,
@@ -21,7 +20,7 @@ CREATE TABLE Customer_List (Id INTEGER PRIMARY KEY AUTOINCREMENT, Title VARCHAR(
   TotalSalesPrice CURRENCY NOT NULL DEFAULT 0, TotalSalesPrice2 CURRENCY NOT NULL DEFAULT 0, LastOrderDate DATETIME, Photo BLOB,
   CustomField1 VARCHAR(255), CustomField2 VARCHAR(255), CustomField3 VARCHAR(255), CustomField4 VARCHAR(255), CustomField5 VARCHAR(255),
   CustomField6 VARCHAR(255), CustomField7 VARCHAR(255), CustomField8 VARCHAR(255), CustomField9 VARCHAR(255), CustomField10 VARCHAR(255));
-CREATE TABLE Customer_MemoDay (Id INTEGER PRIMARY KEY AUTOINCREMENT, CustomerId INT NOT NULL, Name VARCHAR(50), MemoDate DATETIME, Description TEXT);
+CREATE TABLE Customer_MemoDay (Id INTEGER PRIMARY KEY AUTOINCREMENT, CustomerId INT NOT NULL, Name VARCHAR(50), MemoDate DATETIME);
 CREATE TABLE Customer_Action (Id INTEGER PRIMARY KEY AUTOINCREMENT, CustomerId INT NOT NULL, Subject VARCHAR(255), Description TEXT,
   StartDate DATETIME, EndDate DATETIME);
 CREATE TABLE Sales_Product_List (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name VARCHAR(100), Type INT NOT NULL DEFAULT 0, Unit VARCHAR(20),
@@ -44,15 +43,12 @@ CREATE VIEW Customer_List_View AS SELECT c.*, t.Name AS TypeName, o.Name AS Orig
   FROM Customer_List c LEFT JOIN Customer_Type t ON t.Id=c.Type LEFT JOIN Customer_OriginType o ON o.Id=c.OriginType
   LEFT JOIN Customer_AreaType a ON a.Id=c.AreaType;
 CREATE VIEW Sales_Order_List_View AS SELECT o.*, c.Name AS CustomerName FROM Sales_Order_List o LEFT JOIN Customer_List c ON c.Id=o.CustomerId;
-CREATE VIEW Sales_Order_Product_View AS SELECT p.*, o.CustomerId, o.OrderDate, o.Title AS OrderTitle, pr.Name AS ProductName
+CREATE VIEW Sales_Order_Product_View AS SELECT p.*, o.CustomerId, o.OrderDate, pr.Name AS ProductName
   FROM Sales_Order_Product p JOIN Sales_Order_List o ON o.Id=p.OrderId LEFT JOIN Sales_Product_List pr ON pr.Id=p.ProductId;
 CREATE VIEW Sales_Product_List_View AS SELECT p.*, t.Name AS TypeName FROM Sales_Product_List p LEFT JOIN Sales_Product_Type t ON t.Id=p.Type;
 
 INSERT INTO System_Settings (Name, CurrentValue, DefaultValue) VALUES
-  ('AppSkin', 'Caramel', 'Caramel'), ('StartCoverScreen', 'True', 'True'), ('StartCheckUpdate', 'False', 'False'),
-  ('Password', '', ''), ('Version', '1.0', '1.0'), ('WindowWidth', '1024', '1024'), ('WindowHeight', '768', '768'),
-  ('WindowTop', '0', '0'), ('WindowLeft', '0', '0'), ('WindowState', '0', '0'), ('PlaySound', 'False', 'False'),
-  ('FirstRun', 'True', 'True'), ('ClockStyle', '', ''), ('Sn', '', ''),
+  ('AppSkin', 'Caramel', 'Caramel'), ('StartCoverScreen', 'True', 'True'), ('Password', '', ''), ('FirstRun', 'True', 'True'),
   ('BackupEnabled', 'False', 'False'), ('BackupDays', '7', '7'), ('BackupPath', '', ''), ('BackupLastDate', '', ''),
   ('HomeHelpSite', 'Help\index.htm', 'Help\index.htm'), ('SmAccount', '', ''), ('SmPassword', '', '');
 INSERT INTO System_TypeTables (Name, Caption) VALUES

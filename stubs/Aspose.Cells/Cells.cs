@@ -1,4 +1,4 @@
-// Stands in for Aspose.Cells (Workbook, Worksheets, Cells.ExportDataTable): reads Excel files through NPOI with Aspose's zero-based Max* meaning.
+// Stands in for Aspose.Cells (Workbook, Worksheets, Cells.ExportDataTable): reads .xls workbooks through NPOI with Aspose's zero-based Max* meaning.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,29 +12,19 @@ namespace Aspose.Cells
 
     public class Workbook
     {
-        public Workbook() { Worksheets = new WorksheetCollection(); }
-
-        public WorksheetCollection Worksheets { get; private set; }
-
-        /// <summary>Opens the file, telling .xls from .xlsx by its content.</summary>
-        public void Open(string fileName)
-        {
-            using (Stream s = Read(fileName)) Load(WorkbookFactory.Create(s));
-        }
+        public WorksheetCollection Worksheets { get; } = new WorksheetCollection();
 
         /// <summary>Opens a BIFF8 (.xls) file.</summary>
-        public void Open(string fileName, FileFormatType fileFormatType)
+        public void Open(string fileName)
         {
-            using (Stream s = Read(fileName)) Load(new HSSFWorkbook(s));
+            using (Stream s = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                HSSFWorkbook book = new HSSFWorkbook(s);
+                for (int i = 0; i < book.NumberOfSheets; i++) Worksheets.Add(new Worksheet(book.GetSheetAt(i), i));
+            }
         }
 
-        static Stream Read(string fileName) { return new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite); }
-
-        void Load(IWorkbook book)
-        {
-            Worksheets.Clear();
-            for (int i = 0; i < book.NumberOfSheets; i++) Worksheets.Add(new Worksheet(book.GetSheetAt(i), i));
-        }
+        public void Open(string fileName, FileFormatType fileFormatType) { Open(fileName); }
     }
 
     public class WorksheetCollection : List<Worksheet>
@@ -60,7 +50,7 @@ namespace Aspose.Cells
         {
             this.sheet = sheet;
             MaxDataRow = MaxDataColumn = MaxColumn = -1;
-            foreach (IRow row in Rows())
+            foreach (IRow row in sheet)
                 foreach (ICell c in row)
                 {
                     Count++;
@@ -79,15 +69,6 @@ namespace Aspose.Cells
         public int MaxDataColumn { get; private set; }
         /// <summary>Zero-based index of the last column holding any cell; -1 when there is none.</summary>
         public int MaxColumn { get; private set; }
-
-        IEnumerable<IRow> Rows()
-        {
-            for (int r = sheet.FirstRowNum; r <= sheet.LastRowNum; r++)
-            {
-                IRow row = sheet.GetRow(r);
-                if (row != null) yield return row;
-            }
-        }
 
         object Value(int r, int c)
         {

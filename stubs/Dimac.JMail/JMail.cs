@@ -1,5 +1,6 @@
 // Stands in for Dimac.JMail (Message, Smtp.Send): builds a System.Net.Mail message and sends it with SmtpClient.
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Net;
 using System.Net.Mail;
 using System.Text;
@@ -16,42 +17,19 @@ namespace Dimac.JMail
         public string FullName { get; set; }
     }
 
-    public class AddressList
+    public class AddressList : List<Address>
     {
-        internal readonly List<Address> Items = new List<Address>();
         public void Add(string email) { Add(email, null); }
-        public void Add(string email, string fullName) { Items.Add(new Address { Email = email, FullName = fullName }); }
-    }
-
-    public class AttachmentList
-    {
-        internal readonly List<string> Files = new List<string>();
-        public void Add(string fileName) { Files.Add(fileName); }
-    }
-
-    public class HeaderList
-    {
-        internal readonly List<KeyValuePair<string, string>> Items = new List<KeyValuePair<string, string>>();
-        public void Add(string name, string value) { Items.Add(new KeyValuePair<string, string>(name, value)); }
+        public void Add(string email, string fullName) { Add(new Address { Email = email, FullName = fullName }); }
     }
 
     public class Message
     {
-        public Message()
-        {
-            From = new Address();
-            To = new AddressList();
-            Cc = new AddressList();
-            Attachments = new AttachmentList();
-            Headers = new HeaderList();
-            Charset = Encoding.UTF8;
-        }
-
-        public Address From { get; private set; }
-        public AddressList To { get; private set; }
-        public AddressList Cc { get; private set; }
-        public AttachmentList Attachments { get; private set; }
-        public HeaderList Headers { get; private set; }
+        public Address From { get; } = new Address();
+        public AddressList To { get; } = new AddressList();
+        public AddressList Cc { get; } = new AddressList();
+        public List<string> Attachments { get; } = new List<string>();
+        public NameValueCollection Headers { get; } = new NameValueCollection();
         public string Subject { get; set; }
         public string BodyHtml { get; set; }
         public string BodyText { get; set; }
@@ -67,25 +45,17 @@ namespace Dimac.JMail
             AddAll(m.CC, Cc, enc);
             m.Subject = Subject ?? "";
             m.SubjectEncoding = m.BodyEncoding = m.HeadersEncoding = enc;
-            if (!string.IsNullOrEmpty(BodyText))
-            {
-                m.Body = BodyText;
-                if (!string.IsNullOrEmpty(BodyHtml))
-                    m.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyHtml, enc, "text/html"));
-            }
-            else
-            {
-                m.Body = BodyHtml ?? "";
-                m.IsBodyHtml = true;
-            }
-            foreach (string f in Attachments.Files) m.Attachments.Add(new Attachment(f));
-            foreach (var h in Headers.Items) m.Headers.Add(h.Key, h.Value);
+            m.Body = BodyText;
+            if (!string.IsNullOrEmpty(BodyHtml))
+                m.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(BodyHtml, enc, "text/html"));
+            foreach (string f in Attachments) m.Attachments.Add(new Attachment(f));
+            m.Headers.Add(Headers);
             return m;
         }
 
         static void AddAll(MailAddressCollection to, AddressList from, Encoding enc)
         {
-            foreach (Address a in from.Items)
+            foreach (Address a in from)
                 if (a.FullName == null) to.Add(a.Email); // may hold several comma-separated addresses
                 else to.Add(new MailAddress(a.Email, a.FullName, enc));
         }

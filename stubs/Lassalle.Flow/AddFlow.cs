@@ -1,6 +1,5 @@
 // Stands in for Lassalle AddFlow: a scrollable canvas that paints nodes and links and lets the user draw, re-target, select and delete links.
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -56,25 +55,16 @@ namespace Lassalle.Flow
         }
         internal void Select(Item item) { SelectedItem = item; Changed(); }
 
-        /// <summary>Deletes the selected link (or node with its links).</summary>
+        /// <summary>Deletes the selected link (the code deletes nothing else).</summary>
         public void DeleteSel()
         {
             Link lnk = SelectedItem as Link;
-            Node nd = SelectedItem as Node;
-            if (lnk != null) Unlink(lnk);
-            else if (nd != null)
+            if (lnk != null)
             {
-                while (nd.Links.Count > 0) Unlink(nd.Links[0]);
-                while (nd.InLinks.Count > 0) Unlink(nd.InLinks[0]);
-                Nodes.Remove(nd);
+                lnk.Org.Links.List.Remove(lnk);
+                lnk.Dst.InLinks.List.Remove(lnk);
             }
             Select(null);
-        }
-
-        static void Unlink(Link lnk)
-        {
-            lnk.Org.Links.List.Remove(lnk);
-            lnk.Dst.InLinks.List.Remove(lnk);
         }
 
         #region Mouse
@@ -142,10 +132,7 @@ namespace Lassalle.Flow
                 if (!a.Cancel.Cancel)
                 {
                     Link n = new Link();
-                    n.ArrowDst.Angle = DefLinkProp.ArrowDst.Angle;
-                    n.ArrowDst.Filled = DefLinkProp.ArrowDst.Filled;
                     n.Line.Style = DefLinkProp.Line.Style;
-                    n.Jump = DefLinkProp.Jump;
                     org.Links.Add(n, dst);
                     SelectedItem = n;
                 }
@@ -219,25 +206,10 @@ namespace Lassalle.Flow
         void DrawNode(Graphics g, Node n)
         {
             RectangleF r = n.Rect;
-            using (GraphicsPath path = new GraphicsPath())
-            {
-                if (n.Style.Shape.Style == ShapeStyle.Round && r.Width > 10 && r.Height > 10)
-                {
-                    const float d = 10;
-                    path.AddArc(r.X, r.Y, d, d, 180, 90);
-                    path.AddArc(r.Right - d, r.Y, d, d, 270, 90);
-                    path.AddArc(r.Right - d, r.Bottom - d, d, d, 0, 90);
-                    path.AddArc(r.X, r.Bottom - d, d, d, 90, 90);
-                    path.CloseFigure();
-                }
-                else path.AddRectangle(r);
-                using (Brush b = n.Style.Gradient && r.Width > 0 && r.Height > 0
-                    ? (Brush)new LinearGradientBrush(r, Color.White, n.Style.GradientColor, n.Style.GradientMode)
-                    : new SolidBrush(n.Style.GradientColor))
-                    g.FillPath(b, path);
-                using (Pen p = new Pen(n == SelectedItem ? Color.Blue : Color.Black, n == SelectedItem ? 2 : 1))
-                    g.DrawPath(p, path);
-            }
+            using (Brush b = new SolidBrush(n.Color))
+                g.FillRectangle(b, r);
+            using (Pen p = new Pen(n == SelectedItem ? Color.Blue : Color.Black, n == SelectedItem ? 2 : 1))
+                g.DrawRectangle(p, r.X, r.Y, r.Width, r.Height);
             using (StringFormat f = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
                 g.DrawString(n.Text, Font, Brushes.Black, r, f);
         }
@@ -258,9 +230,8 @@ namespace Lassalle.Flow
                 b,
                 new PointF(b.X - (float)(10 * Math.Cos(ang - half)), b.Y - (float)(10 * Math.Sin(ang - half))),
                 new PointF(b.X - (float)(10 * Math.Cos(ang + half)), b.Y - (float)(10 * Math.Sin(ang + half))) };
-            using (Pen p = new Pen(c))
-                if (l.ArrowDst.Filled) using (Brush br = new SolidBrush(c)) g.FillPolygon(br, head);
-                else g.DrawPolygon(p, head);
+            using (Brush br = new SolidBrush(c))
+                g.FillPolygon(br, head);
             if (sel)
                 foreach (PointF h in new[] { a, b }) g.FillRectangle(Brushes.Blue, h.X - 3, h.Y - 3, 6, 6);
         }

@@ -14,12 +14,11 @@ namespace Lassalle.Flow
     public enum LinkCreationMode { None, ManualDraw }
     public enum ScrollbarsDisplayMode { IfNeeded }
     public enum ShapeOrientation { Flat }
-    public enum ShapeStyle { Rectangle, Round }
+    public enum ShapeStyle { Round }
 
     public class Shape
     {
-        public Shape(ShapeStyle style, ShapeOrientation orientation) { Style = style; }
-        internal ShapeStyle Style;
+        public Shape(ShapeStyle style, ShapeOrientation orientation) { }
     }
 
     public class Arrow
@@ -42,13 +41,12 @@ namespace Lassalle.Flow
         public Jump Jump { get; set; }
     }
 
-    /// <summary>Style copied into each new Node.</summary>
+    /// <summary>Style copied into each new Node (only its colour is drawn).</summary>
     public class DefNode
     {
-        public DefNode() { Shape = new Shape(ShapeStyle.Rectangle, ShapeOrientation.Flat); GradientColor = Color.White; }
         public DockStyle Dock { get; set; }
         public bool Gradient { get; set; }
-        public Color GradientColor { get; set; }
+        public Color GradientColor { get; set; } = Color.White;
         public LinearGradientMode GradientMode { get; set; }
         public Shape Shape { get; set; }
     }
@@ -62,17 +60,13 @@ namespace Lassalle.Flow
     {
         internal AddFlow Flow;
         internal RectangleF Rect;
-        internal DefNode Style = new DefNode();
+        internal Color Color;
 
         public Node(float left, float top, float width, float height, string text, DefNode defNodeProp)
         {
             Rect = new RectangleF(left, top, width, height);
             Text = text;
-            Style.Dock = defNodeProp.Dock;
-            Style.Gradient = defNodeProp.Gradient;
-            Style.GradientColor = defNodeProp.GradientColor;
-            Style.GradientMode = defNodeProp.GradientMode;
-            Style.Shape = defNodeProp.Shape;
+            Color = defNodeProp.GradientColor;
             Links = new LinkCollection(this);
             InLinks = new LinkCollection(this);
         }
@@ -82,8 +76,8 @@ namespace Lassalle.Flow
         public LinkCollection Links { get; private set; }
         /// <summary>Incoming links.</summary>
         public LinkCollection InLinks { get; private set; }
-        /// <summary>Position in AddFlow.Nodes (insertion order); -1 when not on a diagram.</summary>
-        public int Index { get { return Flow == null ? -1 : Flow.Nodes.IndexOf(this); } }
+        /// <summary>Position in AddFlow.Nodes (insertion order).</summary>
+        public int Index { get { return Flow.Nodes.IndexOf(this); } }
     }
 
     public class Link : Item
@@ -134,15 +128,8 @@ namespace Lassalle.Flow
             flow.Changed();
         }
 
-        internal void Remove(Node node)
-        {
-            list.Remove(node);
-            node.Flow = null;
-        }
-
         public void Clear()
         {
-            foreach (Node n in list) n.Flow = null;
             list.Clear();
             flow.Select(null);
         }

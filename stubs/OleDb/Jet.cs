@@ -10,15 +10,6 @@ namespace System.Data.OleDb
     {
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         const RegexOptions I = RegexOptions.IgnoreCase;
-        static bool init;
-
-        internal static void Init()
-        {
-            if (init) return;
-            init = true;
-            foreach (var t in new[] { typeof(JetInt), typeof(JetDatePart), typeof(JetDateAdd), typeof(JetDateDiff), typeof(JetFormat) })
-                SqliteFunction.RegisterFunction(t);
-        }
 
         internal static T Run<T>(Func<T> f)
         {
@@ -38,14 +29,15 @@ namespace System.Data.OleDb
             return v is string && DateTime.TryParse((string)v, Inv, DateTimeStyles.None, out d) ? d : (DateTime?)null;
         }
 
-        internal static object Arg(object v)
+        // The only interval the code uses.
+        internal static void Years(object interval)
         {
-            return v is DateTime ? Iso((DateTime)v) : v;
+            if (!"yyyy".Equals(interval)) throw new NotSupportedException(interval.ToString());
         }
 
         // Jet SQL to SQLite. String literals are set aside first; a literal that is exactly a
         // DateTime.ToString() of the current culture becomes ISO text.
-        internal static string Sql(string sql, bool positional)
+        internal static string Sql(string sql)
         {
             var lits = new List<string>();
             string s = Regex.Replace(sql, "'(?:[^']|'')*'", m =>
@@ -58,8 +50,6 @@ namespace System.Data.OleDb
             s = Regex.Replace(s, "#([^#]+)#", m => "'" + Iso(DateTime.Parse(m.Groups[1].Value, Inv)) + "'");
             s = Regex.Replace(s, @"\b(True|False)\b", m => m.Value.Length == 4 ? "1" : "0", I);
             s = Regex.Replace(s, "-(?=-)", "- ");
-            s = Regex.Replace(s, @"^\s*Delete\s+(\*\s*)?(From\s+)?", "Delete From ", I);
-            if (positional) s = Regex.Replace(s, @"@\w+", "?");
             // In ((Select ...)) would be a one-item list holding a scalar subquery.
             for (Match m; (m = Regex.Match(s, @"\bIn\s*\(\s*(\()\s*Select\b", I)).Success;)
             {
@@ -87,85 +77,33 @@ namespace System.Data.OleDb
         // Int64 (AutoNumber, Count) becomes Int32.
         internal static void Load(SqliteDataReader r, DataTable t, bool rows)
         {
-            int n = r.FieldCount;
             var data = new List<object[]>();
             while (rows && r.Read())
             {
-                var v = new object[n];
+                var v = new object[r.FieldCount];
                 r.GetValues(v);
                 data.Add(v);
             }
-            var cols = new DataColumn[n];
-            var schema = rows ? null : r.GetSchemaTable();
-            var key = new List<DataColumn>();
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < r.FieldCount; i++)
             {
                 Type type = r.GetDataTypeName(i) != "" ? r.GetFieldType(i) : null;
-                bool small = true;
                 foreach (var v in data)
-                {
-                    if (v[i] is long) small &= (long)v[i] >= int.MinValue && (long)v[i] <= int.MaxValue;
                     if (type == null && !(v[i] is DBNull) || v[i] is double && type == typeof(long)) type = v[i].GetType();
-                }
-                if (type == typeof(long) && small) type = typeof(int);
-                string name = r.GetName(i);
-                DataColumn c = t.Columns[name];
-                if (c != null && Array.IndexOf(cols, c) >= 0) c = t.Columns[name += i];
-                cols[i] = c ?? t.Columns.Add(name, type ?? typeof(object));
-                if (schema == null) continue;
-                DataRow d = schema.Rows[i];
-                cols[i].AllowDBNull = (bool)d["AllowDBNull"];
-                cols[i].AutoIncrement = (bool)d["IsAutoIncrement"];
-                if ((bool)d["IsKey"]) key.Add(cols[i]);
-                if (type == typeof(string) && (int)d["ColumnSize"] < int.MaxValue) cols[i].MaxLength = (int)d["ColumnSize"];
+                t.Columns.Add(r.GetName(i), type == typeof(long) ? typeof(int) : type ?? typeof(object));
             }
-            if (key.Count > 0) t.PrimaryKey = key.ToArray();
-            t.BeginLoadData();
-            foreach (var v in data)
-            {
-                DataRow row = t.NewRow();
-                for (int i = 0; i < n; i++) row[cols[i]] = v[i];
-                t.Rows.Add(row);
-                row.AcceptChanges();
-            }
-            t.EndLoadData();
-        }
-
-        // Intervals: the ones the code uses (yyyy) and the plain month and day.
-        internal static int Part(string iv, DateTime d)
-        {
-            switch (iv.ToLowerInvariant()) { case "yyyy": return d.Year; case "m": return d.Month; case "d": return d.Day; }
-            throw new NotSupportedException(iv);
-        }
-
-        internal static DateTime Add(string iv, int k, DateTime d)
-        {
-            switch (iv.ToLowerInvariant()) { case "yyyy": return d.AddYears(k); case "m": return d.AddMonths(k); case "d": return d.AddDays(k); }
-            throw new NotSupportedException(iv);
-        }
-
-        // Jet counts the interval boundaries crossed.
-        internal static int Diff(string iv, DateTime a, DateTime b)
-        {
-            switch (iv.ToLowerInvariant())
-            {
-                case "yyyy": return b.Year - a.Year;
-                case "m": return (b.Year - a.Year) * 12 + b.Month - a.Month;
-                case "d": return (b.Date - a.Date).Days;
-            }
-            throw new NotSupportedException(iv);
+            foreach (var v in data) t.Rows.Add(v);
+            t.AcceptChanges();
         }
     }
 
-    // Int(x): a date loses its time of day, a number its fraction.
+    // Int(date): the date without its time of day.
     [SqliteFunction(Name = "Int", Arguments = 1, FuncType = FunctionType.Scalar)]
     sealed class JetInt : SqliteFunction
     {
         public override object Invoke(object[] a)
         {
             DateTime? d = Jet.Date(a[0]);
-            if (d != null) return Jet.Iso(d.Value.Date);
-            return a[0] is double ? Math.Floor((double)a[0]) : a[0];
+            return d == null ? a[0] : Jet.Iso(d.Value.Date);
         }
     }
 
@@ -174,8 +112,9 @@ namespace System.Data.OleDb
     {
         public override object Invoke(object[] a)
         {
+            Jet.Years(a[0]);
             DateTime? d = Jet.Date(a[1]);
-            return d == null ? null : (object)Jet.Part((string)a[0], d.Value);
+            return d == null ? null : (object)d.Value.Year;
         }
     }
 
@@ -184,18 +123,21 @@ namespace System.Data.OleDb
     {
         public override object Invoke(object[] a)
         {
+            Jet.Years(a[0]);
             DateTime? d = Jet.Date(a[2]);
-            return d == null || a[1] is DBNull ? null : Jet.Iso(Jet.Add((string)a[0], Convert.ToInt32(a[1]), d.Value));
+            return d == null ? null : Jet.Iso(d.Value.AddYears(Convert.ToInt32(a[1])));
         }
     }
 
+    // Jet counts the year boundaries crossed.
     [SqliteFunction(Name = "DateDiff", Arguments = 3, FuncType = FunctionType.Scalar)]
     sealed class JetDateDiff : SqliteFunction
     {
         public override object Invoke(object[] a)
         {
+            Jet.Years(a[0]);
             DateTime? d1 = Jet.Date(a[1]), d2 = Jet.Date(a[2]);
-            return d1 == null || d2 == null ? null : (object)Jet.Diff((string)a[0], d1.Value, d2.Value);
+            return d1 == null || d2 == null ? null : (object)(d2.Value.Year - d1.Value.Year);
         }
     }
 

@@ -22,6 +22,13 @@ namespace System.Data.OleDb
     {
         internal SqliteConnection Db;
 
+        // The Jet functions are bound to each connection as it opens.
+        static OleDbConnection()
+        {
+            foreach (var t in new[] { typeof(JetInt), typeof(JetDatePart), typeof(JetDateAdd), typeof(JetDateDiff), typeof(JetFormat) })
+                SqliteFunction.RegisterFunction(t);
+        }
+
         public OleDbConnection() { }
         public OleDbConnection(string connectionString) { ConnectionString = connectionString; }
 
@@ -31,10 +38,9 @@ namespace System.Data.OleDb
         // Only Data Source counts; provider and password are Jet's business.
         public void Open()
         {
-            Jet.Init();
             string file = Regex.Match(ConnectionString ?? "", @"Data Source\s*=\s*([^;]*)", RegexOptions.IgnoreCase).Groups[1].Value;
             var db = new SqliteConnection("Data Source=" + file.Trim().Replace('\\', '/') + ";FailIfMissing=True");
-            Jet.Run(() => { db.Open(); return 0; });
+            db.Open();
             Db = db;
         }
 
@@ -48,41 +54,29 @@ namespace System.Data.OleDb
 
         public OleDbCommand CreateCommand() { return new OleDbCommand(null, this); }
 
-        // User tables (or views) only, with Jet's column names; TABLE_NAME is the third.
+        // User tables only (the code asks for "table"); TABLE_NAME is the third column, as in Jet.
         public DataTable GetOleDbSchemaTable(Guid schema, object[] restrictions)
         {
-            var cmd = new OleDbCommand("Select Null As TABLE_CATALOG, Null As TABLE_SCHEMA, name As TABLE_NAME, Upper(type) As TABLE_TYPE"
-                + " From sqlite_master Where type=? And name Not Like 'sqlite%' Order By name", this);
-            object type = restrictions != null && restrictions.Length > 3 ? restrictions[3] : null;
-            cmd.Parameters.AddWithValue("type", (type ?? "table").ToString().ToLowerInvariant());
-            return cmd.Load(new DataTable("Tables"), true);
+            return new OleDbCommand("Select Null As TABLE_CATALOG, Null As TABLE_SCHEMA, name As TABLE_NAME From sqlite_master Where type='table' And name Not Like 'sqlite%' Order By name", this)
+                .Load(new DataTable("Tables"), true);
         }
     }
 
     public sealed class OleDbParameter
     {
         public OleDbParameter(string name, OleDbType type) { ParameterName = name; }
-        public OleDbParameter(string name, object value) { ParameterName = name; Value = value; }
 
         public string ParameterName { get; set; }
         public object Value { get; set; }
     }
 
-    // Bound by position, as Jet does.
-    public sealed class OleDbParameterCollection : List<OleDbParameter>
-    {
-        public new OleDbParameter Add(OleDbParameter p) { base.Add(p); return p; }
-        public OleDbParameter AddWithValue(string name, object value) { return Add(new OleDbParameter(name, value)); }
-    }
-
     public sealed class OleDbCommand : IDisposable
     {
-        public OleDbCommand() { }
         public OleDbCommand(string cmdText, OleDbConnection connection) { CommandText = cmdText; Connection = connection; }
 
         public string CommandText { get; set; }
         public OleDbConnection Connection { get; set; }
-        public OleDbParameterCollection Parameters { get; } = new OleDbParameterCollection();
+        public List<OleDbParameter> Parameters { get; } = new List<OleDbParameter>();
 
         public void Dispose() { }
 
@@ -90,8 +84,8 @@ namespace System.Data.OleDb
         {
             if (Connection == null || Connection.Db == null) throw new InvalidOperationException("连接未打开。");
             var c = Connection.Db.CreateCommand();
-            c.CommandText = Jet.Sql(CommandText, Parameters.Count > 0);
-            foreach (var p in Parameters) c.Parameters.Add(new SqliteParameter { Value = Jet.Arg(p.Value) });
+            c.CommandText = Jet.Sql(CommandText);
+            foreach (var p in Parameters) c.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
             return c;
         }
 
@@ -116,14 +110,14 @@ namespace System.Data.OleDb
             return Jet.Run(() =>
             {
                 using (var c = Make())
-                using (var r = c.ExecuteReader(rows ? CommandBehavior.Default : CommandBehavior.KeyInfo))
+                using (var r = c.ExecuteReader())
                     Jet.Load(r, t, rows);
                 return t;
             });
         }
     }
 
-    public sealed class OleDbDataReader : IDisposable
+    public sealed class OleDbDataReader
     {
         readonly DataTable table;
         int row = -1;
@@ -136,7 +130,6 @@ namespace System.Data.OleDb
 
         public bool Read() { return ++row < table.Rows.Count; }
         public void Close() { }
-        public void Dispose() { }
     }
 
     public sealed class OleDbDataAdapter : IDisposable
@@ -146,19 +139,12 @@ namespace System.Data.OleDb
 
         public OleDbCommand SelectCommand { get; set; }
 
-        public int Fill(DataTable dataTable)
-        {
-            int n = dataTable.Rows.Count;
-            SelectCommand.Load(dataTable, true);
-            return dataTable.Rows.Count - n;
-        }
+        public void Fill(DataTable dataTable) { SelectCommand.Load(dataTable, true); }
 
-        public int Fill(DataSet dataSet, string srcTable) { return Fill(dataSet.Tables[srcTable] ?? dataSet.Tables.Add(srcTable)); }
+        public void Fill(DataSet dataSet, string srcTable) { Fill(dataSet.Tables.Add(srcTable)); }
 
-        public DataTable[] FillSchema(DataSet dataSet, SchemaType schemaType, string srcTable)
-        {
-            return new[] { SelectCommand.Load(dataSet.Tables[srcTable] ?? dataSet.Tables.Add(srcTable), false) };
-        }
+        // The columns only (nothing reads the schema's keys or sizes).
+        public void FillSchema(DataSet dataSet, SchemaType schemaType, string srcTable) { SelectCommand.Load(dataSet.Tables.Add(srcTable), false); }
 
         public void Dispose() { }
     }

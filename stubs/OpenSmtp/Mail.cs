@@ -1,6 +1,7 @@
 // Stands in for OpenSmtp.Mail (EmailAddress, MailMessage, SmtpConfig, SmtpSSL): sends through System.Net.Mail with SSL.
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Net;
 using System.Text;
 using Net = System.Net.Mail;
@@ -25,23 +26,17 @@ namespace OpenSmtp.Mail
     {
         readonly EmailAddress from, to;
         readonly List<string> attachments = new List<string>();
-        readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
+        readonly NameValueCollection headers = new NameValueCollection();
 
-        public MailMessage(EmailAddress from, EmailAddress to)
-        {
-            this.from = from;
-            this.to = to;
-            CC = new ArrayList();
-            Charset = "utf-8";
-        }
+        public MailMessage(EmailAddress from, EmailAddress to) { this.from = from; this.to = to; }
 
-        public ArrayList CC { get; private set; }
+        public ArrayList CC { get; } = new ArrayList();
         public string Charset { get; set; }
         public string Subject { get; set; }
         public string Body { get; set; }
         public string HtmlBody { get; set; }
         public void AddAttachment(string filePath) { attachments.Add(filePath); }
-        public void AddCustomHeader(string name, string body) { headers.Add(new KeyValuePair<string, string>(name, body)); }
+        public void AddCustomHeader(string name, string body) { headers.Add(name, body); }
 
         internal Net.MailMessage ToMailMessage()
         {
@@ -52,19 +47,11 @@ namespace OpenSmtp.Mail
             foreach (EmailAddress a in CC) m.CC.Add(a.ToMailAddress(enc));
             m.Subject = Subject ?? "";
             m.SubjectEncoding = m.BodyEncoding = m.HeadersEncoding = enc;
-            if (!string.IsNullOrEmpty(Body))
-            {
-                m.Body = Body;
-                if (!string.IsNullOrEmpty(HtmlBody))
-                    m.AlternateViews.Add(Net.AlternateView.CreateAlternateViewFromString(HtmlBody, enc, "text/html"));
-            }
-            else
-            {
-                m.Body = HtmlBody ?? "";
-                m.IsBodyHtml = true;
-            }
+            m.Body = Body;
+            if (!string.IsNullOrEmpty(HtmlBody))
+                m.AlternateViews.Add(Net.AlternateView.CreateAlternateViewFromString(HtmlBody, enc, "text/html"));
             foreach (string f in attachments) m.Attachments.Add(new Net.Attachment(f));
-            foreach (var h in headers) m.Headers.Add(h.Key, h.Value);
+            m.Headers.Add(headers);
             return m;
         }
     }

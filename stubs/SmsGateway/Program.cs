@@ -97,12 +97,8 @@ namespace SmsGateway
 
         static string Arg(XmlElement call, string name)
         {
-            foreach (XmlNode n in call.ChildNodes)
-            {
-                if (n.LocalName == name)
-                    return n.InnerText;
-            }
-            return "";
+            XmlElement e = call[name, Ns];
+            return e == null ? "" : e.InnerText;
         }
     }
 }
