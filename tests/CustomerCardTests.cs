@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using BraraTia.zkCRM;
 using BraraTia.zkCRM.Customer;
 using DevExpress.XtraBars;
-using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using Xunit;
@@ -74,18 +73,10 @@ namespace Tests
 				{
 					form.Show();
 					BaseView cards = Ui.Get<BaseView>(form, "layoutView1");
-					Ui.Modal(() => Item(form, "btnAdd").PerformClick(), f =>
-					{
-						Ui.Get<TextEdit>(f, "txtName").Text = "Echo";
-						Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-					});
+					Ui.Modal(() => Item(form, "btnAdd").PerformClick(), Ui.Fill("txtName", "Echo"));
 					Assert.Equal("Alpha,Beta,Gamma,Delta,Echo", SalesData.Rows(cards, "Name"));
 					Assert.Equal("Echo", cards.GetFocusedRowCellValue("Name"));
-					Ui.Modal(() => Item(form, "btnEdit").PerformClick(), f =>
-					{
-						Ui.Get<TextEdit>(f, "txtMobile").Text = "13900000005";
-						Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-					});
+					Ui.Modal(() => Item(form, "btnEdit").PerformClick(), Ui.Fill("txtMobile", "13900000005"));
 					Assert.Equal("13900000005", cards.GetFocusedRowCellValue("Mobile"));
 
 					Assert.Equal("您确定要删除该客户吗？客户名称：Echo\n", Ui.Modal(() => Item(form, "btnDelete").PerformClick(), Ui.Reply(DialogResult.No)));
@@ -97,9 +88,7 @@ namespace Tests
 					Ui.Get<GridColumn>(form, "colMail").Visible = false;
 					Item(form, "btnSaveLayout").PerformClick();
 
-					string opened = "";
-					Ui.Modal(() => Item(form, "btnPrint").PerformClick(), f => { opened = f.GetType().Name; f.Close(); });
-					Assert.Equal("PrintPreviewDialog", opened);
+					Assert.Equal("PrintPreviewDialog", Ui.Opened(() => Item(form, "btnPrint").PerformClick()));
 				}
 				using (CustomerCardForm form = new CustomerCardForm())
 				{

@@ -4,7 +4,6 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BraraTia.Utils;
@@ -40,28 +39,21 @@ namespace Tests
 		// A customer entered as the import would, optionally with a memo day (DBNull for an empty one).
 		static int Add(string name, string mobile = "", string email = "", object memo = null, int minutes = 0)
 		{
-			SqlRecord r = new SqlRecord("Customer_List", 0);
-			r["Name"] = name;
-			r["Mobile"] = mobile;
-			r["Email"] = email;
-			r["Address"] = name + " Road";
-			r["CreateDate"] = DateTime.Now.AddMinutes(minutes);
-			r.Save();
-			int id = (int)AppObjects.AccessDB.GetMaxValue("Customer_List", "Id");
-			if (memo != null)
-			{
-				SqlRecord m = new SqlRecord("Customer_MemoDay", 0);
-				m["CustomerId"] = id;
-				m["MemoDate"] = memo;
-				m.Save();
-			}
+			int id = DbFixture.Add("Customer_List", "Name", name, "Mobile", mobile, "Email", email, "Address", name + " Road", "CreateDate", DateTime.Now.AddMinutes(minutes));
+			if (memo != null) DbFixture.Add("Customer_MemoDay", "CustomerId", id, "MemoDate", memo);
 			return id;
+		}
+
+		// Clicks the bar or menu item.
+		Action Press(string item)
+		{
+			object o = Ui.Get<object>(form, item);
+			return () => { if (o is BarItem) ((BarItem)o).PerformClick(); else ((ToolStripItem)o).PerformClick(); };
 		}
 
 		string Click(string item, params Action<Form>[] answers)
 		{
-			object o = form.GetType().GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-			return Ui.Modal(() => { if (o is BarItem) ((BarItem)o).PerformClick(); else ((ToolStripItem)o).PerformClick(); }, answers);
+			return Ui.Modal(Press(item), answers);
 		}
 
 		List<string> Names()
@@ -79,48 +71,17 @@ namespace Tests
 			sel.AddRange(rows);
 		}
 
-		static Action<Form> Fill(string name, string tel = "")
-		{
-			return f =>
-			{
-				Ui.Get<TextEdit>(f, "txtName").Text = name;
-				Ui.Get<TextEdit>(f, "txtTel").Text = tel;
-				Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-			};
-		}
-
-		// Types the file name into the save dialog and presses its Save button.
-		static Action<Form> Save(string file)
-		{
-			return f =>
-			{
-				CommonDialog dlg = Ui.Get<CommonDialog>(f, "owner");
-				Func<string, object> get = name => typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
-				((ComboBox)get("fileNameComboBox")).Text = file;
-				((Button)get("openSaveButton")).PerformClick();
-			};
-		}
-
-		static int Count(string table, string filter)
-		{
-			return AppObjects.AccessDB.Count(table, filter);
-		}
-
 		[Fact]
 		public void ListAddsClonesEditsAndRefreshes()
 		{
 			Open();
-			Click("btnAdd", f =>
-			{
-				Ui.Get<TextEdit>(f, "txtEmail").Text = "ann@x.cn";
-				Fill("Ann")(f);
-			});
+			Click("btnAdd", Ui.Fill("txtName", "Ann", "txtEmail", "ann@x.cn"));
 			Assert.Contains("Ann", Names());
 			Select("Ann");
-			Click("mnuClone", Fill("Ann 2"));
+			Click("mnuClone", Ui.Fill("txtName", "Ann 2"));
 			Assert.Equal("ann@x.cn", view.GetRowCellValue(Names().IndexOf("Ann 2"), "Email"));
 			Select("Ann 2");
-			Click("mnuEdit", Fill("Ann 2", "010-1"));
+			Click("mnuEdit", Ui.Fill("txtTel", "010-1"));
 			Assert.Equal("010-1", view.GetRowCellValue(Names().IndexOf("Ann 2"), "Tel"));
 			Add("Bea");
 			Click("btnRefresh");
@@ -131,12 +92,7 @@ namespace Tests
 		[Fact]
 		public void OrderFromListThenFiltersAndDeleteRefusal()
 		{
-			SqlRecord p = new SqlRecord("Sales_Product_List", 0);
-			p["Name"] = "Pen";
-			p["SalesPrice"] = 5m;
-			p["StockPrice"] = 3m;
-			p["Amount"] = 10;
-			p.Save();
+			DbFixture.Add("Sales_Product_List", "Name", "Pen", "SalesPrice", 5m, "StockPrice", 3m, "Amount", 10);
 			int buyer = Add("Buyer"), idle = Add("Idle", minutes: 1);
 			Open();
 			Select("Buyer");
@@ -162,8 +118,8 @@ namespace Tests
 			// Idle is listed first and goes; deletion stops at Buyer, who has order lines.
 			Select("Idle", "Buyer");
 			Assert.Equal("确定删除所选客户？\n", Click("btnDelete", Ui.Reply(DialogResult.Yes)));
-			Assert.Equal(0, Count("Customer_List", "Id=" + idle));
-			Assert.Equal(1, Count("Customer_List", "Id=" + buyer));
+			Assert.Equal(0, AppObjects.AccessDB.Count("Customer_List", "Id=" + idle));
+			Assert.Equal(1, AppObjects.AccessDB.Count("Customer_List", "Id=" + buyer));
 			Assert.DoesNotContain("Idle", Names());
 			form.Close();
 		}
@@ -197,12 +153,7 @@ namespace Tests
 			main.Show();
 			Open(main.MdiChildren.OfType<CustomerListForm>().Single());
 			Select("Mia", "Max", "Nil");
-			string mobiles = null;
-			Click("mnuSM", f =>
-			{
-				mobiles = Ui.Get<TextEdit>(f, "txtMobile").Text;
-				f.Close();
-			});
+			string mobiles = Ui.Opened(Press("mnuSM"), f => Ui.Get<TextEdit>(f, "txtMobile").Text);
 			Assert.Equal(new[] { "13911111111", "13922222222" }, mobiles.Split(',').OrderBy(s => s));
 
 			// There is no mail program here: a program named as the link, in the working folder, stands in
@@ -236,7 +187,7 @@ namespace Tests
 			Add("Yuri");
 			Open();
 			string xls = Path.Combine(fx.Folder, "list.xls");
-			Assert.Equal("是否要打开刚刚导出的Excel文件？\n", Click("btnExportToExcel", Save(xls), Ui.Reply(DialogResult.No)));
+			Assert.Equal("是否要打开刚刚导出的Excel文件？\n", Click("btnExportToExcel", Ui.Pick(xls), Ui.Reply(DialogResult.No)));
 			DataTable t = Tools.GetExcelTable(xls, 0);
 			Assert.Equal(new[] { "首拼", "名称", "客户来源", "区域", "类型", "客户评分", "电话", "手机", "传真", "邮箱", "网站", "创建时间" },
 				t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
@@ -246,19 +197,13 @@ namespace Tests
 			for (int k = 0; k < 2; k++)
 			{
 				string txt = Path.Combine(fx.Folder, fields[k] + ".txt");
-				Click(items[k], Save(txt), Ui.Reply(DialogResult.No));
+				Click(items[k], Ui.Pick(txt), Ui.Reply(DialogResult.No));
 				Assert.Equal(Enumerable.Range(0, view.RowCount).Select(i => view.GetRowCellValue(i, fields[k]).ToString()).Where(s => s != ""),
 					File.ReadAllLines(txt));
 			}
 			Assert.Contains("xena@x.cn", File.ReadAllLines(Path.Combine(fx.Folder, "Email.txt")));
 
-			string shown = null;
-			Click("btnPrint", f =>
-			{
-				shown = f.GetType().Name;
-				f.Close();
-			});
-			Assert.Equal("PrintPreviewDialog", shown);
+			Assert.Equal("PrintPreviewDialog", Ui.Opened(Press("btnPrint")));
 			form.Close();
 		}
 
@@ -268,7 +213,7 @@ namespace Tests
 			for (int i = 1; i <= 21; i++) Add("Label " + i, "1370000" + i);
 			Open();
 			string htm = Path.Combine(fx.Folder, "cards.htm");
-			Click("btnExportMailCard", Save(htm), Ui.Reply(DialogResult.No));
+			Click("btnExportMailCard", Ui.Pick(htm), Ui.Reply(DialogResult.No));
 			string s = File.ReadAllText(htm);
 			int n = view.RowCount, pages = (n + 19) / 20;
 			Assert.Equal(pages, Regex.Matches(s, "<table").Count);
@@ -291,26 +236,18 @@ namespace Tests
 			{
 				Open();
 				GridColumn fax = view.Columns.ColumnByName("Fax");
-				Click("btnSaveGridLayout", f =>
-				{
-					Ui.Get<TextEdit>(f, "txtName").Text = "wide";
-					Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-				});
+				Click("btnSaveGridLayout", Ui.Fill("txtName", "wide"));
 				Assert.True(File.Exists(data + "Customer_wide.xml"));
 				fax.Visible = false;
-				Click("btnSaveGridLayout", f =>
-				{
-					Ui.Get<TextEdit>(f, "txtName").Text = "narrow";
-					Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-				});
-				Assert.Equal(1, Count("System_GridLayout", "Type=1 And Selected=True And Name='narrow'"));
+				Click("btnSaveGridLayout", Ui.Fill("txtName", "narrow"));
+				Assert.Equal(1, AppObjects.AccessDB.Count("System_GridLayout", "Type=1 And Selected=True And Name='narrow'"));
 
 				BarSubItem items = Ui.Get<BarSubItem>(form, "bsLayoutItems");
 				Func<string, BarCheckItem> item = name => (BarCheckItem)items.ItemLinks.Cast<BarItemLink>().Single(l => l.Item.Caption == name).Item;
 				item("wide").PerformClick();
 				Assert.True(fax.Visible);
 				Assert.False(item("narrow").Checked);
-				Assert.Equal(1, Count("System_GridLayout", "Type=1 And Selected=True And Name='wide'"));
+				Assert.Equal(1, AppObjects.AccessDB.Count("System_GridLayout", "Type=1 And Selected=True And Name='wide'"));
 				form.Close();
 
 				// A new list lists both layouts and starts with the selected one.
@@ -322,7 +259,7 @@ namespace Tests
 				File.Delete(data + "Customer_narrow.xml");
 				BarItemLink link = items.ItemLinks.Cast<BarItemLink>().Single(l => l.Item.Caption == "narrow");
 				Ui.Call(link.Item, "Click", link);
-				Assert.Equal(0, Count("System_GridLayout", "Name='narrow'"));
+				Assert.Equal(0, AppObjects.AccessDB.Count("System_GridLayout", "Name='narrow'"));
 				Assert.Equal(1, items.ItemLinks.Count);
 				form.Close();
 			}

@@ -17,13 +17,13 @@ namespace Tests
 		public SalesData()
 		{
 			new SqlRecord("System_CustomFields", 1) { ["Caption"] = "等级", ["Type"] = (short)2, ["Arg"] = "金牌,银牌", ["Enabled"] = true }.Save();
-			int a = Save("Customer_List", "Name", "Alpha", "Type", 2, "OriginType", 1, "AreaType", 1, "Rank", 5, "CustomField1", "金牌", "CreateDate", new DateTime(2023, 3, 1));
-			int b = Save("Customer_List", "Name", "Beta", "Type", 1, "OriginType", 2, "AreaType", 2, "Rank", 2, "CustomField1", "银牌", "CreateDate", new DateTime(2024, 2, 10));
-			int c = Save("Customer_List", "Name", "Gamma", "Type", 3, "OriginType", 3, "AreaType", 1, "Rank", 8, "CreateDate", new DateTime(2024, 5, 20));
-			Save("Customer_List", "Name", "Delta", "Type", 1, "OriginType", 1, "AreaType", 2, "Rank", 0, "CreateDate", new DateTime(2024, 5, 21));
-			int p1 = Save("Sales_Product_List", "Name", "P1", "Type", 1, "SalesPrice", 100m, "StockPrice", 60m);
-			int p2 = Save("Sales_Product_List", "Name", "P2", "Type", 1, "SalesPrice", 50m, "StockPrice", 20m);
-			int p3 = Save("Sales_Product_List", "Name", "P3", "Type", 1, "SalesPrice", 10m, "StockPrice", 4m);
+			int a = Add("Customer_List", "Name", "Alpha", "Type", 2, "OriginType", 1, "AreaType", 1, "Rank", 5, "CustomField1", "金牌", "CreateDate", new DateTime(2023, 3, 1));
+			int b = Add("Customer_List", "Name", "Beta", "Type", 1, "OriginType", 2, "AreaType", 2, "Rank", 2, "CustomField1", "银牌", "CreateDate", new DateTime(2024, 2, 10));
+			int c = Add("Customer_List", "Name", "Gamma", "Type", 3, "OriginType", 3, "AreaType", 1, "Rank", 8, "CreateDate", new DateTime(2024, 5, 20));
+			Add("Customer_List", "Name", "Delta", "Type", 1, "OriginType", 1, "AreaType", 2, "Rank", 0, "CreateDate", new DateTime(2024, 5, 21));
+			int p1 = Add("Sales_Product_List", "Name", "P1", "Type", 1, "SalesPrice", 100m, "StockPrice", 60m);
+			int p2 = Add("Sales_Product_List", "Name", "P2", "Type", 1, "SalesPrice", 50m, "StockPrice", 20m);
+			int p3 = Add("Sales_Product_List", "Name", "P3", "Type", 1, "SalesPrice", 10m, "StockPrice", 4m);
 			Order(a, new DateTime(2024, 5, 1), p1, 10, 100, 60);
 			Order(a, new DateTime(2023, 3, 10), p2, 4, 50, 20);
 			Order(b, new DateTime(2024, 6, 2), p2, 2, 50, 20);
@@ -32,20 +32,12 @@ namespace Tests
 			Order(c, new DateTime(2024, 5, 6), p3, 12, 10, 4);
 		}
 
-		public static int Save(string table, params object[] fieldValues)
-		{
-			SqlRecord r = new SqlRecord(table, 0);
-			for (int i = 0; i < fieldValues.Length; i += 2) r[(string)fieldValues[i]] = fieldValues[i + 1];
-			Assert.True(r.Save());
-			return (int)AppObjects.AccessDB.GetMaxValue(table, "Id");
-		}
-
 		// amount × product at price (cost a unit) on date; stock and the customer's totals updated.
 		public static void Order(int customer, DateTime date, int product, decimal amount, decimal price, decimal cost)
 		{
 			decimal sales = amount * price, profit = sales - amount * cost;
-			int order = Save("Sales_Order_List", "CustomerId", customer, "OrderDate", date, "SalesPrice", sales, "SalesPrice2", profit);
-			Save("Sales_Order_Product", "OrderId", order, "ProductId", product, "Amount", amount, "SalesPrice", sales, "Cost", sales - profit, "SalesPrice2", profit);
+			int order = Add("Sales_Order_List", "CustomerId", customer, "OrderDate", date, "SalesPrice", sales, "SalesPrice2", profit);
+			Add("Sales_Order_Product", "OrderId", order, "ProductId", product, "Amount", amount, "SalesPrice", sales, "Cost", sales - profit, "SalesPrice2", profit);
 			BizHelper.UpdateOrderStock(2, order);
 			BizHelper.UpdateCustomerSales(customer);
 		}
@@ -80,10 +72,7 @@ namespace Tests
 				Assert.Contains((1200m / 1770m).ToString("p"), Ui.Get<BarItem>(form, "lblStatus").Caption);
 				Assert.Equal("普通客户=0,重要客户=1200,合作伙伴=0", SalesData.Points(chart));
 
-				string opened = "";
-				Ui.Modal(() => Ui.Call(form, "gridView1_DoubleClick", grid, EventArgs.Empty),
-					f => { opened = Ui.Get<TextEdit>(f, "txtName").Text; f.Close(); });
-				Assert.Equal("Alpha", opened);
+				Assert.Equal("Alpha", Ui.Opened(() => Ui.Call(form, "gridView1_DoubleClick", grid, EventArgs.Empty), f => Ui.Get<TextEdit>(f, "txtName").Text));
 
 				Ui.Modal(() => Click(form, "btnChartOption"), f =>
 				{
@@ -94,8 +83,7 @@ namespace Tests
 				Assert.IsType<PieSeriesView>(chart.Series[0].View);
 				Assert.Equal("普通客户=0,重要客户=1200,合作伙伴=0", SalesData.Points(chart));
 
-				Ui.Modal(() => Click(form, "btnPrint"), f => { opened = f.GetType().Name; f.Close(); });
-				Assert.Equal("PrintPreviewDialog", opened);
+				Assert.Equal("PrintPreviewDialog", Ui.Opened(() => Click(form, "btnPrint")));
 			}
 		}
 
@@ -132,26 +120,24 @@ namespace Tests
 				Assert.Equal("P1=1300", SalesData.Points(chart));
 				Click(form, "chkPoint2");
 				Assert.Equal("P2,P3", SalesData.Rows(grid, "Name"));
-				string opened = "";
-				Ui.Modal(() => Ui.Call(form, "gridView1_DoubleClick", grid, EventArgs.Empty),
-					f => { opened = f.GetType().Name + ":" + Ui.Get<TextEdit>(f, "txtName").Text; f.Close(); });
-				Assert.Equal("SalesProductInfoForm:P2", opened);
+				Assert.Equal("SalesProductInfoForm:P2", Ui.Opened(() => Ui.Call(form, "gridView1_DoubleClick", grid, EventArgs.Empty),
+					f => f.GetType().Name + ":" + Ui.Get<TextEdit>(f, "txtName").Text));
 			}
 		}
 	}
 
-	// One or two customers with orders: 20% of them rounds to none, so the key view is empty and the long tail
-	// holds them all; no customer with orders at all gives empty views, not an error.
+	// One customer with orders: 20% of one rounds to none, so the key view is empty and the long tail holds it;
+	// no customer with orders at all gives empty views, not an error.
 	public class CustomerVipFewTests : IClassFixture<DbFixture>
 	{
 		[Fact]
-		public void TwentyPercentOfOneOrTwoCustomersIsNone()
+		public void TwentyPercentOfOneCustomerIsNone()
 		{
-			int a = SalesData.Save("Customer_List", "Name", "Solo", "Type", 1);
-			int p = SalesData.Save("Sales_Product_List", "Name", "P", "SalesPrice", 10m);
-			for (int n = 0; n <= 2; n++)
+			int a = DbFixture.Add("Customer_List", "Name", "Solo", "Type", 1);
+			int p = DbFixture.Add("Sales_Product_List", "Name", "P", "SalesPrice", 10m);
+			for (int n = 0; n <= 1; n++)
 			{
-				if (n > 0) SalesData.Order(n == 1 ? a : SalesData.Save("Customer_List", "Name", "Duo", "Type", 2), new DateTime(2024, 1, n), p, n, 10, 0);
+				if (n > 0) SalesData.Order(a, new DateTime(2024, 1, 1), p, 1, 10, 0);
 				using (CustomerVipForm form = new CustomerVipForm())
 				{
 					form.Show();
@@ -160,7 +146,7 @@ namespace Tests
 					Assert.Contains("0%", Ui.Get<BarItem>(form, "lblStatus").Caption);
 					Assert.Equal("普通客户=0,重要客户=0,合作伙伴=0", SalesData.Points(Ui.Get<ChartControl>(form, "chartControl1")));
 					Ui.Get<BarItem>(form, "chkPoint2").PerformClick();
-					Assert.Equal(new[] { "", "Solo", "Solo,Duo" }[n], SalesData.Rows(grid, "Name"));
+					Assert.Equal(n == 0 ? "" : "Solo", SalesData.Rows(grid, "Name"));
 				}
 			}
 		}

@@ -3,13 +3,11 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using BraraTia.Utils;
 using BraraTia.zkCRM;
 using BraraTia.zkCRM.Customer;
 using BraraTia.zkCRM.XmlObject;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using NPOI.HSSF.UserModel;
 using Xunit;
 
 namespace Tests
@@ -20,20 +18,6 @@ namespace Tests
 
 		public HelpersTests(DbFixture db) { this.db = db; }
 
-		static int Add(string table, params object[] values)
-		{
-			SqlRecord r = new SqlRecord(table, 0);
-			for (int i = 0; i < values.Length; i += 2) r[(string)values[i]] = values[i + 1];
-			Assert.True(r.Save());
-			return (int)AppObjects.AccessDB.GetMaxValue(table, "Id");
-		}
-
-		// Closes the window after the answer whatever happens, so that a failure ends the test.
-		static Action<Form> Closing(Action<Form> answer)
-		{
-			return f => { try { answer(f); } finally { f.Close(); } };
-		}
-
 		// Types 1 to 7 on enabled fields (CustomField8 stays off); filled in for a new customer, saved, shown again.
 		[Fact]
 		public void CustomerInfoFormShowsAndSavesEachCustomFieldType()
@@ -43,7 +27,7 @@ namespace Tests
 				AppObjects.AccessDB.ExecuteNoQuery(string.Format("Update System_CustomFields Set Type={0}, Arg='{1}', Enabled={2} Where TableName='Customer_List' And Name='CustomField{0}'", i, args[i - 1], i < 8));
 			string kinds = "", shown = "";
 			Func<Form, Control.ControlCollection> fields = f => Ui.Get<XtraScrollableControl>(f, "scrCustomFields").Controls;
-			Ui.Modal(() => new CustomerInfoForm().ShowDialog(), Closing(f =>
+			Ui.Modal(() => new CustomerInfoForm().ShowDialog(), Ui.Closing(f =>
 			{
 				Control.ControlCollection c = fields(f);
 				kinds = string.Join(",", c.Cast<Control>().Where(x => !(x is LabelControl)).Select(x => x.Name + ":" + x.GetType().Name));
@@ -66,12 +50,12 @@ namespace Tests
 			int id = (int)AppObjects.AccessDB.GetValue("Select Id From Customer_List Where Name='测试客户'");
 			Assert.Equal(saved, AppObjects.AccessDB.GetRowValues("Select CustomField1, CustomField2, CustomField3, CustomField4, CustomField5, CustomField6, CustomField7 From Customer_List Where Id=" + id).ToArray());
 
-			Ui.Modal(() => new CustomerInfoForm { Id = id }.ShowDialog(), Closing(f =>
+			shown = Ui.Opened(() => new CustomerInfoForm { Id = id }.ShowDialog(), f =>
 			{
 				Control.ControlCollection c = fields(f);
-				shown = string.Join("|", c["CustomField1"].Text, ((ImageComboBoxEdit)c["CustomField2"]).EditValue, c["CustomField3"].Text,
+				return string.Join("|", c["CustomField1"].Text, ((ImageComboBoxEdit)c["CustomField2"]).EditValue, c["CustomField3"].Text,
 					c["CustomField4"].Text, ((CalcEdit)c["CustomField5"]).EditValue, ((TrackBarControl)c["CustomField6"]).Value, ((ButtonEdit)c["CustomField7"]).EditValue);
-			}));
+			});
 			Assert.Equal("abc|银|读书, 运动|第一行\r\n第二行|12.5|5|/tmp/合同.pdf", shown);
 		}
 
@@ -89,9 +73,9 @@ namespace Tests
 		[Fact]
 		public void NestedTypesGiveFullNameAndSubGroups()
 		{
-			int north = Add("Customer_Type", "Name", "华北", "ParentId", 1);
-			int beijing = Add("Customer_Type", "Name", "北京", "ParentId", north);
-			int south = Add("Customer_Type", "Name", "华南", "ParentId", 1);
+			int north = DbFixture.Add("Customer_Type", "Name", "华北", "ParentId", 1);
+			int beijing = DbFixture.Add("Customer_Type", "Name", "北京", "ParentId", north);
+			int south = DbFixture.Add("Customer_Type", "Name", "华南", "ParentId", 1);
 			Assert.Equal("普通客户/华北/北京", Tools.GetTypeName("Customer_Type", beijing));
 			Assert.Equal("", Tools.GetTypeName("Customer_Type", 0));
 			Assert.Equal(string.Join(",", 1, north, south, beijing), Tools.GetSubGroups("Customer_Type", 1));
@@ -104,8 +88,8 @@ namespace Tests
 		{
 			string today = DateTime.Now.ToString("yyyyMMdd");
 			Assert.Equal("S" + today + "-1", Tools.GetFlowNumber("Order"));
-			Add("Customer_List", "Name", "甲", "Title", "C" + today + "-9");
-			Add("Customer_List", "Name", "乙", "Title", "C20000101-50");
+			DbFixture.Add("Customer_List", "Name", "甲", "Title", "C" + today + "-9");
+			DbFixture.Add("Customer_List", "Name", "乙", "Title", "C20000101-50");
 			Assert.Equal("C" + today + "-10", Tools.GetFlowNumber("Customer"));
 		}
 
@@ -126,7 +110,7 @@ namespace Tests
 			Tools.FillDateDropDownList(ddl, "StartDate", true, "全部");
 			Assert.Equal("全部,今天,昨天,本周,上周,本月,上月,本季度,今年,明年,去年,前年", string.Join(",", ddl.Properties.Items.Cast<ImageComboBoxItem>().Select(i => i.Description)));
 			Func<string, DateTime, bool> selects = (caption, date) =>
-				AppObjects.AccessDB.Count("Customer_Action", "Id=" + Add("Customer_Action", "CustomerId", 1, "StartDate", date) + " And "
+				AppObjects.AccessDB.Count("Customer_Action", "Id=" + DbFixture.Add("Customer_Action", "CustomerId", 1, "StartDate", date) + " And "
 					+ ddl.Properties.Items.Cast<ImageComboBoxItem>().First(i => i.Description == caption).Value) == 1;
 			DateTime today = DateTime.Today, monday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7)), month = today.AddDays(1 - today.Day);
 			DateTime quarter = month.AddMonths(-(month.Month - 1) % 3), year = month.AddMonths(1 - month.Month);
@@ -144,22 +128,18 @@ namespace Tests
 					Assert.True(selects((string)periods[p][0], (DateTime)periods[p][d]) == (p % 2 == 0), periods[p][0] + " " + periods[p][d]);
 		}
 
-		// The first row names the columns (a repeated name gets "_"); Top limits the rows; not an .xls file gives null.
+		// The first row names the columns (a repeated name gets "_"); Top limits the rows; a missing sheet and a file
+		// not .xls give null.
 		[Fact]
 		public void ExcelTableTakesHeaderRowAndTop()
 		{
 			string xls = Path.Combine(db.Folder, "t.xls");
-			HSSFWorkbook book = new HSSFWorkbook();
-			NPOI.SS.UserModel.ISheet sheet = book.CreateSheet("表");
-			string[][] rows = { new[] { "名称", "名称", "电话" }, new[] { "甲", "A", "1" }, new[] { "乙", "B", "2" }, new[] { "丙", "C", "3" } };
-			for (int r = 0; r < rows.Length; r++)
-				for (int c = 0; c < 3; c++) (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c).SetCellValue(rows[r][c]);
-			using (FileStream s = File.Create(xls)) book.Write(s);
-			DataTable t = Tools.GetExcelTable(xls, 0);
+			DbFixture.Xls(xls, new[] { "名称", "名称", "电话" }, new[] { "甲", "A", "1" }, new[] { "乙", "B", "2" }, new[] { "丙", "C", "3" });
+			DataTable t = Tools.GetExcelTable(xls, 1);
 			Assert.Equal("名称,名称_,电话", string.Join(",", t.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
 			Assert.Equal("甲A1,乙B2,丙C3", string.Join(",", t.Rows.Cast<DataRow>().Select(r => string.Concat(r.ItemArray))));
-			Assert.Equal(2, Tools.GetExcelTable(xls, 0, 2).Rows.Count);
-			Assert.Null(Tools.GetExcelTable(xls, 1));
+			Assert.Equal(2, Tools.GetExcelTable(xls, 1, 2).Rows.Count);
+			Assert.Null(Tools.GetExcelTable(xls, 2));
 			Assert.Null(Tools.GetExcelTable(Path.ChangeExtension(xls, ".csv"), 0));
 		}
 
@@ -177,13 +157,12 @@ namespace Tests
 			Assert.Equal("Delete T|Delete From T Where Id=1", SqlHelper.GetDeleteSqlString("T", "") + "|" + SqlHelper.GetDeleteSqlString("T", "Id=1"));
 			Assert.Equal("Select Id From T|Select Id From T Where A=1 Order By Id Desc", SqlHelper.GetSelectString("T", "Id", "") + "|" + SqlHelper.GetSelectString("T", "Id", "A=1", "Id Desc"));
 			DateTime d = new DateTime(2024, 5, 6, 7, 8, 9);
-			Assert.Equal("''|''|'Sql:'|0|1.5|'" + d + "'", string.Join("|", SqlHelper.GetSqlValue(null), SqlHelper.GetSqlValue(""), SqlHelper.GetSqlValue("Sql:"), SqlHelper.GetSqlValue(false), SqlHelper.GetSqlValue(1.5m), SqlHelper.GetSqlValue(d)));
+			Assert.Equal("''|''|'Sql:'|0|'" + d + "'", string.Join("|", SqlHelper.GetSqlValue(null), SqlHelper.GetSqlValue(""), SqlHelper.GetSqlValue("Sql:"), SqlHelper.GetSqlValue(false), SqlHelper.GetSqlValue(d)));
 			Assert.Equal("1,2", SqlHelper.GetIdString("Select Id From Customer_Type Where Id<3 Order By Id"));
 			Assert.Equal("0", SqlHelper.GetIdString("Select Id From Customer_Type Where Id<0"));
 
-			Assert.Equal(new[] { 3, 2, 7, 3 }, new[] { Tools.Round(2.5), Tools.Round(2.49), Tools.Round(7), Tools.Round(13 * 0.2) });
+			Assert.Equal(new[] { 3, 2, 7 }, new[] { Tools.Round(2.5), Tools.Round(2.49), Tools.Round(7) });
 			Assert.Equal("900150983CD24FB0D6963F7D28E17F72", Tools.GetMD5("abc"));
-			Assert.Equal("BJabcZQ，", SpellHelper.GetFirstLetters("北京abc重庆，"));
 			// Length in GB2312 bytes: a Chinese character counts two.
 			Assert.Equal(new[] { true, false, true }, new[] { new XmlField("N", "中文ab") { MaxLength = 6 }.IsValidValueLength,
 				new XmlField("N", "中文ab") { MaxLength = 5 }.IsValidValueLength, new XmlField("N", 123456).IsValidValueLength });

@@ -3,13 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using BraraTia.zkCRM;
 using BraraTia.zkCRM.Customer;
 using DevExpress.XtraEditors;
 using Lassalle.Flow;
-using NPOI.HSSF.UserModel;
 using Xunit;
 
 namespace Tests
@@ -20,37 +18,21 @@ namespace Tests
 
 		public ImportTests(DbFixture db) { this.db = db; }
 
-		// Answers Mono's OpenFileDialog as a user does: the file name typed in, then Open.
-		static Action<Form> Pick(string file)
-		{
-			return f =>
-			{
-				FileDialog d = Ui.Get<FileDialog>(f, "owner");
-				BindingFlags b = BindingFlags.Instance | BindingFlags.NonPublic;
-				((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", b).GetValue(d)).Text = file;
-				typeof(FileDialog).GetMethod("OnClickOpenSaveButton", b).Invoke(d, new object[] { null, EventArgs.Empty });
-			};
-		}
-
 		static void Click(Form f, string button) { Ui.Get<SimpleButton>(f, button).PerformClick(); }
 
 		// The answers for one import: the wizard chooses the file and sheet, maps (drawing one link by mouse where given),
 		// imports, waits until done and closes; then the file dialog, the mapping dialog and the message box.
 		static Action<Form>[] Run(string file, int sheet = 0, int fromIndex = -1, int toIndex = 0)
 		{
-			return new Action<Form>[] { f =>
+			return new Action<Form>[] { Ui.Closing(f =>
 			{
-				try
-				{
-					ButtonEdit txt = Ui.Get<ButtonEdit>(f, "txtFile");
-					Ui.Call(txt, "OnButtonClick", txt.Properties.Buttons[0]);
-					Ui.Get<ImageComboBoxEdit>(f, "ddlTable").SelectedIndex = sheet;
-					Click(f, "btnMap");
-					Click(f, "btnImport");
-					while (!Ui.Get<SimpleButton>(f, "btnClose").Enabled) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
-				}
-				finally { f.Close(); }
-			}, Pick(file), m =>
+				ButtonEdit txt = Ui.Get<ButtonEdit>(f, "txtFile");
+				Ui.Call(txt, "OnButtonClick", txt.Properties.Buttons[0]);
+				Ui.Get<ImageComboBoxEdit>(f, "ddlTable").SelectedIndex = sheet;
+				Click(f, "btnMap");
+				Click(f, "btnImport");
+				while (!Ui.Get<SimpleButton>(f, "btnClose").Enabled) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+			}), Ui.Pick(file), m =>
 			{
 				AddFlow flow = Ui.Get<AddFlow>(m, "flowAppoint");
 				try
@@ -70,13 +52,7 @@ namespace Tests
 		{
 			string csv = Path.Combine(db.Folder, "kh.csv"), xls = Path.Combine(db.Folder, "kh.xls"), mdb = Path.Combine(db.Folder, "kh.mdb");
 			File.WriteAllText(csv, "客户名称,手机,类型,区域\n北京科技,138001,重要客户,本地\n重庆火锅,138002,没有的类型,外地\n");
-			HSSFWorkbook book = new HSSFWorkbook();
-			book.CreateSheet("其他");
-			string[,] cells = { { "名称", "电话", "来源" }, { "上海贸易", "021-1234", "网络" } };
-			NPOI.SS.UserModel.ISheet sheet = book.CreateSheet("客户");
-			for (int r = 0; r < 2; r++)
-				for (int c = 0; c < 3; c++) (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c).SetCellValue(cells[r, c]);
-			using (FileStream s = File.Create(xls)) book.Write(s);
+			DbFixture.Xls(xls, new[] { "名称", "电话", "来源" }, new[] { "上海贸易", "021-1234", "网络" });
 			File.WriteAllBytes(mdb, new byte[0]);
 			using (MSAccessEntry m = new MSAccessEntry("Provider=Microsoft.Jet.Oledb.4.0;Data Source=" + mdb))
 			{

@@ -13,32 +13,19 @@ namespace Tests
 {
 	public class OrderTests : IClassFixture<DbFixture>
 	{
-		static int Add(string table, params object[] nameValues)
-		{
-			SqlRecord r = new SqlRecord(table, 0);
-			for (int i = 0; i < nameValues.Length; i += 2) r[(string)nameValues[i]] = nameValues[i + 1];
-			r.Save();
-			return (int)AppObjects.AccessDB.GetMaxValue(table, "Id");
-		}
-
 		static ArrayList Row(string sql)
 		{
 			return AppObjects.AccessDB.GetRowValues(sql);
 		}
 
-		static int Count(string table, string where)
-		{
-			return AppObjects.AccessDB.Count(table, where);
-		}
-
 		[Fact]
 		public void SavingAnOrderMovesStockAlertsAndUpdatesTheCustomer()
 		{
-			int customer = Add("Customer_List", "Name", "Alice");
-			int widget = Add("Sales_Product_List", "Name", "Widget", "SalesPrice", 20m, "StockPrice", 12m, "Amount", 10.0);
-			int gadget = Add("Sales_Product_List", "Name", "Gadget", "SalesPrice", 50m, "StockPrice", 30m, "Amount", 10.0);
-			Add("Sales_Product_Stock_Alert", "ProductId", widget, "Amount", 5.0);
-			Add("Sales_Product_Stock_Alert", "ProductId", gadget, "Amount", 6.0);
+			int customer = DbFixture.Add("Customer_List", "Name", "Alice");
+			int widget = DbFixture.Add("Sales_Product_List", "Name", "Widget", "SalesPrice", 20m, "StockPrice", 12m, "Amount", 10.0);
+			int gadget = DbFixture.Add("Sales_Product_List", "Name", "Gadget", "SalesPrice", 50m, "StockPrice", 30m, "Amount", 10.0);
+			DbFixture.Add("Sales_Product_Stock_Alert", "ProductId", widget, "Amount", 5.0);
+			DbFixture.Add("Sales_Product_Stock_Alert", "ProductId", gadget, "Amount", 6.0);
 			CustomerListForm list = new CustomerListForm();
 			list.Show();
 			GridView view = Ui.Get<GridView>(list, "gridView1");
@@ -66,10 +53,10 @@ namespace Tests
 			Assert.Equal(new ArrayList { 7.0, 3.0 }, Row("Select Amount, SalesAmount From Sales_Product_List Where Id=" + gadget));
 			Assert.Equal(new ArrayList { customer, "订单出库", 5.0, new DateTime(2024, 3, 5), "blue", 5.0 },
 				Row("Select CustomerId, Type, Amount, StockDate, Description, CurrentAmount From Sales_Product_Stock Where ProductId=" + widget));
-			Assert.Equal(1, Count("Sales_Product_Stock", "ProductId=" + gadget + " And CurrentAmount=7"));
+			Assert.Equal(1, AppObjects.AccessDB.Count("Sales_Product_Stock", "ProductId=" + gadget + " And CurrentAmount=7"));
 			// at the threshold an alert, above it none
-			Assert.Equal(1, Count("System_Trigger", "TriggerTable='Sales_Product_Stock_Alert' And RecordId=" + widget));
-			Assert.Equal(0, Count("System_Trigger", "RecordId=" + gadget));
+			Assert.Equal(1, AppObjects.AccessDB.Count("System_Trigger", "TriggerTable='Sales_Product_Stock_Alert' And RecordId=" + widget));
+			Assert.Equal(0, AppObjects.AccessDB.Count("System_Trigger", "RecordId=" + gadget));
 			// the customer's totals (sales 250, profit 250 - 5*12 - 3*30) and last order date, also in the list
 			Assert.Equal(new ArrayList { 250m, 100m, new DateTime(2024, 3, 5) },
 				Row("Select TotalSalesPrice, TotalSalesPrice2, LastOrderDate From Customer_List Where Id=" + customer));
@@ -81,16 +68,16 @@ namespace Tests
 		[Fact]
 		public void CancelRestocksAndAMovedOrderUpdatesBothCustomers()
 		{
-			int a = Add("Customer_List", "Name", "A");
-			int b = Add("Customer_List", "Name", "B");
-			int p = Add("Sales_Product_List", "Name", "P", "Amount", 10.0);
-			Add("Sales_Product_Stock_Alert", "ProductId", p, "Amount", 9.0, "Enabled", false);
-			int order = Add("Sales_Order_List", "CustomerId", a, "OrderDate", new DateTime(2024, 3, 5));
-			Add("Sales_Order_Product", "OrderId", order, "ProductId", p, "Amount", 6.0, "SalesPrice", 100m, "SalesPrice2", 40m);
+			int a = DbFixture.Add("Customer_List", "Name", "A");
+			int b = DbFixture.Add("Customer_List", "Name", "B");
+			int p = DbFixture.Add("Sales_Product_List", "Name", "P", "Amount", 10.0);
+			DbFixture.Add("Sales_Product_Stock_Alert", "ProductId", p, "Amount", 9.0, "Enabled", false);
+			int order = DbFixture.Add("Sales_Order_List", "CustomerId", a, "OrderDate", new DateTime(2024, 3, 5));
+			DbFixture.Add("Sales_Order_Product", "OrderId", order, "ProductId", p, "Amount", 6.0, "SalesPrice", 100m, "SalesPrice2", 40m);
 			BizHelper.UpdateOrderStock(2, order);
 			BizHelper.UpdateOrderStock(2, order + 1);
 			Assert.Equal(new ArrayList { 4.0, 6.0 }, Row("Select Amount, SalesAmount From Sales_Product_List Where Id=" + p));
-			Assert.Equal(0, Count("System_Trigger", "RecordId=" + p));
+			Assert.Equal(0, AppObjects.AccessDB.Count("System_Trigger", "RecordId=" + p));
 			BizHelper.UpdateOrderStock(1, order);
 			Assert.Equal(new ArrayList { 10.0, 0.0 }, Row("Select Amount, SalesAmount From Sales_Product_List Where Id=" + p));
 			Assert.Equal(new ArrayList { "废单入库", 6.0, 10.0 }, Row("Select Type, Amount, CurrentAmount From Sales_Product_Stock Where ProductId=" + p + " Order By Id Desc"));

@@ -63,29 +63,13 @@ namespace Tests
 				Assert.Equal("第12月(2023-12比对2024-12)", Caption(form, 12));
 
 				string file = Path.Combine(Path.GetTempPath(), "zkcrm-adv-" + Guid.NewGuid().ToString("N") + ".xls");
-				string seen = Ui.Modal(() => Ui.Get<BarItem>(form, "btnExport").PerformClick(), f =>
-				{
-					Control name = Descendants(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-					name.Text = file;
-					Descendants(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "保存(&S)" || b.Text == "&Save").PerformClick();
-				}, Ui.Reply(DialogResult.No));
+				string seen = Ui.Modal(() => Ui.Get<BarItem>(form, "btnExport").PerformClick(), Ui.Pick(file), Ui.Reply(DialogResult.No));
 				Assert.Equal("是否要打开刚刚导出的Excel文件？\n", seen);
 				DataTable xls = Tools.GetDataTable(file, "Sheet1", "");
 				File.Delete(file);
 				Assert.Equal("本年,0,0,0,0,1120,400,0,0,0,0,0,0,1520", string.Join(",", xls.Rows[1].ItemArray));
 
-				string opened = "";
-				Ui.Modal(() => Ui.Get<BarItem>(form, "btnPrint").PerformClick(), f => { opened = f.GetType().Name; f.Close(); });
-				Assert.Equal("PrintPreviewDialog", opened);
-			}
-		}
-
-		static System.Collections.Generic.IEnumerable<Control> Descendants(Control c)
-		{
-			foreach (Control child in c.Controls)
-			{
-				yield return child;
-				foreach (Control d in Descendants(child)) yield return d;
+				Assert.Equal("PrintPreviewDialog", Ui.Opened(() => Ui.Get<BarItem>(form, "btnPrint").PerformClick()));
 			}
 		}
 

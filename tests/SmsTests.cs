@@ -47,13 +47,7 @@ namespace Tests
 		[Fact]
 		public void SendsToTheSelectedCustomersAndTheBalanceDrops()
 		{
-			foreach (string mobile in new[] { "13800000001", "13900000002" })
-			{
-				SqlRecord r = new SqlRecord("Customer_List", 0);
-				r["Name"] = "C" + mobile;
-				r["Mobile"] = mobile;
-				r.Save();
-			}
+			foreach (string mobile in new[] { "13800000001", "13900000002" }) DbFixture.Add("Customer_List", "Name", "C" + mobile, "Mobile", mobile);
 			CustomerListForm list = new CustomerListForm();
 			list.Show();
 			// Ctrl+A in the grid

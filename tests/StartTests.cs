@@ -60,23 +60,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TypeTablesAreLoadedAndTypeNamesFollowTheirParents()
+		public void TypeTablesAreLoaded()
 		{
 			var customerType = AppObjects.DataTypeSet.Tables["Customer_Type"];
 			Assert.Equal("客户类型", customerType.Caption);
 			Assert.Equal(new[] { "普通客户", "重要客户", "合作伙伴" }, Enumerable.Range(0, customerType.DataTypes.Count).Select(i => customerType.DataTypes[i].Name));
 			Assert.Equal(4, AppObjects.DataTypeSet.Tables.Count);
 			Assert.Equal("产品类型", AppObjects.DataTypeSet.Tables[0].Caption); // Order By Caption
-
-			int parent = customerType.DataTypes[1].Id;
-			SqlRecord child = new SqlRecord("Customer_Type", 0);
-			child["Name"] = "金牌";
-			child["ParentId"] = parent;
-			Assert.True(child.Save());
-			int childId = (int)AppObjects.AccessDB.GetValue("Select Max(Id) From Customer_Type");
-			Assert.Equal("重要客户/金牌", Tools.GetTypeName("Customer_Type", childId));
-			Assert.Equal("重要客户", Tools.GetTypeName("Customer_Type", parent));
-			Assert.Equal("", Tools.GetTypeName("Customer_Type", 0));
 		}
 
 		[Fact]
@@ -92,13 +82,9 @@ namespace Tests
 			Assert.False(File.Exists(rootCopy)); // Mono has no start menu folder
 		}
 
-		string[] Backups(string folder)
-		{
-			return Directory.GetFiles(folder).Select(Path.GetFileName).ToArray();
-		}
-
+		// A backup on the first start, then each time BackupDays have passed; none when disabled; a missing folder is told.
 		[Fact]
-		public void BackupCopiesTheDatabaseOncePerPeriod()
+		public void BackupCopiesTheDatabaseEveryBackupDays()
 		{
 			string folder = Path.Combine(fx.Folder, "Backup");
 			Directory.CreateDirectory(folder);
@@ -107,45 +93,29 @@ namespace Tests
 			try
 			{
 				AppSettings.BackupEnabled = true;
+				AppSettings.SetValue("BackupDays", "7");
 				AppSettings.SetValue("BackupPath", folder);
 				AppSettings.SetValue("BackupLastDate", "");
 				StartPoint.BackupDatabase();
-				string[] files = Backups(folder);
+				string[] files = Directory.GetFiles(folder);
 				Assert.Single(files);
-				Assert.Matches(@"^" + DateTime.Now.ToString("yyyyMMdd") + @"\d{6}\.mdb$", files[0]);
-				Assert.Equal(new FileInfo(fx.MdbFile).Length, new FileInfo(Path.Combine(folder, files[0])).Length);
+				Assert.Matches(@"/" + DateTime.Now.ToString("yyyyMMdd") + @"\d{6}\.mdb$", files[0]);
+				Assert.Equal(new FileInfo(fx.MdbFile).Length, new FileInfo(files[0]).Length);
 				AppSettings.LoadValues();
 				Assert.Equal(DateTime.Today, AppSettings.BackupLastDate);
+				File.Delete(files[0]);
 
-				StartPoint.BackupDatabase();
-				Assert.Single(Backups(folder));
-			}
-			finally { AppStrings.DataPath = dataPath; }
-		}
-
-		[Fact]
-		public void BackupWaitsBackupDaysAndTellsOfAMissingFolder()
-		{
-			string folder = Path.Combine(fx.Folder, "Backup2");
-			Directory.CreateDirectory(folder);
-			string dataPath = AppStrings.DataPath;
-			AppStrings.DataPath = fx.Folder + "/";
-			try
-			{
-				AppSettings.BackupEnabled = true;
-				AppSettings.SetValue("BackupDays", "7");
-				AppSettings.SetValue("BackupPath", folder);
 				AppSettings.SetValue("BackupLastDate", DateTime.Today.AddDays(-6).ToString("yyyy-MM-dd"));
 				StartPoint.BackupDatabase();
-				Assert.Empty(Backups(folder));
+				Assert.Empty(Directory.GetFiles(folder));
 				AppSettings.SetValue("BackupLastDate", DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd"));
 				StartPoint.BackupDatabase();
-				Assert.Single(Backups(folder));
+				Assert.Single(Directory.GetFiles(folder));
 
 				AppSettings.BackupEnabled = false;
 				AppSettings.SetValue("BackupLastDate", "2000-01-01");
 				StartPoint.BackupDatabase();
-				Assert.Single(Backups(folder));
+				Assert.Single(Directory.GetFiles(folder));
 
 				AppSettings.BackupEnabled = true;
 				AppSettings.SetValue("BackupPath", folder + "-missing");
