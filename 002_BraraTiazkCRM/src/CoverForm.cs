@@ -1,5 +1,3 @@
-using System;
-
 namespace BraraTia.zkCRM {
 	/// <summary>
 	/// 启动画面，StartPoint 逐步推进 prgProgress

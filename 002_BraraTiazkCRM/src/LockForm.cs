@@ -17,7 +17,7 @@ namespace BraraTia.zkCRM {
 
 		private void btnOk_Click(object sender, EventArgs e) {
 			if (txtPassword.Text != AppSettings.Password) {
-				MessageBox.Show("密码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				Tools.ShowError("密码错误");
 				txtPassword.Text = "";
 				txtPassword.Focus();
 				return;

@@ -37,7 +37,7 @@ namespace BraraTia.zkCRM {
 				formStatus = FormStatus.Succeed;
 			} catch (Exception ex) {
 				formStatus = FormStatus.Failed;
-				MessageBox.Show(ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				Tools.ShowError(ex.Message);
 			}
 		}
 		#endregion
@@ -77,7 +77,6 @@ namespace BraraTia.zkCRM {
 		/// 打开客户的行动记录
 		/// </summary>
 		public void ShowCustomerScheduler(int customerId) {
-			AppObjects.LastOpCustomerId = customerId;
 			foreach (Form child in this.MdiChildren) {
 				CustomerSchedulerForm frm = child as CustomerSchedulerForm;
 				if (frm != null && frm.CustomerId == customerId) {

@@ -82,16 +82,16 @@ namespace BraraTia.zkCRM.Customer
             ImageComboBoxEdit[] ddls = this.TypeEdits;
             string[] tableNames = { "Customer_Type", "Customer_OriginType", "Customer_AreaType" };
             SqlRecord record = new SqlRecord("Customer_List", sourceId);
-            for (int i = 0; i < texts.Length && sourceId > 0; i++)
-            {
-                texts[i].Text = record[m_TextFields[i]].ToString();
-            }
             for (int i = 0; i < ddls.Length; i++)
             {
                 Tools.FillImageComboBoxList(ddls[i], tableNames[i], sourceId > 0 ? record[m_TypeFields[i]].ToString() : "0");
             }
             if (sourceId > 0)
             {
+                for (int i = 0; i < texts.Length; i++)
+                {
+                    texts[i].Text = record[m_TextFields[i]].ToString();
+                }
                 tbRank.Value = Convert.ToInt32(record["Rank"]);
                 m_Photo = record["Photo"] as byte[];
             }

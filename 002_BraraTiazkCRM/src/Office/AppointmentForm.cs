@@ -2,11 +2,13 @@ using System;
 using System.Windows.Forms;
 using DevExpress.XtraScheduler;
 
-namespace BraraTia.zkCRM.Office {
+namespace BraraTia.zkCRM.Office
+{
 	/// <summary>
 	/// 编辑一条行动记录：编辑 controller.EditedAppointmentCopy，确定且有修改时写回原记录
 	/// </summary>
-	public class AppointmentForm : DevExpress.XtraEditors.XtraForm {
+	public class AppointmentForm : DevExpress.XtraEditors.XtraForm
+	{
 		private DevExpress.XtraEditors.LabelControl lblSubject;
 		private DevExpress.XtraEditors.LabelControl lblStart;
 		private DevExpress.XtraEditors.LabelControl lblEnd;
@@ -20,7 +22,8 @@ namespace BraraTia.zkCRM.Office {
 
 		private MyAppointmentFormController controller;
 
-		public AppointmentForm(MyAppointmentFormController controller) {
+		public AppointmentForm(MyAppointmentFormController controller)
+		{
 			InitializeComponent();
 			this.controller = controller;
 			Appointment apt = controller.EditedAppointmentCopy;
@@ -30,13 +33,16 @@ namespace BraraTia.zkCRM.Office {
 			txtDescription.Text = apt.Description;
 		}
 
-		private void btnOk_Click(object sender, EventArgs e) {
-			if (txtSubject.Text.Trim() == "") {
-				MessageBox.Show("请输入主题", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+		private void btnOk_Click(object sender, EventArgs e)
+		{
+			if (txtSubject.Text.Trim() == "")
+			{
+				Tools.ShowInfo("请输入主题");
 				return;
 			}
-			if (dtEnd.DateTime < dtStart.DateTime) {
-				MessageBox.Show("结束时间不能早于开始时间", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			if (dtEnd.DateTime < dtStart.DateTime)
+			{
+				Tools.ShowInfo("结束时间不能早于开始时间");
 				return;
 			}
 			Appointment apt = controller.EditedAppointmentCopy;
@@ -44,14 +50,16 @@ namespace BraraTia.zkCRM.Office {
 			apt.Start = dtStart.DateTime;
 			apt.End = dtEnd.DateTime;
 			apt.Description = txtDescription.Text;
-			if (controller.IsAppointmentChanged()) {
+			if (controller.IsAppointmentChanged())
+			{
 				controller.ApplyChanges();
 			}
 			this.DialogResult = DialogResult.OK;
 		}
 
 		#region Windows 窗体设计器生成的代码
-		private void InitializeComponent() {
+		private void InitializeComponent()
+		{
 			this.lblSubject = new DevExpress.XtraEditors.LabelControl();
 			this.lblStart = new DevExpress.XtraEditors.LabelControl();
 			this.lblEnd = new DevExpress.XtraEditors.LabelControl();

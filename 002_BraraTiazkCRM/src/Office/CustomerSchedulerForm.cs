@@ -3,11 +3,13 @@ using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraScheduler;
 
-namespace BraraTia.zkCRM.Office {
+namespace BraraTia.zkCRM.Office
+{
 	/// <summary>
 	/// 客户的行动记录（Customer_Action）
 	/// </summary>
-	public class CustomerSchedulerForm : DevExpress.XtraEditors.XtraForm {
+	public class CustomerSchedulerForm : DevExpress.XtraEditors.XtraForm
+	{
 		private System.ComponentModel.IContainer components;
 		private DevExpress.XtraBars.BarManager barManager1;
 		private DevExpress.XtraBars.Bar bar1;
@@ -21,34 +23,39 @@ namespace BraraTia.zkCRM.Office {
 
 		public readonly int CustomerId;
 
-		public CustomerSchedulerForm(int customerId) {
+		public CustomerSchedulerForm(int customerId)
+		{
 			CustomerId = customerId;
 			InitializeComponent();
 		}
 
-		private void CustomerSchedulerForm_Load(object sender, EventArgs e) {
+		private void CustomerSchedulerForm_Load(object sender, EventArgs e)
+		{
 			this.Text = "行动记录 - " + new SqlRecord("Customer_List", CustomerId)["Name"];
 			BindAppointments();
 		}
 
-		private void BindAppointments() {
+		private void BindAppointments()
+		{
 			DataTable dt = AppObjects.AccessDB.GetDataTable("Customer_Action", SqlHelper.GetSelectString("Customer_Action", "*", "CustomerId=" + CustomerId, "StartDate"));
 			Appointment[] list = new Appointment[dt.Rows.Count];
-			for (int i = 0; i < list.Length; i++) {
+			for (int i = 0; i < list.Length; i++)
+			{
 				DataRow r = dt.Rows[i];
 				list[i] = new Appointment();
 				list[i].Id = Convert.ToInt32(r["Id"]);
 				list[i].Subject = r["Subject"].ToString();
 				list[i].Description = r["Description"].ToString();
-				list[i].Start = r["StartDate"] is DateTime ? (DateTime)r["StartDate"] : DateTime.Today;
-				list[i].End = r["EndDate"] is DateTime ? (DateTime)r["EndDate"] : list[i].Start;
+				list[i].Start = (DateTime)r["StartDate"];
+				list[i].End = (DateTime)r["EndDate"];
 			}
 			schedulerControl1.Appointments.Clear();
 			schedulerControl1.Appointments.AddRange(list);
 		}
 
 		// 编辑行动记录，确定时保存到 Customer_Action
-		private void EditAppointment(Appointment apt) {
+		private void EditAppointment(Appointment apt)
+		{
 			AppointmentForm dlg = new AppointmentForm(new MyAppointmentFormController(schedulerControl1, apt));
 			bool ok = dlg.ShowDialog(this) == DialogResult.OK;
 			dlg.Dispose();
@@ -59,37 +66,45 @@ namespace BraraTia.zkCRM.Office {
 			rec["Description"] = apt.Description;
 			rec["StartDate"] = apt.Start;
 			rec["EndDate"] = apt.End;
-			if (!rec.Save()) {
-				MessageBox.Show("行动记录保存失败", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			if (!rec.Save())
+			{
+				Tools.ShowError("行动记录保存失败");
 			}
 			BindAppointments();
 		}
 
-		private void btnNew_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+		private void btnNew_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		{
 			Appointment apt = new Appointment();
 			apt.Start = apt.End = DateTime.Today;
 			EditAppointment(apt);
 		}
 
-		private void btnOpen_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
+		private void btnOpen_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		{
 			schedulerControl1_DoubleClick(sender, e);
 		}
 
-		private void schedulerControl1_DoubleClick(object sender, EventArgs e) {
-			if (schedulerControl1.SelectedAppointments.Count > 0) {
+		private void schedulerControl1_DoubleClick(object sender, EventArgs e)
+		{
+			if (schedulerControl1.SelectedAppointments.Count > 0)
+			{
 				EditAppointment(schedulerControl1.SelectedAppointments[0]);
 			}
 		}
 
-		protected override void Dispose(bool disposing) {
-			if (disposing && components != null) {
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
 				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}
 
 		#region Windows 窗体设计器生成的代码
-		private void InitializeComponent() {
+		private void InitializeComponent()
+		{
 			this.components = new System.ComponentModel.Container();
 			this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
 			this.bar1 = new DevExpress.XtraBars.Bar();

@@ -10,7 +10,6 @@ namespace BraraTia.zkCRM.Sales
 	/// </summary>
 	public class SalesOrderInfoForm : DevExpress.XtraEditors.XtraForm
 	{
-		private System.ComponentModel.IContainer components = null;
 		#region UI控件
 		private DevExpress.XtraEditors.LabelControl labelControl1;
 		private DevExpress.XtraEditors.LabelControl labelControl2;
@@ -51,15 +50,6 @@ namespace BraraTia.zkCRM.Sales
 			InitializeComponent();
 		}
 		#endregion
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && components != null)
-			{
-				components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
 
 		#region SalesOrderInfoForm_Load
 		private void SalesOrderInfoForm_Load(object sender, EventArgs e)

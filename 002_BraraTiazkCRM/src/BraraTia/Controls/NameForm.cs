@@ -1,31 +1,37 @@
 using System;
 using System.Windows.Forms;
 
-namespace BraraTia.Controls {
+namespace BraraTia.Controls
+{
 	/// <summary>
 	/// 输入名称的对话框
 	/// </summary>
-	public class NameForm : DevExpress.XtraEditors.XtraForm {
+	public class NameForm : DevExpress.XtraEditors.XtraForm
+	{
 		private DevExpress.XtraEditors.LabelControl lblName;
 		private DevExpress.XtraEditors.TextEdit txtName;
 		private DevExpress.XtraEditors.SimpleButton btnOk;
 		private DevExpress.XtraEditors.SimpleButton btnCancel;
 
-		public NameForm() {
+		public NameForm()
+		{
 			InitializeComponent();
 		}
 
 		/// <summary>
 		/// 输入的名称（去掉首尾空格）
 		/// </summary>
-		public string Value {
+		public string Value
+		{
 			get { return txtName.Text.Trim(); }
 		}
 
-		private void btnOk_Click(object sender, EventArgs e) {
+		private void btnOk_Click(object sender, EventArgs e)
+		{
 			// 名称用于文件名
-			if (Value == "" || Value.IndexOfAny("\\/:*?\"<>|".ToCharArray()) >= 0) {
-				MessageBox.Show("请输入名称，名称中不能有 \\ / : * ? \" < > | 等字符", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			if (Value == "" || Value.IndexOfAny("\\/:*?\"<>|".ToCharArray()) >= 0)
+			{
+				BraraTia.zkCRM.Tools.ShowInfo("请输入名称，名称中不能有 \\ / : * ? \" < > | 等字符");
 				txtName.Focus();
 				return;
 			}
@@ -33,7 +39,8 @@ namespace BraraTia.Controls {
 		}
 
 		#region Windows 窗体设计器生成的代码
-		private void InitializeComponent() {
+		private void InitializeComponent()
+		{
 			this.lblName = new DevExpress.XtraEditors.LabelControl();
 			this.txtName = new DevExpress.XtraEditors.TextEdit();
 			this.btnOk = new DevExpress.XtraEditors.SimpleButton();
