@@ -48,7 +48,10 @@ CREATE VIEW Sales_Order_Product_View AS SELECT p.*, o.CustomerId, o.OrderDate, p
 CREATE VIEW Sales_Product_List_View AS SELECT p.*, t.Name AS TypeName FROM Sales_Product_List p LEFT JOIN Sales_Product_Type t ON t.Id=p.Type;
 
 INSERT INTO System_Settings (Name, CurrentValue, DefaultValue) VALUES
-  ('AppSkin', 'Caramel', 'Caramel'), ('StartCoverScreen', 'True', 'True'), ('Password', '', ''), ('FirstRun', 'True', 'True'),
+  ('AppSkin', 'Caramel', 'Caramel'), ('StartCoverScreen', 'True', 'True'), ('StartCheckUpdate', 'False', 'False'),
+  ('Password', '', ''), ('Version', '1.0', '1.0'), ('WindowWidth', '1024', '1024'), ('WindowHeight', '768', '768'),
+  ('WindowTop', '0', '0'), ('WindowLeft', '0', '0'), ('WindowState', '0', '0'), ('PlaySound', 'False', 'False'),
+  ('FirstRun', 'True', 'True'), ('ClockStyle', '', ''), ('Sn', '', ''),
   ('BackupEnabled', 'False', 'False'), ('BackupDays', '7', '7'), ('BackupPath', '', ''), ('BackupLastDate', '', ''),
   ('HomeHelpSite', 'Help\index.htm', 'Help\index.htm'), ('SmAccount', '', ''), ('SmPassword', '', '');
 INSERT INTO System_TypeTables (Name, Caption) VALUES

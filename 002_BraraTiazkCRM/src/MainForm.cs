@@ -77,6 +77,7 @@ namespace BraraTia.zkCRM {
 		/// 打开客户的行动记录
 		/// </summary>
 		public void ShowCustomerScheduler(int customerId) {
+			AppObjects.LastOpCustomerId = customerId;
 			foreach (Form child in this.MdiChildren) {
 				CustomerSchedulerForm frm = child as CustomerSchedulerForm;
 				if (frm != null && frm.CustomerId == customerId) {

@@ -50,6 +50,7 @@ namespace System.Data.OleDb
             s = Regex.Replace(s, "#([^#]+)#", m => "'" + Iso(DateTime.Parse(m.Groups[1].Value, Inv)) + "'");
             s = Regex.Replace(s, @"\b(True|False)\b", m => m.Value.Length == 4 ? "1" : "0", I);
             s = Regex.Replace(s, "-(?=-)", "- ");
+            s = Regex.Replace(s, @"^\s*Delete\s+(\*\s*)?(From\s+)?", "Delete From ", I);
             // In ((Select ...)) would be a one-item list holding a scalar subquery.
             for (Match m; (m = Regex.Match(s, @"\bIn\s*\(\s*(\()\s*Select\b", I)).Success;)
             {
