@@ -128,8 +128,8 @@ namespace Tests
 					Assert.True(selects((string)periods[p][0], (DateTime)periods[p][d]) == (p % 2 == 0), periods[p][0] + " " + periods[p][d]);
 		}
 
-		// The first row names the columns (a repeated name gets "_"); Top limits the rows; a missing sheet and a file
-		// not .xls give null.
+		// The first row names the columns (a repeated name gets "_"); Top limits the rows; one column is read; an empty
+		// or missing sheet and a file not .xls give null.
 		[Fact]
 		public void ExcelTableTakesHeaderRowAndTop()
 		{
@@ -139,7 +139,11 @@ namespace Tests
 			Assert.Equal("名称,名称_,电话", string.Join(",", t.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
 			Assert.Equal("甲A1,乙B2,丙C3", string.Join(",", t.Rows.Cast<DataRow>().Select(r => string.Concat(r.ItemArray))));
 			Assert.Equal(2, Tools.GetExcelTable(xls, 1, 2).Rows.Count);
+			Assert.Null(Tools.GetExcelTable(xls, 0));
 			Assert.Null(Tools.GetExcelTable(xls, 2));
+			DbFixture.Xls(xls, new[] { "名称" }, new[] { "甲" }, new[] { "乙" });
+			t = Tools.GetExcelTable(xls, 1);
+			Assert.Equal("名称:甲,乙", t.Columns[0].ColumnName + ":" + string.Join(",", t.Rows.Cast<DataRow>().Select(r => r[0])));
 			Assert.Null(Tools.GetExcelTable(Path.ChangeExtension(xls, ".csv"), 0));
 		}
 

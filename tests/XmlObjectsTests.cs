@@ -99,13 +99,13 @@ namespace Tests
 		public void PropertyList()
 		{
 			XmlPropertyList l = new XmlPropertyList { NodeName = "Opt" };
-			l["a"] = "1";
+			l["a"] = "1&\"2";
 			l["b"] = true;
 			l["c"] = new int[] { 4, 5 };
 			XmlPropertyList r = new XmlPropertyList();
 			Assert.True(r.FromAttribute(XmlHelper.BuildNode(l.ToXmlString())));
 			Assert.Equal(new[] { "a", "b", "c" }, r.GetAllKeys());
-			Assert.Equal("1", r[0]);
+			Assert.Equal("1&\"2", r[0]);
 			Assert.Equal("true", r["b"]);
 			Assert.Equal(new int[] { 4, 5 }, (int[])r["c"]);
 		}

@@ -68,7 +68,7 @@ namespace BraraTia.XmlObjects
 				value = SerializeHelper.GetSerializeValue(value);
 				if ( value != null )
 				{
-					stb.AppendFormat(" {0}=\"{1}\"",keys[i],value.ToString());
+					stb.AppendFormat(" {0}=\"{1}\"",keys[i],System.Security.SecurityElement.Escape(value.ToString()));
 				}
 			}
 			stb.Append(">");

@@ -547,7 +547,7 @@ namespace BraraTia.zkCRM {
             if (Top > 0 && rows > Top) {
                 rows = Top;
             }
-            if (rows == 0 || workSheet.Cells.MaxColumn == 0) { //空表
+            if (rows == 0 || workSheet.Cells.MaxDataColumn < 0) { //空表
                 return null;
             }
             rows++;

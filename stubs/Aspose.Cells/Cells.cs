@@ -49,12 +49,11 @@ namespace Aspose.Cells
         internal Cells(ISheet sheet)
         {
             this.sheet = sheet;
-            MaxDataRow = MaxDataColumn = MaxColumn = -1;
+            MaxDataRow = MaxDataColumn = -1;
             foreach (IRow row in sheet)
                 foreach (ICell c in row)
                 {
                     Count++;
-                    MaxColumn = Math.Max(MaxColumn, c.ColumnIndex);
                     if (Value(c) == null) continue;
                     MaxDataRow = Math.Max(MaxDataRow, c.RowIndex);
                     MaxDataColumn = Math.Max(MaxDataColumn, c.ColumnIndex);
@@ -67,8 +66,6 @@ namespace Aspose.Cells
         public int MaxDataRow { get; private set; }
         /// <summary>Zero-based index of the last column holding data; -1 when there is none.</summary>
         public int MaxDataColumn { get; private set; }
-        /// <summary>Zero-based index of the last column holding any cell; -1 when there is none.</summary>
-        public int MaxColumn { get; private set; }
 
         object Value(int r, int c)
         {
