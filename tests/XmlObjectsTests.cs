@@ -25,6 +25,7 @@ namespace Tests
 		public string Plain = "";
 		[MappingTo("b")] public bool Flag;
 		public DayOfWeek Day;
+		public double Pi;
 		[MappingAsNode] public string Note = "";
 		[NonPersistent] public string Temp = "";
 		public int Size { get; set; }
@@ -33,7 +34,7 @@ namespace Tests
 
 		public static TDoc Make()
 		{
-			TDoc d = new TDoc { Plain = "a\"<&", Flag = true, Day = DayOfWeek.Friday, Note = "n", Temp = "t", Size = 7 };
+			TDoc d = new TDoc { Plain = "a\"<&", Flag = true, Day = DayOfWeek.Friday, Pi = Math.PI, Note = "n", Temp = "t", Size = 7 };
 			d.Sub.N = 3;
 			d.Rows = new TRows();
 			d.Rows.Add(new TRow { Name = "k1", Price = 1.5m });
@@ -45,6 +46,7 @@ namespace Tests
 			Assert.Equal("a\"<&", Plain);
 			Assert.True(Flag);
 			Assert.Equal(DayOfWeek.Friday, Day);
+			Assert.Equal(Math.PI, Pi);
 			Assert.Equal("n", Note);
 			Assert.Equal("", Temp);
 			Assert.Equal(7, Size);

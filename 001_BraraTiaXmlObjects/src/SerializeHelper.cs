@@ -25,6 +25,10 @@ namespace BraraTia.XmlObjects
 			{
 				return XmlMappingBehavior.BoolValueLowerCase ? value.ToString().ToLower() : value.ToString();
 			}
+			if ( value is double || value is float )
+			{
+				return ((IFormattable)value).ToString("R",CultureInfo.InvariantCulture);
+			}
 			if ( value is IConvertible )
 			{
 				return Convert.ToString(value,CultureInfo.InvariantCulture);
