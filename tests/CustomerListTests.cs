@@ -156,23 +156,22 @@ namespace Tests
 			string mobiles = Ui.Opened(Press("mnuSM"), f => Ui.Get<TextEdit>(f, "txtMobile").Text);
 			Assert.Equal(new[] { "13911111111", "13922222222" }, mobiles.Split(',').OrderBy(s => s));
 
-			// There is no mail program here: a program named as the link, in the working folder, stands in
-			// for the shell's mailto: handler and records that it was started.
+			// There is no mail program here: an xdg-open first on PATH stands in and records what it is handed.
 			string link = "mailto:" + string.Join(";", Names().Where(n => n == "Mia" || n == "Max").Select(n => n.ToLower() + "@x.cn"));
-			string dir = Directory.GetCurrentDirectory(), mark = Path.Combine(fx.Folder, "mailed");
-			File.WriteAllText(Path.Combine(fx.Folder, link), "#!/bin/sh\ntouch " + mark + "\n");
-			Process.Start("chmod", "+x \"" + Path.Combine(fx.Folder, link) + "\"").WaitForExit();
-			Directory.SetCurrentDirectory(fx.Folder);
+			string path = Environment.GetEnvironmentVariable("PATH"), said = Path.Combine(fx.Folder, "said");
+			File.WriteAllText(Path.Combine(fx.Folder, "xdg-open"), "#!/bin/sh\necho \"$@\" > " + said + "~ && mv " + said + "~ " + said + "\n");
+			Process.Start("chmod", "+x " + Path.Combine(fx.Folder, "xdg-open")).WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", fx.Folder + ":" + path);
 			try
 			{
 				Click("mnuMail");
 			}
 			finally
 			{
-				Directory.SetCurrentDirectory(dir);
+				Environment.SetEnvironmentVariable("PATH", path);
 			}
-			for (int i = 0; i < 50 && !File.Exists(mark); i++) System.Threading.Thread.Sleep(100);
-			Assert.True(File.Exists(mark));
+			for (int i = 0; i < 50 && !File.Exists(said); i++) System.Threading.Thread.Sleep(100);
+			Assert.Equal(link + "\n", File.ReadAllText(said));
 
 			Select("Mia");
 			Click("mnuScheduler");

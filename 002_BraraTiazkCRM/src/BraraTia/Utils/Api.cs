@@ -14,9 +14,15 @@ namespace BraraTia.Utils
 		{
 			try
 			{
-				ProcessStartInfo info = new ProcessStartInfo(lpFile, lpParameters ?? "");
+				ProcessStartInfo info = new ProcessStartInfo(lpFile, lpParameters);
 				info.UseShellExecute = true;
-				info.WorkingDirectory = lpDirectory ?? "";
+				info.WorkingDirectory = lpDirectory;
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+				{
+					// Linux/Mono 下没有系统外壳，交给 xdg-open
+					info = new ProcessStartInfo("xdg-open", "\"" + lpFile + "\"");
+					info.UseShellExecute = false;
+				}
 				Process.Start(info);
 				return 42;
 			}
