@@ -6,22 +6,30 @@ namespace BraraTia.XmlObjects
 	[AttributeUsage(AttributeTargets.Class)]
 	public class KeyAttribute : Attribute
 	{
+		private string mName;
 		public KeyAttribute(string name)
 		{
-			Name = name;
+			mName = name;
 		}
-		public string Name { get; }
+		public string Name
+		{
+			get { return mName; }
+		}
 	}
 	#endregion
 	#region MappingToAttribute 映射的XML名称
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field)]
 	public class MappingToAttribute : Attribute
 	{
+		private string mName;
 		public MappingToAttribute(string name)
 		{
-			Name = name;
+			mName = name;
 		}
-		public string Name { get; }
+		public string Name
+		{
+			get { return mName; }
+		}
 	}
 	#endregion
 	#region MappingAsNodeAttribute 写成子节点而非属性
@@ -40,15 +48,24 @@ namespace BraraTia.XmlObjects
 	[AttributeUsage(AttributeTargets.Class)]
 	public class XmlItemTypeAttribute : Attribute
 	{
+		private Type mXmlItemType;
+		private bool mDirect;
 		public XmlItemTypeAttribute(Type itemType)
 		{
-			XmlItemType = itemType;
+			mXmlItemType = itemType;
 		}
-		public Type XmlItemType { get; }
+		public Type XmlItemType
+		{
+			get { return mXmlItemType; }
+		}
 		/// <summary>
 		/// Direct 元素直接写在父节点下，不写集合节点
 		/// </summary>
-		public bool Direct { get; set; }
+		public bool Direct
+		{
+			get { return mDirect; }
+			set { mDirect = value; }
+		}
 	}
 	#endregion
 }

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.Globalization;
 using System.Reflection;
 using System.Security;
@@ -76,30 +76,54 @@ namespace BraraTia.XmlObjects
 		/// </summary>
 		public PropertyInfo[] GetPersistentProperties()
 		{
-			return Array.FindAll(mType.GetProperties(Flags),p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsPersistent(p));
+			return (PropertyInfo[])Persistent(mType.GetProperties(Flags),typeof(PropertyInfo),false);
 		}
 		public FieldInfo[] GetPersistentFields()
 		{
-			return Array.FindAll(mType.GetFields(Flags),IsPersistent);
+			return (FieldInfo[])Persistent(mType.GetFields(Flags),typeof(FieldInfo),false);
 		}
 		public PropertyInfo[] GetXmlItemProperties()
 		{
-			return Array.FindAll(GetPersistentProperties(),p => IsXmlItem(p.PropertyType));
+			return (PropertyInfo[])Persistent(mType.GetProperties(Flags),typeof(PropertyInfo),true);
 		}
 		public FieldInfo[] GetXmlItemFields()
 		{
-			return Array.FindAll(GetPersistentFields(),f => IsXmlItem(f.FieldType));
+			return (FieldInfo[])Persistent(mType.GetFields(Flags),typeof(FieldInfo),true);
+		}
+		/// <summary>
+		/// 筛选要保存的成员，xmlItemOnly时只留XmlItem类型的
+		/// </summary>
+		private static Array Persistent(MemberInfo[] members,Type memberType,bool xmlItemOnly)
+		{
+			ArrayList list = new ArrayList();
+			for ( int i=0;i<members.Length;i++ )
+			{
+				PropertyInfo p = members[i] as PropertyInfo;
+				bool readWrite = p == null || (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0);
+				if ( readWrite && IsPersistent(members[i]) && (!xmlItemOnly || IsXmlItem(TypeOf(members[i]))) )
+				{
+					list.Add(members[i]);
+				}
+			}
+			return list.ToArray(memberType);
 		}
 		/// <summary>
 		/// 按成员名或映射名查找
 		/// </summary>
 		private MemberInfo Find(string name)
 		{
-			return Members().Find(m => m.Name == name || MappingName(m) == name);
+			foreach ( MemberInfo m in Members() )
+			{
+				if ( m.Name == name || MappingName(m) == name )
+				{
+					return m;
+				}
+			}
+			return null;
 		}
-		private List<MemberInfo> Members()
+		private ArrayList Members()
 		{
-			List<MemberInfo> members = new List<MemberInfo>(GetPersistentProperties());
+			ArrayList members = new ArrayList(GetPersistentProperties());
 			members.AddRange(GetPersistentFields());
 			return members;
 		}
@@ -182,7 +206,7 @@ namespace BraraTia.XmlObjects
 			Type t = TypeOf(m);
 			if ( value is string && t != typeof(string) && t != typeof(object) )
 			{
-				t = Nullable.GetUnderlyingType(t) ?? t;
+				t = Nullable.GetUnderlyingType(t) != null ? Nullable.GetUnderlyingType(t) : t;
 				value = t.IsEnum ? Enum.Parse(t,(string)value) : Convert.ChangeType(value,t,CultureInfo.InvariantCulture);
 			}
 			if ( m is FieldInfo )

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace BraraTia.XmlObjects
 {
@@ -9,7 +8,7 @@ namespace BraraTia.XmlObjects
 	/// </summary>
 	public class PropertyList
 	{
-		private List<string> mKeys = new List<string>();
+		private ArrayList mKeys = new ArrayList();
 		private Hashtable mValues = new Hashtable();
 		private string mNodeName = "PropertyList";
 
@@ -28,7 +27,7 @@ namespace BraraTia.XmlObjects
 		}
 		public string[] GetAllKeys()
 		{
-			return mKeys.ToArray();
+			return (string[])mKeys.ToArray(typeof(string));
 		}
 		public object this[int index]
 		{

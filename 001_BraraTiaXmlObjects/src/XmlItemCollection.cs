@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.Reflection;
 using System.Text;
 using System.Xml;
@@ -11,7 +11,7 @@ namespace BraraTia.XmlObjects
 	/// </summary>
 	public class XmlItemCollection
 	{
-		protected List<XmlItem> InnerList = new List<XmlItem>();
+		protected ArrayList InnerList = new ArrayList();
 		public XmlItemCollection()
 		{}
 		#region 集合操作（Count/GetItem/Add/Clear 由XmlItem反射调用）
@@ -21,12 +21,11 @@ namespace BraraTia.XmlObjects
 		}
 		public XmlItem GetItem(int index)
 		{
-			return InnerList[index];
+			return (XmlItem)InnerList[index];
 		}
 		public int Add(XmlItem item)
 		{
-			InnerList.Add(item);
-			return InnerList.Count - 1;
+			return InnerList.Add(item);
 		}
 		public void Clear()
 		{
@@ -37,7 +36,14 @@ namespace BraraTia.XmlObjects
 		/// </summary>
 		protected XmlItem GetItem(string key)
 		{
-			return InnerList.Find(item => item.KeyValue == key);
+			foreach ( XmlItem item in InnerList )
+			{
+				if ( item.KeyValue == key )
+				{
+					return item;
+				}
+			}
+			return null;
 		}
 		#endregion
 		#region Xml
@@ -62,7 +68,7 @@ namespace BraraTia.XmlObjects
 			ItemType itemType = new ItemType(this);
 			string nodeName = itemType.GetMappingName();
 			StringBuilder stb = new StringBuilder("<" + nodeName);
-			List<MemberInfo> members = new List<MemberInfo>(itemType.GetPersistentProperties());
+			ArrayList members = new ArrayList(itemType.GetPersistentProperties());
 			members.AddRange(itemType.GetPersistentFields());
 			foreach ( MemberInfo m in members )
 			{

@@ -31,7 +31,7 @@ namespace BraraTia.zkCRM.Utils
 
 		#endregion
 
-		public string ImportTable { get; set; }		//导入到表
+		public string ImportTable;		//导入到表
 		private string dataFile = "";
 		private string[] srcColumns;
 		private Hashtable mapFields;
@@ -292,7 +292,7 @@ namespace BraraTia.zkCRM.Utils
 			}
 			ImportFieldMappingForm dlg = new ImportFieldMappingForm();
 			dlg.srcColumns = srcColumns;
-			dlg.destColumns = ImportTable == "Sales_Product_List" ? AppObjects.ProductColumnCaptions : AppObjects.CustomerColumnCaptions;
+			dlg.destColumns = AppObjects.CustomerColumnCaptions;
 			dlg.MapFields = mapFields;
 			dlg.ShowDialog(this);
 			mapFields = dlg.MapFields;

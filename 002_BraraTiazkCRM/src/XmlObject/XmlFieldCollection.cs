@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using BraraTia.XmlObjects;
 
 namespace BraraTia.zkCRM.XmlObject
@@ -31,14 +31,14 @@ namespace BraraTia.zkCRM.XmlObject
 		{
 			get
 			{
-				List<string> names = new List<string>();
-				List<string> values = new List<string>();
+				ArrayList names = new ArrayList();
+				ArrayList values = new ArrayList();
 				foreach (XmlField field in InnerList)
 				{
 					names.Add(field.Name);
 					values.Add(SqlHelper.GetSqlValue(field.Value));
 				}
-				return "(" + string.Join(",", names) + ") Values (" + string.Join(",", values) + ")";
+				return "(" + string.Join(",", (string[])names.ToArray(typeof(string))) + ") Values (" + string.Join(",", (string[])values.ToArray(typeof(string))) + ")";
 			}
 		}
 
@@ -47,12 +47,12 @@ namespace BraraTia.zkCRM.XmlObject
 		{
 			get
 			{
-				List<string> sets = new List<string>();
+				ArrayList sets = new ArrayList();
 				foreach (XmlField field in InnerList)
 				{
 					sets.Add(field.Name + "=" + SqlHelper.GetSqlValue(field.Value));
 				}
-				return string.Join(",", sets);
+				return string.Join(",", (string[])sets.ToArray(typeof(string)));
 			}
 		}
 	}
