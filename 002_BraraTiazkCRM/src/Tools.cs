@@ -510,7 +510,9 @@ namespace BraraTia.zkCRM {
             shortcut.Save();
             string startMenu = Environment.GetFolderPath(Environment.SpecialFolder.StartMenu);
             // Mono has no start menu folder (""): the copy would go to the file system root and fail unless root.
-            if (startMenu != "") File.Copy(fileName1, startMenu + @"\知客CRM创业版.lnk", true);
+            if (startMenu != "") {
+                File.Copy(fileName1, startMenu + @"\知客CRM创业版.lnk", true);
+            }
         } // end CreateShortCut
         /// <summary>
         /// 读取Excel数据工作表到DataTable中

@@ -198,10 +198,7 @@ namespace BraraTia.zkCRM.Customer
             if (chkMemoDay.Checked)
             {
                 if (m_MemoDayId == 0)
-                {
                     memo["CustomerId"] = Id;
-                    memo["Name"] = "纪念日";
-                }
                 memo["MemoDate"] = dtMemoDay.DateTime.Date;
                 memo.Save();
             }
@@ -516,13 +513,40 @@ namespace BraraTia.zkCRM.Customer
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(600, 507);
-            this.Controls.AddRange(new System.Windows.Forms.Control[] {
-            this.labelControl1, this.labelControl2, this.labelControl3, this.labelControl4, this.labelControl5,
-            this.labelControl6, this.labelControl7, this.labelControl8, this.labelControl9, this.labelControl10,
-            this.labelControl11, this.labelControl12, this.labelControl13, this.labelControl14,
-            this.txtName, this.txtMobile, this.txtTel, this.txtFax, this.txtEmail, this.txtWeb, this.txtPostalCode,
-            this.txtAddress, this.txtDescription, this.ddlType, this.ddlOriginType, this.ddlAreaType, this.tbRank,
-            this.chkMemoDay, this.dtMemoDay, this.picPhoto, this.btnBrowse, this.scrCustomFields, this.btnOk, this.btnCancel});
+            this.Controls.Add(this.labelControl1);
+            this.Controls.Add(this.labelControl2);
+            this.Controls.Add(this.labelControl3);
+            this.Controls.Add(this.labelControl4);
+            this.Controls.Add(this.labelControl5);
+            this.Controls.Add(this.labelControl6);
+            this.Controls.Add(this.labelControl7);
+            this.Controls.Add(this.labelControl8);
+            this.Controls.Add(this.labelControl9);
+            this.Controls.Add(this.labelControl10);
+            this.Controls.Add(this.labelControl11);
+            this.Controls.Add(this.labelControl12);
+            this.Controls.Add(this.labelControl13);
+            this.Controls.Add(this.labelControl14);
+            this.Controls.Add(this.txtName);
+            this.Controls.Add(this.txtMobile);
+            this.Controls.Add(this.txtTel);
+            this.Controls.Add(this.txtFax);
+            this.Controls.Add(this.txtEmail);
+            this.Controls.Add(this.txtWeb);
+            this.Controls.Add(this.txtPostalCode);
+            this.Controls.Add(this.txtAddress);
+            this.Controls.Add(this.txtDescription);
+            this.Controls.Add(this.ddlType);
+            this.Controls.Add(this.ddlOriginType);
+            this.Controls.Add(this.ddlAreaType);
+            this.Controls.Add(this.tbRank);
+            this.Controls.Add(this.chkMemoDay);
+            this.Controls.Add(this.dtMemoDay);
+            this.Controls.Add(this.picPhoto);
+            this.Controls.Add(this.btnBrowse);
+            this.Controls.Add(this.scrCustomFields);
+            this.Controls.Add(this.btnOk);
+            this.Controls.Add(this.btnCancel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
