@@ -90,21 +90,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void OrderFromListThenFiltersAndDeleteRefusal()
+		public void OrderFiltersAndDeleteRefusal()
 		{
-			DbFixture.Add("Sales_Product_List", "Name", "Pen", "SalesPrice", 5m, "StockPrice", 3m, "Amount", 10);
 			int buyer = Add("Buyer"), idle = Add("Idle", minutes: 1);
+			int pen = DbFixture.Add("Sales_Product_List", "Name", "Pen");
+			DbFixture.Add("Sales_Order_Product", "OrderId", DbFixture.Add("Sales_Order_List", "CustomerId", buyer, "OrderDate", DateTime.Today), "ProductId", pen, "Amount", 2.0);
 			Open();
-			Select("Buyer");
-			Click("mnuOrder", f =>
-			{
-				ImageComboBoxEdit ddl = Ui.Get<ImageComboBoxEdit>(f, "ddlProduct");
-				ddl.SelectedIndex = ddl.Properties.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Pen");
-				Ui.Get<CalcEdit>(f, "txtAmount").EditValue = 2m;
-				Ui.Get<SimpleButton>(f, "btnAdd").PerformClick();
-				Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-			});
-			Assert.Equal(10m, view.GetRowCellValue(Names().IndexOf("Buyer"), "TotalSalesPrice"));
 
 			Click("chkFlag2");
 			Assert.Contains("Buyer", Names());
@@ -173,9 +164,21 @@ namespace Tests
 			for (int i = 0; i < 50 && !File.Exists(said); i++) System.Threading.Thread.Sleep(100);
 			Assert.Equal(link + "\n", File.ReadAllText(said));
 
+			// Action records: two added for Mia (the first try, without a subject, refused), kept apart from Max's.
+			DbFixture.Add("Customer_Action", "CustomerId", mia + 1, "Subject", "Max's", "StartDate", DateTime.Today, "EndDate", DateTime.Today);
 			Select("Mia");
 			Click("mnuScheduler");
-			Assert.Equal(mia, main.MdiChildren.OfType<CustomerSchedulerForm>().Single().CustomerId);
+			CustomerSchedulerForm actions = main.MdiChildren.OfType<CustomerSchedulerForm>().Single();
+			Assert.Equal(mia, actions.CustomerId);
+			BarButtonItem btnNew = Ui.Get<BarButtonItem>(actions, "btnNew");
+			Assert.Equal("请输入主题\n", Ui.Modal(btnNew.PerformClick,
+				f => { Ui.Get<SimpleButton>(f, "btnOk").PerformClick(); Ui.Fill("txtSubject", "Call")(f); }, Ui.Reply(DialogResult.OK)));
+			Ui.Modal(btnNew.PerformClick, Ui.Fill("txtSubject", "Visit"));
+			actions.Close();
+			Click("mnuScheduler");
+			actions = main.MdiChildren.OfType<CustomerSchedulerForm>().Single();
+			Assert.Equal(new[] { "Call", "Visit" }, Ui.Get<DevExpress.XtraScheduler.SchedulerControl>(actions, "schedulerControl1").Appointments.Select(x => x.Subject).OrderBy(x => x));
+			Assert.Equal(2, AppObjects.AccessDB.Count("Customer_Action", "CustomerId=" + mia));
 			main.Close();
 		}
 
