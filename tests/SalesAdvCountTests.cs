@@ -70,6 +70,16 @@ namespace Tests
 				Assert.Equal("本年,0,0,0,0,1120,400,0,0,0,0,0,0,1520", string.Join(",", xls.Rows[1].ItemArray));
 
 				Assert.Equal("PrintPreviewDialog", Ui.Opened(() => Ui.Get<BarItem>(form, "btnPrint").PerformClick()));
+
+				// Quarters and months by weeks of seven days, each starting where the last ended.
+				Ui.Get<ImageComboBoxEdit>(form, "ddlHistoryType").SelectedIndex = 1;
+				Ui.Get<ImageComboBoxEdit>(form, "ddlTimeUnit1").SelectedIndex = 1;
+				Start(form, out table);
+				Assert.Equal("本季度,0,0,0,0,1000,120,0,0,100,300,0,0,0,1520", table.Split(';')[1]);
+				Assert.Equal("第13周(2024-03-25至2024-03-31比对2024-06-24至2024-06-30)", Caption(form, 13));
+				Ui.Get<ImageComboBoxEdit>(form, "ddlHistoryType").SelectedIndex = 2;
+				Start(form, out table);
+				Assert.Equal("第2周(2024-05-08至2024-05-14比对2024-06-08至2024-06-14)", Caption(form, 2));
 			}
 		}
 
@@ -126,6 +136,14 @@ namespace Tests
 				}
 				date2.DateTime = date1.DateTime;
 				Assert.Equal("请选择大于设定时间范围的单位\n", Start(form, out table));
+
+				// Weeks run Monday to Sunday: from Sunday 06-02 to Monday 06-10 both end days are counted.
+				unit.SelectedIndex = 2;
+				date1.DateTime = new DateTime(2024, 6, 2);
+				date2.DateTime = new DateTime(2024, 6, 10);
+				Start(form, out table);
+				Assert.Equal("数据,100,300,0,400", table.Split(';')[0]);
+				Assert.Equal("第1周(2024-05-27至2024-06-02)", Caption(form, 1));
 			}
 		}
 

@@ -1283,24 +1283,24 @@ namespace BraraTia.zkCRM.Sales
 						EndDate2 = new DateTime(dt.Year, 12, 31);
 					}
 
-					while (BeginDate1 < EndDate1)
+					while (BeginDate1 <= EndDate1)
 					{
-						lastFilters.Add(BeginDate1.ToString("yyyy-MM-dd") + "至" + BeginDate1.AddDays(7).ToString("yyyy-MM-dd"));
-						// Each week slice runs from BeginDate1 through BeginDate1+7 inclusive,
-						// which is eight calendar days. The next slice starts eight days later, so
-						// slices never overlap. From October 1 the slices are Oct 1–8, Oct 9–16
+						lastFilters.Add(BeginDate1.ToString("yyyy-MM-dd") + "至" + BeginDate1.AddDays(6).ToString("yyyy-MM-dd"));
+						// Each week slice runs from BeginDate1 through BeginDate1+6 inclusive,
+						// which is seven calendar days. The next slice starts seven days later, so
+						// slices never overlap. From October 1 the slices are Oct 1–7, Oct 8–14
 						// and so on. int() drops the time of day, so the end date counts in full.
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate1.ToString("yyyy-MM-dd"), BeginDate1.AddDays(7).ToString("yyyy-MM-dd"));
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate1.ToString("yyyy-MM-dd"), BeginDate1.AddDays(6).ToString("yyyy-MM-dd"));
 						filters.Add(dateFilter);
-						BeginDate1 = BeginDate1.AddDays(8);
+						BeginDate1 = BeginDate1.AddDays(7);
 					}
 
-					while (BeginDate2 < EndDate2)
+					while (BeginDate2 <= EndDate2)
 					{
-						dataCaptions.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + BeginDate2.AddDays(7).ToString("yyyy-MM-dd"));
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), BeginDate2.AddDays(7).ToString("yyyy-MM-dd"));
+						dataCaptions.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
 						dataContentes.Add(dateFilter);
-						BeginDate2 = BeginDate2.AddDays(8);
+						BeginDate2 = BeginDate2.AddDays(7);
 					}
 				}
 				addedViews.Add("上季度");
@@ -1319,20 +1319,20 @@ namespace BraraTia.zkCRM.Sales
 
 				if (this.ddlTimeUnit1.EditValue.ToString() == "3") // 周
 				{
-					while (BeginDate2 < EndDate2)
+					while (BeginDate2 <= EndDate2)
 					{
-						lastFilters.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + BeginDate2.AddDays(7).ToString("yyyy-MM-dd"));
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), BeginDate2.AddDays(7).ToString("yyyy-MM-dd"));
+						lastFilters.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
 						filters.Add(dateFilter);
-						BeginDate2 = BeginDate2.AddDays(8);
+						BeginDate2 = BeginDate2.AddDays(7);
 					}
 
-					while (BeginDate3 < EndDate3)
+					while (BeginDate3 <= EndDate3)
 					{
-						dataCaptions.Add(BeginDate3.ToString("yyyy-MM-dd") + "至" + BeginDate3.AddDays(7).ToString("yyyy-MM-dd"));
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate3.ToString("yyyy-MM-dd"), BeginDate3.AddDays(7).ToString("yyyy-MM-dd"));
+						dataCaptions.Add(BeginDate3.ToString("yyyy-MM-dd") + "至" + BeginDate3.AddDays(6).ToString("yyyy-MM-dd"));
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate3.ToString("yyyy-MM-dd"), BeginDate3.AddDays(6).ToString("yyyy-MM-dd"));
 						dataContentes.Add(dateFilter);
-						BeginDate3 = BeginDate3.AddDays(8);
+						BeginDate3 = BeginDate3.AddDays(7);
 					}
 				}
 				else if (this.ddlTimeUnit1.EditValue.ToString() == "4") // 天
@@ -1615,14 +1615,15 @@ namespace BraraTia.zkCRM.Sales
 			}
 			else if (this.ddlTimeUnit2.EditValue.ToString() == "3") // 周
 			{
-				// Starts on the Monday of dt1's week, taking Sunday as 0. It uses the same
-				// eight-day inclusive slices as the same-period analysis and continues until a
-				// slice would start on or after dt2.
-				for (DateTime currentDate = dt1.AddDays(-(Convert.ToInt32(dt1.DayOfWeek) - 1)); currentDate < dt2; currentDate = currentDate.AddDays(8))
+				// Starts on the Monday of dt1's week, taking Sunday as the seventh day as
+				// GetDateFilter does. It uses the same seven-day inclusive slices as the
+				// same-period analysis and continues until a slice would start after dt2.
+				int day = dt1.DayOfWeek == DayOfWeek.Sunday ? 7 : Convert.ToInt32(dt1.DayOfWeek);
+				for (DateTime currentDate = dt1.AddDays(-(day - 1)); currentDate <= dt2; currentDate = currentDate.AddDays(7))
 				{
-					string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, currentDate.ToString("yyyy-MM-dd"), currentDate.AddDays(7).ToString("yyyy-MM-dd"));
+					string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, currentDate.ToString("yyyy-MM-dd"), currentDate.AddDays(6).ToString("yyyy-MM-dd"));
 					dateFilters.Add(dateFilter);
-					viewsList.Add(currentDate.ToString("yyyy-MM-dd") + "至" + currentDate.AddDays(7).ToString("yyyy-MM-dd"));
+					viewsList.Add(currentDate.ToString("yyyy-MM-dd") + "至" + currentDate.AddDays(6).ToString("yyyy-MM-dd"));
 				}
 			}
 			else if (this.ddlTimeUnit2.EditValue.ToString() == "4") // 天
