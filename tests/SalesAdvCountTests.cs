@@ -21,12 +21,17 @@ namespace Tests
 		{
 			SalesAdvCountForm form = new SalesAdvCountForm();
 			form.Show();
+			Nav(form, navItem);
+			Ui.Get<DateEdit>(form, "CurrentDate").DateTime = new DateTime(2024, 6, 5);
+			return form;
+		}
+
+		static void Nav(Form form, string navItem)
+		{
 			NavBarItem item = Ui.Get<NavBarItem>(form, navItem);
 			NavBarItemLink link = Ui.Get<NavBarControl>(form, "navBarControl1").Groups.SelectMany(g => g.ItemLinks).First(l => l.Item == item);
 			Ui.Get<NavBarControl>(form, "navBarControl1").SelectedLink = link;
 			Ui.Call(item, "RaiseLinkClicked", link);
-			Ui.Get<DateEdit>(form, "CurrentDate").DateTime = new DateTime(2024, 6, 5);
-			return form;
 		}
 
 		// Runs the analysis: the messages seen, then the bound table as "caption|cells;row cells;..."
@@ -169,6 +174,11 @@ namespace Tests
 					Start(form, out table);
 					Assert.Equal(c.Rows, table.Substring(0, table.LastIndexOf(';')));
 				}
+				// Back on the nav item the list is customer types again, and so is the filter.
+				Nav(form, "navBarItem1");
+				types.Properties.Items.Cast<DevExpress.XtraEditors.Controls.CheckedListBoxItem>().First(i => i.Description == "普通客户").CheckState = CheckState.Checked;
+				Start(form, out table);
+				Assert.Equal("去年,0,0,0,0,0;本年,1,1,0,0,2", table.Substring(0, table.LastIndexOf(';')));
 			}
 			using (SalesAdvCountForm form = Open("navBarItem2"))
 			{

@@ -839,6 +839,7 @@ namespace BraraTia.zkCRM.Sales
 			{
 				this.BindCustomerType();
 				this.BindCustomerTypeData("Customer_Type|Type");
+				this.CustomerCategory = "Type";
 			}
 			else
 			{
