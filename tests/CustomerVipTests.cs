@@ -78,9 +78,11 @@ namespace Tests
 				{
 					Ui.Get<ListBox>(f, "lstChartTypes").SelectedIndex = 4;
 					Ui.Get<CheckEdit>(f, "chkAsPercent").Checked = true;
+					Ui.Get<CheckEdit>(f, "chkShowTitle").Checked = false;
 					Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
 				});
 				Assert.IsType<PieSeriesView>(chart.Series[0].View);
+				Assert.Empty(chart.Titles);
 				Assert.Equal("普通客户=0,重要客户=1200,合作伙伴=0", SalesData.Points(chart));
 
 				Assert.Equal("PrintPreviewDialog", Ui.Opened(() => Click(form, "btnPrint")));

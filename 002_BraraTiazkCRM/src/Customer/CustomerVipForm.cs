@@ -534,6 +534,8 @@ namespace BraraTia.zkCRM.Customer
         private void DrawChart(DataTable chartData, string titleText)
         {
             Tools.DrawChart(chartControl1, chartData, ChartViewType, ChartPaletteName, titleText, ShowLabel, ShowLegend, AsPercent);
+            if (!ShowTitle)
+                chartControl1.Titles.Clear();
         }
 
         private void btnChartOption_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
