@@ -418,11 +418,26 @@ namespace BraraTia.zkCRM.Sales
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.btnCancel;
 			this.ClientSize = new System.Drawing.Size(520, 369);
-			this.Controls.AddRange(new System.Windows.Forms.Control[] {
-			this.labelControl1, this.labelControl2, this.labelControl3, this.labelControl4, this.labelControl5,
-			this.labelControl6, this.labelControl7, this.lblTotal, this.txtCustomer, this.txtTitle, this.dtOrderDate,
-			this.ddlProduct, this.txtAmount, this.txtPrice, this.txtDescription, this.btnAdd, this.btnDelete,
-			this.gridControl1, this.btnOk, this.btnCancel});
+			this.Controls.Add(this.labelControl1);
+			this.Controls.Add(this.labelControl2);
+			this.Controls.Add(this.labelControl3);
+			this.Controls.Add(this.labelControl4);
+			this.Controls.Add(this.labelControl5);
+			this.Controls.Add(this.labelControl6);
+			this.Controls.Add(this.labelControl7);
+			this.Controls.Add(this.lblTotal);
+			this.Controls.Add(this.txtCustomer);
+			this.Controls.Add(this.txtTitle);
+			this.Controls.Add(this.dtOrderDate);
+			this.Controls.Add(this.ddlProduct);
+			this.Controls.Add(this.txtAmount);
+			this.Controls.Add(this.txtPrice);
+			this.Controls.Add(this.txtDescription);
+			this.Controls.Add(this.btnAdd);
+			this.Controls.Add(this.btnDelete);
+			this.Controls.Add(this.gridControl1);
+			this.Controls.Add(this.btnOk);
+			this.Controls.Add(this.btnCancel);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;

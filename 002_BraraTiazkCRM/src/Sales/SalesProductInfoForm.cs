@@ -266,11 +266,24 @@ namespace BraraTia.zkCRM.Sales
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.btnCancel;
 			this.ClientSize = new System.Drawing.Size(434, 405);
-			this.Controls.AddRange(new System.Windows.Forms.Control[] {
-			this.labelControl1, this.labelControl2, this.labelControl3, this.labelControl4, this.labelControl5,
-			this.labelControl6, this.labelControl7, this.labelControl8, this.txtName, this.ddlType, this.txtUnit,
-			this.txtSalesPrice, this.txtStockPrice, this.txtAmount, this.txtDescription, this.scrCustomFields,
-			this.btnOk, this.btnCancel});
+			this.Controls.Add(this.labelControl1);
+			this.Controls.Add(this.labelControl2);
+			this.Controls.Add(this.labelControl3);
+			this.Controls.Add(this.labelControl4);
+			this.Controls.Add(this.labelControl5);
+			this.Controls.Add(this.labelControl6);
+			this.Controls.Add(this.labelControl7);
+			this.Controls.Add(this.labelControl8);
+			this.Controls.Add(this.txtName);
+			this.Controls.Add(this.ddlType);
+			this.Controls.Add(this.txtUnit);
+			this.Controls.Add(this.txtSalesPrice);
+			this.Controls.Add(this.txtStockPrice);
+			this.Controls.Add(this.txtAmount);
+			this.Controls.Add(this.txtDescription);
+			this.Controls.Add(this.scrCustomFields);
+			this.Controls.Add(this.btnOk);
+			this.Controls.Add(this.btnCancel);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
