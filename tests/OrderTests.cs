@@ -18,14 +18,13 @@ namespace Tests
 			return AppObjects.AccessDB.GetRowValues(sql);
 		}
 
+		// The products are made in the order form through 新增产品 (the first refused for want of a name), each then chosen
+		// with its sales price; the stock alerts are not on the product form and are added for them.
 		[Fact]
 		public void SavingAnOrderMovesStockAlertsAndUpdatesTheCustomer()
 		{
 			int customer = DbFixture.Add("Customer_List", "Name", "Alice");
-			int widget = DbFixture.Add("Sales_Product_List", "Name", "Widget", "SalesPrice", 20m, "StockPrice", 12m, "Amount", 10.0);
-			int gadget = DbFixture.Add("Sales_Product_List", "Name", "Gadget", "SalesPrice", 50m, "StockPrice", 30m, "Amount", 10.0);
-			DbFixture.Add("Sales_Product_Stock_Alert", "ProductId", widget, "Amount", 5.0);
-			DbFixture.Add("Sales_Product_Stock_Alert", "ProductId", gadget, "Amount", 6.0);
+			ArrayList ids = new ArrayList();
 			CustomerListForm list = new CustomerListForm();
 			list.Show();
 			GridView view = Ui.Get<GridView>(list, "gridView1");
@@ -35,19 +34,25 @@ namespace Tests
 			{
 				Ui.Get<DateEdit>(f, "dtOrderDate").DateTime = new DateTime(2024, 3, 5);
 				ImageComboBoxEdit product = Ui.Get<ImageComboBoxEdit>(f, "ddlProduct");
-				foreach (object[] line in new[] { new object[] { "Widget", 5, "blue" }, new object[] { "Gadget", 3, "" } })
+				foreach (object[] line in new[] { new object[] { 5, "blue", 5.0 }, new object[] { 3, "", 6.0 } })
 				{
-					for (int i = 0; i < product.Properties.Items.Count; i++)
-						if (product.Properties.Items[i].Description == (string)line[0]) product.SelectedIndex = i;
-					Ui.Get<CalcEdit>(f, "txtAmount").EditValue = line[1];
-					Ui.Get<TextEdit>(f, "txtDescription").Text = (string)line[2];
+					Ui.Get<SimpleButton>(f, "btnNewProduct").PerformClick();
+					ids.Add(product.EditValue);
+					DbFixture.Add("Sales_Product_Stock_Alert", "ProductId", product.EditValue, "Amount", line[2]);
+					Ui.Get<CalcEdit>(f, "txtAmount").EditValue = line[0];
+					Ui.Get<TextEdit>(f, "txtDescription").Text = (string)line[1];
 					Ui.Get<SimpleButton>(f, "btnAdd").PerformClick();
 				}
 				Ui.Get<SimpleButton>(f, "btnOk").PerformClick();
-			});
+			}, p =>
+			{
+				Ui.Fill("txtName", "")(p);
+				Ui.Fill("txtName", "Widget", "txtSalesPrice", "20", "txtStockPrice", "12", "txtAmount", "10")(p);
+			}, Ui.Reply(DialogResult.OK), Ui.Fill("txtName", "Gadget", "txtSalesPrice", "50", "txtStockPrice", "30", "txtAmount", "10"));
+			int widget = (int)ids[0], gadget = (int)ids[1];
 			DataRow shown = ((DataTable)Ui.Get<GridControl>(list, "gridControl1").DataSource).Select("Id=" + customer)[0];
 			list.Close();
-			Assert.Equal("", seen);
+			Assert.Equal("请输入产品名称\n", seen);
 			// stock out: Amount down, SalesAmount up
 			Assert.Equal(new ArrayList { 5.0, 5.0 }, Row("Select Amount, SalesAmount From Sales_Product_List Where Id=" + widget));
 			Assert.Equal(new ArrayList { 7.0, 3.0 }, Row("Select Amount, SalesAmount From Sales_Product_List Where Id=" + gadget));

@@ -23,6 +23,7 @@ namespace BraraTia.zkCRM.Sales
 		private DevExpress.XtraEditors.TextEdit txtTitle;
 		private DevExpress.XtraEditors.DateEdit dtOrderDate;
 		private DevExpress.XtraEditors.ImageComboBoxEdit ddlProduct;
+		private DevExpress.XtraEditors.SimpleButton btnNewProduct;
 		private DevExpress.XtraEditors.CalcEdit txtAmount;
 		private DevExpress.XtraEditors.CalcEdit txtPrice;
 		private DevExpress.XtraEditors.TextEdit txtDescription;
@@ -57,11 +58,7 @@ namespace BraraTia.zkCRM.Sales
 			txtCustomer.Text = new SqlRecord("Customer_List", CustomerId)["Name"].ToString();
 			txtTitle.Text = Tools.GetFlowNumber("Order");
 			dtOrderDate.DateTime = DateTime.Today;
-			m_Products = AppObjects.AccessDB.GetDataTable("Sales_Product_List", "Select Id,Name,SalesPrice,StockPrice From Sales_Product_List Order By Name");
-			foreach (DataRow row in m_Products.Rows)
-			{
-				ddlProduct.Properties.Items.Add(new ImageComboBoxItem(row["Name"].ToString(), row["Id"], -1));
-			}
+			BindProducts();
 			m_Lines = new DataTable("Sales_Order_Product");
 			m_Lines.Columns.Add("ProductId", typeof(int));
 			m_Lines.Columns.Add("ProductName", typeof(string));
@@ -73,6 +70,33 @@ namespace BraraTia.zkCRM.Sales
 			gridControl1.DataSource = m_Lines;
 			ddlProduct.SelectedIndex = 0;
 			ShowTotal();
+		}
+		#endregion
+
+		#region BindProducts
+		private void BindProducts()
+		{
+			m_Products = AppObjects.AccessDB.GetDataTable("Sales_Product_List", "Select Id,Name,SalesPrice,StockPrice From Sales_Product_List Order By Name");
+			ddlProduct.Properties.Items.Clear();
+			foreach (DataRow row in m_Products.Rows)
+			{
+				ddlProduct.Properties.Items.Add(new ImageComboBoxItem(row["Name"].ToString(), row["Id"], -1));
+			}
+		}
+		#endregion
+
+		#region btnNewProduct_Click
+		// 新增的产品加入产品列表并被选中
+		private void btnNewProduct_Click(object sender, EventArgs e)
+		{
+			SalesProductInfoForm fInfo = new SalesProductInfoForm();
+			fInfo.Id = 0;
+			if (fInfo.ShowDialog() == DialogResult.OK)
+			{
+				BindProducts();
+				ddlProduct.EditValue = AppObjects.AccessDB.GetMaxValue("Sales_Product_List", "Id");
+			}
+			fInfo.Dispose();
 		}
 		#endregion
 
@@ -188,6 +212,7 @@ namespace BraraTia.zkCRM.Sales
 			this.txtTitle = new DevExpress.XtraEditors.TextEdit();
 			this.dtOrderDate = new DevExpress.XtraEditors.DateEdit();
 			this.ddlProduct = new DevExpress.XtraEditors.ImageComboBoxEdit();
+			this.btnNewProduct = new DevExpress.XtraEditors.SimpleButton();
 			this.txtAmount = new DevExpress.XtraEditors.CalcEdit();
 			this.txtPrice = new DevExpress.XtraEditors.CalcEdit();
 			this.txtDescription = new DevExpress.XtraEditors.TextEdit();
@@ -287,9 +312,18 @@ namespace BraraTia.zkCRM.Sales
 			// 
 			this.ddlProduct.Location = new System.Drawing.Point(78, 72);
 			this.ddlProduct.Name = "ddlProduct";
-			this.ddlProduct.Size = new System.Drawing.Size(190, 20);
+			this.ddlProduct.Size = new System.Drawing.Size(110, 20);
 			this.ddlProduct.TabIndex = 2;
 			this.ddlProduct.SelectedIndexChanged += new System.EventHandler(this.ddlProduct_SelectedIndexChanged);
+			// 
+			// btnNewProduct
+			// 
+			this.btnNewProduct.Location = new System.Drawing.Point(193, 70);
+			this.btnNewProduct.Name = "btnNewProduct";
+			this.btnNewProduct.Size = new System.Drawing.Size(75, 23);
+			this.btnNewProduct.TabIndex = 11;
+			this.btnNewProduct.Text = "新增产品(&N)";
+			this.btnNewProduct.Click += new System.EventHandler(this.btnNewProduct_Click);
 			// 
 			// txtAmount
 			// 
@@ -430,6 +464,7 @@ namespace BraraTia.zkCRM.Sales
 			this.Controls.Add(this.txtTitle);
 			this.Controls.Add(this.dtOrderDate);
 			this.Controls.Add(this.ddlProduct);
+			this.Controls.Add(this.btnNewProduct);
 			this.Controls.Add(this.txtAmount);
 			this.Controls.Add(this.txtPrice);
 			this.Controls.Add(this.txtDescription);
