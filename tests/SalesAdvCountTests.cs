@@ -76,7 +76,7 @@ namespace Tests
 
 				Assert.Equal("PrintPreviewDialog", Ui.Opened(() => Ui.Get<BarItem>(form, "btnPrint").PerformClick()));
 
-				// Quarters and months by weeks of seven days, each starting where the last ended.
+				// Quarters and months by weeks of seven days, each starting where the last ended, the last cut at the period's end.
 				Ui.Get<ImageComboBoxEdit>(form, "ddlHistoryType").SelectedIndex = 1;
 				Ui.Get<ImageComboBoxEdit>(form, "ddlTimeUnit1").SelectedIndex = 1;
 				Start(form, out table);
@@ -85,6 +85,8 @@ namespace Tests
 				Ui.Get<ImageComboBoxEdit>(form, "ddlHistoryType").SelectedIndex = 2;
 				Start(form, out table);
 				Assert.Equal("第2周(2024-05-08至2024-05-14比对2024-06-08至2024-06-14)", Caption(form, 2));
+				Assert.Equal("第5周(2024-05-29至2024-05-31比对2024-06-29至2024-06-30)", Caption(form, 5));
+				Assert.Equal("上月,1120,0,0,0,0,1120", table.Split(';')[0]);
 			}
 		}
 

@@ -1286,20 +1286,23 @@ namespace BraraTia.zkCRM.Sales
 
 					while (BeginDate1 <= EndDate1)
 					{
-						lastFilters.Add(BeginDate1.ToString("yyyy-MM-dd") + "至" + BeginDate1.AddDays(6).ToString("yyyy-MM-dd"));
+						DateTime WeekEnd = BeginDate1.AddDays(6) < EndDate1 ? BeginDate1.AddDays(6) : EndDate1;
+						lastFilters.Add(BeginDate1.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
 						// Each week slice runs from BeginDate1 through BeginDate1+6 inclusive,
-						// which is seven calendar days. The next slice starts seven days later, so
-						// slices never overlap. From October 1 the slices are Oct 1–7, Oct 8–14
-						// and so on. int() drops the time of day, so the end date counts in full.
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate1.ToString("yyyy-MM-dd"), BeginDate1.AddDays(6).ToString("yyyy-MM-dd"));
+						// which is seven calendar days, the last one cut at the quarter's end. The
+						// next slice starts seven days later, so slices never overlap. From October 1
+						// the slices are Oct 1–7, Oct 8–14 and so on through Dec 31. int() drops the
+						// time of day, so the end date counts in full.
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate1.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
 						filters.Add(dateFilter);
 						BeginDate1 = BeginDate1.AddDays(7);
 					}
 
 					while (BeginDate2 <= EndDate2)
 					{
-						dataCaptions.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
+						DateTime WeekEnd = BeginDate2.AddDays(6) < EndDate2 ? BeginDate2.AddDays(6) : EndDate2;
+						dataCaptions.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
 						dataContentes.Add(dateFilter);
 						BeginDate2 = BeginDate2.AddDays(7);
 					}
@@ -1322,16 +1325,18 @@ namespace BraraTia.zkCRM.Sales
 				{
 					while (BeginDate2 <= EndDate2)
 					{
-						lastFilters.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), BeginDate2.AddDays(6).ToString("yyyy-MM-dd"));
+						DateTime WeekEnd = BeginDate2.AddDays(6) < EndDate2 ? BeginDate2.AddDays(6) : EndDate2;
+						lastFilters.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
 						filters.Add(dateFilter);
 						BeginDate2 = BeginDate2.AddDays(7);
 					}
 
 					while (BeginDate3 <= EndDate3)
 					{
-						dataCaptions.Add(BeginDate3.ToString("yyyy-MM-dd") + "至" + BeginDate3.AddDays(6).ToString("yyyy-MM-dd"));
-						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate3.ToString("yyyy-MM-dd"), BeginDate3.AddDays(6).ToString("yyyy-MM-dd"));
+						DateTime WeekEnd = BeginDate3.AddDays(6) < EndDate3 ? BeginDate3.AddDays(6) : EndDate3;
+						dataCaptions.Add(BeginDate3.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
+						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate3.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
 						dataContentes.Add(dateFilter);
 						BeginDate3 = BeginDate3.AddDays(7);
 					}
