@@ -9,7 +9,7 @@ namespace Tests
 	[MappingTo("Sub")]
 	public class TSub : XmlItem { public int N; }
 	[Key("Name")]
-	public class TRow : XmlItem { public string Name = ""; public decimal Price; }
+	public class TRow : XmlItem { public TSub Sub = new TSub(); public string Name = ""; public decimal Price; }
 	[XmlItemType(typeof(TRow))]
 	public class TRows : XmlItemCollection
 	{
@@ -34,10 +34,11 @@ namespace Tests
 
 		public static TDoc Make()
 		{
-			TDoc d = new TDoc { Plain = "a\"<&", Flag = true, Day = DayOfWeek.Friday, Pi = Math.PI, Note = "n", Temp = "t", Size = 7 };
+			TDoc d = new TDoc { Plain = "a\"<&", Flag = true, Day = DayOfWeek.Friday, Pi = Math.PI, Note = "n<&", Temp = "t", Size = 7 };
 			d.Sub.N = 3;
 			d.Rows = new TRows();
 			d.Rows.Add(new TRow { Name = "k1", Price = 1.5m });
+			d.Rows[0].Sub.N = 4;
 			d.Rows.Add(new TRow { Name = "k2", Price = 2m });
 			return d;
 		}
@@ -47,12 +48,13 @@ namespace Tests
 			Assert.True(Flag);
 			Assert.Equal(DayOfWeek.Friday, Day);
 			Assert.Equal(Math.PI, Pi);
-			Assert.Equal("n", Note);
+			Assert.Equal("n<&", Note);
 			Assert.Equal("", Temp);
 			Assert.Equal(7, Size);
 			Assert.Equal(3, Sub.N);
 			Assert.Equal(2, Rows.Count);
 			Assert.Equal("k1", Rows[0].Name);
+			Assert.Equal(4, Rows[0].Sub.N);
 			Assert.Equal(2m, Rows["k2"].Price);
 			Assert.Null(Rows["none"]);
 		}
@@ -65,10 +67,15 @@ namespace Tests
 		{
 			string xml = TDoc.Make().ToXmlString();
 			Assert.Contains(" b=\"true\"", xml);
-			Assert.Contains("<Note>n</Note>", xml);
+			Assert.Contains("<Note>n&lt;&amp;</Note>", xml);
 			Assert.DoesNotContain("Temp", xml);
 			TDoc d = new TDoc();
 			Assert.True(d.FromXmlString(xml));
+			d.Check();
+			// A clone parses into itself, not into the item it was cloned from.
+			TDoc c = (TDoc)d.Clone();
+			Assert.True(c.FromXmlString("<Doc Plain=\"x\" />"));
+			Assert.Equal("x", c.Plain);
 			d.Check();
 		}
 
@@ -116,8 +123,10 @@ namespace Tests
 		public void HelperOnFileAndLoad()
 		{
 			string file = Path.GetTempFileName();
-			File.WriteAllText(file, "<root><a><Doc Plain=\"old\" /></a><x>1</x></root>");
-			XmlDocument doc = XmlHelper.ReplaceNode(file, "Doc", TDoc.Make().ToXmlString());
+			File.WriteAllText(file, "<root><a><Doc Plain=\"old\" /></a><Doc Plain=\"two\" /><x>1</x></root>");
+			// The first Doc in document order is replaced, by the root element of a string with a declaration.
+			XmlDocument doc = XmlHelper.ReplaceNode(file, "Doc", "<?xml version=\"1.0\"?>" + TDoc.Make().ToXmlString());
+			Assert.Equal("two", doc.DocumentElement.ChildNodes[1].Attributes["Plain"].Value);
 			doc.Save(file);
 			Assert.Equal("1", XmlHelper.GetInnerValue(File.ReadAllText(file), "x"));
 			Assert.Equal("a\"<&", XmlHelper.GetNode(doc, "Doc").Attributes["Plain"].Value);

@@ -180,7 +180,7 @@ namespace BraraTia.XmlObjects
 			return ValueEx(GetValue(p),IsMappingAsNode(p));
 		}
 		/// <summary>
-		/// 写入XML的值：对象原样返回，其它转为字符串，属性值需转义（子节点内容原样，可含XML）
+		/// 写入XML的值：对象原样返回，其它转为字符串，属性值需转义（子节点内容写入节点时转义）
 		/// </summary>
 		private static object ValueEx(object value,bool asNode)
 		{

@@ -48,7 +48,7 @@ namespace BraraTia.XmlObjects
 				}
 
 				// 将子结点压入堆栈
-				for (int i= 0 ;i <targetNode.ChildNodes.Count ;i++)
+				for (int i= targetNode.ChildNodes.Count-1 ; i>=0 ; i--)
 				{
 					nodeStack.Push( targetNode.ChildNodes[i] );
 				}
@@ -171,7 +171,7 @@ namespace BraraTia.XmlObjects
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 			doc.LoadXml(sXml);
-			return doc.FirstChild;
+			return doc.DocumentElement;
 		}
 
 		#endregion

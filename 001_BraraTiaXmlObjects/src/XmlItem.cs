@@ -184,7 +184,7 @@ namespace BraraTia.XmlObjects
 						else
 						{
 							#region String类型
-							string content = childNode.InnerXml.Trim();
+							string content = childNode.InnerText.Trim();
 							if ( content.StartsWith("Object:") )
 							{
 								fieldValue = SerializeHelper.DecodeToObject(content);
@@ -339,7 +339,7 @@ namespace BraraTia.XmlObjects
 				htMapNode.Keys.CopyTo(keysMapNode,0);
 				for ( int i=0;i<htMapNode.Count;i++ )
 				{
-					stb.AppendFormat("<{0}>{1}</{0}>",keysMapNode[i],htMapNode[keysMapNode[i]].ToString() );
+					stb.AppendFormat("<{0}>{1}</{0}>",keysMapNode[i],System.Security.SecurityElement.Escape(htMapNode[keysMapNode[i]].ToString()) );
 				}
 			}
 
@@ -353,7 +353,7 @@ namespace BraraTia.XmlObjects
 			object oValue;
 			StringBuilder stb = new StringBuilder();
 			Hashtable htMapNode = new Hashtable();
-			bool isP = false;
+			StringBuilder stbItems = new StringBuilder();
 			stb.Append("<"+nodeName);
 			for ( int i=0;i<propertys.Length ; i++ )
 			{
@@ -390,13 +390,8 @@ namespace BraraTia.XmlObjects
 					if ( field.FieldType.BaseType == typeof(XmlItem) )
 					{
 						string itemAtts = GetItemAttributes(field.Name,itemType.GetValueEx(fields[i]));
-						if ( !isP )
-						{
-							isP = true;
-							stb.Append(">");
-						}
-						stb.Append(itemAtts);
-						stb.Append("</"+field.Name+">");
+						stbItems.Append(itemAtts);
+						stbItems.Append("</"+field.Name+">");
 					}
 					else
 					{
@@ -420,17 +415,15 @@ namespace BraraTia.XmlObjects
 					throw ex;
 				}
 			}
-			if ( !isP )
-			{
-				stb.Append(">");	
-			}
+			stb.Append(">");
+			stb.Append(stbItems.ToString());
 			if ( htMapNode.Count > 0 )
 			{
 				string[] keysMapNode = new string[htMapNode.Count];
 				htMapNode.Keys.CopyTo(keysMapNode,0);
 				for ( int i=0;i<htMapNode.Count;i++ )
 				{
-					stb.AppendFormat("<{0}>{1}</{0}>",keysMapNode[i],htMapNode[keysMapNode[i]].ToString() );
+					stb.AppendFormat("<{0}>{1}</{0}>",keysMapNode[i],System.Security.SecurityElement.Escape(htMapNode[keysMapNode[i]].ToString()) );
 				}
 			}
 
@@ -527,7 +520,9 @@ namespace BraraTia.XmlObjects
 		/// <returns>返回克隆的对象副本</returns>
 		public object Clone()
 		{
-			return this.MemberwiseClone();
+			XmlItem item = (XmlItem)this.MemberwiseClone();
+			item.InnerItemType = new ItemType(item);
+			return item;
 		}
 
 		#endregion
