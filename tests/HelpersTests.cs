@@ -161,11 +161,12 @@ namespace Tests
 			Assert.Equal("Delete T|Delete From T Where Id=1", SqlHelper.GetDeleteSqlString("T", "") + "|" + SqlHelper.GetDeleteSqlString("T", "Id=1"));
 			Assert.Equal("Select Id From T|Select Id From T Where A=1 Order By Id Desc", SqlHelper.GetSelectString("T", "Id", "") + "|" + SqlHelper.GetSelectString("T", "Id", "A=1", "Id Desc"));
 			DateTime d = new DateTime(2024, 5, 6, 7, 8, 9);
+			Assert.Equal("Update T Set A = '" + d + "'", SqlHelper.GetUpdateSqlString("T", "A", d, ""));
 			Assert.Equal("''|''|'Sql:'|0|'" + d + "'", string.Join("|", SqlHelper.GetSqlValue(null), SqlHelper.GetSqlValue(""), SqlHelper.GetSqlValue("Sql:"), SqlHelper.GetSqlValue(false), SqlHelper.GetSqlValue(d)));
 			Assert.Equal("1,2", SqlHelper.GetIdString("Select Id From Customer_Type Where Id<3 Order By Id"));
 			Assert.Equal("0", SqlHelper.GetIdString("Select Id From Customer_Type Where Id<0"));
 
-			Assert.Equal(new[] { 3, 2, 7 }, new[] { Tools.Round(2.5), Tools.Round(2.49), Tools.Round(7) });
+			Assert.Equal(new[] { 3, 2, 7, -3, 0 }, new[] { Tools.Round(2.5), Tools.Round(2.49), Tools.Round(7), Tools.Round(-2.7), Tools.Round(1.5E-05) });
 			Assert.Equal("900150983CD24FB0D6963F7D28E17F72", Tools.GetMD5("abc"));
 			// Length in GB2312 bytes: a Chinese character counts two.
 			Assert.Equal(new[] { true, false, true }, new[] { new XmlField("N", "中文ab") { MaxLength = 6 }.IsValidValueLength,

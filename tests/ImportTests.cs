@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using BraraTia.zkCRM;
 using BraraTia.zkCRM.Customer;
+using BraraTia.zkCRM.Utils;
 using DevExpress.XtraEditors;
 using Lassalle.Flow;
 using Xunit;
@@ -51,7 +52,7 @@ namespace Tests
 		public void CustomerListImportsCsvXlsAndMdb()
 		{
 			string csv = Path.Combine(db.Folder, "kh.csv"), xls = Path.Combine(db.Folder, "kh.xls"), mdb = Path.Combine(db.Folder, "kh.mdb");
-			File.WriteAllText(csv, "客户名称,手机,类型,区域\n北京科技,138001,重要客户,本地\n重庆火锅,138002,没有的类型,外地\n");
+			File.WriteAllText(csv, "客户名称,手机,类型,区域\n北京科技,138001,重要客户,本地\n\"重庆火锅\",\"138002,138003\",没有的类型,外地\n");
 			DbFixture.Xls(xls, new[] { "名称", "电话", "来源" }, new[] { "上海贸易", "021-1234", "网络" });
 			File.WriteAllBytes(mdb, new byte[0]);
 			using (MSAccessEntry m = new MSAccessEntry("Provider=Microsoft.Jet.Oledb.4.0;Data Source=" + mdb))
@@ -74,7 +75,7 @@ namespace Tests
 			string day = "C" + DateTime.Now.ToString("yyyyMMdd") + "-";
 			string[] rows = {
 				day + "1|北京科技|B|138001|||2|0|1|",
-				day + "2|重庆火锅|C|138002|||0|0|2|",
+				day + "2|重庆火锅|C|138002,138003|||0|0|2|",
 				day + "3|上海贸易|S||021-1234||0|1|0|",
 				day + "4|广州物流|G|||a@b.cn|0|0|0|" };
 			Assert.Equal(rows.Length, t.Rows.Count);
@@ -87,6 +88,12 @@ namespace Tests
 			// The search text takes type names only when they were found.
 			Assert.Contains("重要客户", (string)t.Rows[0]["FullText"]);
 			Assert.DoesNotContain("没有的类型", (string)t.Rows[1]["FullText"]);
+
+			// The mapping dialog closes with OK when OK is pressed.
+			ImportFieldMappingForm dlg = new ImportFieldMappingForm { srcColumns = new[] { "名称" }, destColumns = AppObjects.CustomerColumnCaptions };
+			DialogResult result = DialogResult.None;
+			Ui.Modal(() => result = dlg.ShowDialog(), f => Click(f, "btnOk"));
+			Assert.Equal(DialogResult.OK, result);
 		}
 
 		// Products: caption → column, type name → id, no Title or Alpha; Stop takes effect after the row in hand.

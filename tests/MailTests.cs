@@ -135,7 +135,7 @@ namespace Tests
 				Assert.Equal(ssl, seen.Contains("STARTTLS\n(TLS)\nEHLO"));
 				Assert.Contains("AUTH LOGIN\nuser\nsecret\nMAIL FROM:<me@test.local>\nRCPT TO:<you@test.local>\nDATA\n", seen);
 				Assert.Contains("Subject: Hi\n", seen);
-				Assert.Contains("Disposition-Notification-To: 1\n", seen);
+				Assert.Contains("Disposition-Notification-To: me@test.local\n", seen);
 				Assert.Contains("\nHello body\n", seen);
 				Assert.EndsWith("QUIT\n", seen);
 			}

@@ -62,11 +62,13 @@ namespace BraraTia.zkCRM
         {
             if (!string.IsNullOrEmpty(filter))
                 filter = "Where " + filter;
-            OleDbCommand cmd = new OleDbCommand(string.Format("Update {0} Set {1}=@BinaryValue {2}", tableName, fieldName, filter), cn);
-            OleDbParameter param = new OleDbParameter("@BinaryValue", OleDbType.Binary);
-            param.Value = value;
-            cmd.Parameters.Add(param);
-            return cmd.ExecuteNonQuery();
+            using (OleDbCommand cmd = new OleDbCommand(string.Format("Update {0} Set {1}=@BinaryValue {2}", tableName, fieldName, filter), cn))
+            {
+                OleDbParameter param = new OleDbParameter("@BinaryValue", OleDbType.Binary);
+                param.Value = value;
+                cmd.Parameters.Add(param);
+                return cmd.ExecuteNonQuery();
+            }
         }
 
         /// <summary>
@@ -338,7 +340,8 @@ namespace BraraTia.zkCRM
         {
             object engine, RealDestConn;
             engine = System.Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
-            String TempMDBFileName = System.Environment.GetLogicalDrives()[0] + "tempdb.mdb";
+            String TempMDBFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tempdb.mdb");
+            System.IO.File.Delete(TempMDBFileName);
             RealDestConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + TempMDBFileName + ";Jet OLEDB:Engine Type=5";
             object[] oParams;
             //压缩

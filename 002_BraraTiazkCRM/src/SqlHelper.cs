@@ -48,6 +48,8 @@ namespace BraraTia.zkCRM
 				else
 					val = SqlStr(val);
 			}
+			else
+				val = GetSqlValue(Value);
 
 			sql = "Update {0} Set {1} = {2}";
 			sql = string.Format(sql, TableName, Field, val);

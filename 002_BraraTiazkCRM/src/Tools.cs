@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Collections;
 using System.Web;
@@ -44,7 +45,7 @@ namespace BraraTia.zkCRM {
                     }
                     message.Charset = Encoding.UTF8;
                     if (mail.Notification) {
-                        message.Headers.Add("Disposition-Notification-To", "1");
+                        message.Headers.Add("Disposition-Notification-To", mail.From);
                     }
                     message.Headers.Add("zkMail-Original-To", mail.To);
                     string[] se = mail.CC.Split(';');
@@ -75,7 +76,7 @@ namespace BraraTia.zkCRM {
                     message.HtmlBody = mail.Body;
 
                     if (mail.Notification) {
-                        message.AddCustomHeader("Disposition-Notification-To", "1");
+                        message.AddCustomHeader("Disposition-Notification-To", mail.From);
                     }
 
                     string[] se = mail.CC.Split(';');
@@ -191,10 +192,11 @@ namespace BraraTia.zkCRM {
                     }
                     while (sr.Peek() != -1) {
                         string aRow = sr.ReadLine();
-                        string[] aRowArray = aRow.Split(',');
+                        // 引号内的逗号不拆分；字段外的引号去掉，"" 为一个引号
+                        string[] aRowArray = Regex.Split(aRow, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                         DataRow dr = dataTable.NewRow();
                         for (int i = 0; i < aRowArray.Length; i++) {
-                            dr[i] = aRowArray[i];
+                            dr[i] = Regex.Replace(aRowArray[i], "^\"(.*)\"$", "$1").Replace("\"\"", "\"");
                         }
                         dataTable.Rows.Add(dr);
                     }
@@ -440,7 +442,7 @@ namespace BraraTia.zkCRM {
                     try {
                         dbValue = Convert.ToDouble(chartData.Rows[r][c]);
                     } catch {
-                        break;
+                        continue;
                     }
                     double[] values = new double[] { dbValue };
                     SeriesPoint serPoint = new SeriesPoint(chartData.Columns[c].ColumnName, values);
@@ -450,6 +452,9 @@ namespace BraraTia.zkCRM {
                     chart.Series.Add(series);
                 }
             } // end for per data row
+            while (chart.Series.Count > chartData.Rows.Count) {
+                chart.Series.RemoveAt(chartData.Rows.Count);
+            }
             if (viewType == ViewType.Pie3D || viewType == ViewType.Doughnut3D || 
                 viewType == ViewType.StackedBar3D || viewType == ViewType.StepLine3D || viewType == ViewType.Area3D) {
                 Diagram3D diagram = (Diagram3D)chart.Diagram;
@@ -639,6 +644,7 @@ namespace BraraTia.zkCRM {
             }
             MemoryStream streamPic = new System.IO.MemoryStream(imageBytes, true);
             streamPic.Write(imageBytes, 0, imageBytes.Length);
+            streamPic.Position = 0;
             pictureEdit.Image = new Bitmap(streamPic);
         }
         public static string GetPublicKey() {
@@ -942,12 +948,12 @@ namespace BraraTia.zkCRM {
         }
         // 四舍五入到整数
         public static int Round(double x) {
-            string xString = x.ToString();
+            string xString = x.ToString("0.###############", System.Globalization.CultureInfo.InvariantCulture);
             string[] values = xString.Split('.');
             if (values.Length > 1) {
                 int num = int.Parse(values[1].Substring(0, 1));
                 if (num >= 5) {
-                    return int.Parse(values[0]) + 1;
+                    return int.Parse(values[0]) + (x < 0 ? -1 : 1);
                 } else {
                     return int.Parse(values[0]);
                 }

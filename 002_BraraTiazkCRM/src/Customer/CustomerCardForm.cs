@@ -887,8 +887,8 @@ namespace BraraTia.zkCRM.Customer
         }
 
         /// <summary>
-        /// Edit and delete need at least one card. Next needs at least two, because with one card
-        /// there is nowhere to move.
+        /// Edit and delete need at least one card. Next needs a card after the focused one, as Back
+        /// needs one before it.
         /// </summary>
         private void SetButtons()
         {
@@ -896,7 +896,7 @@ namespace BraraTia.zkCRM.Customer
             btnEdit.Enabled = (layoutView1.RowCount > 0);
 
             btnBack.Enabled = (!layoutView1.IsFirstRow);
-            btnNext.Enabled = (layoutView1.RowCount > 1);
+            btnNext.Enabled = (!layoutView1.IsLastRow);
         }
 
         #region 菜单处理

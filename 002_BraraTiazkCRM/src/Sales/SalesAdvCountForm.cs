@@ -1107,7 +1107,7 @@ namespace BraraTia.zkCRM.Sales
 					}
 					// Custom field values are text, so they are quoted through SqlHelper.SqlStr.
 					// Built-in type ids go in bare as numbers, giving a list such as 1,3.
-					if (this.CustomerCategory.StartsWith("CustomField"))
+					if (this.Category == 1 && this.CustomerCategory.StartsWith("CustomField"))
 					{
 						arg += SqlHelper.SqlStr(this.chkDataType1.Properties.Items[i].Value.ToString());
 					}
@@ -1533,7 +1533,7 @@ namespace BraraTia.zkCRM.Sales
 					}
 					// Same quoting rule as in GetCountTable1: custom field text is quoted, numeric
 					// ids go in bare.
-					if (this.CustomerCategory.StartsWith("CustomField"))
+					if (this.Category == 1 && this.CustomerCategory.StartsWith("CustomField"))
 					{
 						arg += SqlHelper.SqlStr(this.chkDataType2.Properties.Items[i].Value.ToString());
 					}

@@ -319,7 +319,7 @@ namespace BraraTia.zkCRM.Utils
 			this.chkShowLabel.Checked = ShowLabel;
 			this.chkShowLengend.Checked = ShowLegend;
 			this.chkShowTitle.Checked = ShowTitle;
-			this.chkAsPercent.Checked = AsPercent;
+			this.chkAsPercent.Checked = AsPercent && this.chkAsPercent.Enabled;
 		}
 
 		/// <summary>

@@ -352,6 +352,7 @@ namespace BraraTia.zkCRM.Utils
                         flowAppoint.Nodes[i].Links[0].Dst.Text);
                 else
                     SetMapTo(flowAppoint.Nodes[i].Text, "");
+            DialogResult = DialogResult.OK;
             Close();
         }
         #endregion
