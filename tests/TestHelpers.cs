@@ -21,7 +21,7 @@ namespace Tests
 		{
 			Directory.CreateDirectory(Folder);
 			MdbFile = Path.Combine(Folder, "Data.mdb");
-			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_BraraTiazkCRM/bin/Debug/net48/Data/Data.mdb"), MdbFile);
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../BraraTia.zkCRM/bin/Debug/net48/Data/Data.mdb"), MdbFile);
 			StartPoint.LoadAccessDB(MdbFile);
 			StartPoint.LoadSchemaDataSet();
 			StartPoint.LoadSystemTables();
