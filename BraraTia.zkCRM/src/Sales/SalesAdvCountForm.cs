@@ -1131,10 +1131,10 @@ namespace BraraTia.zkCRM.Sales
 				attachFilter = string.Format(attachFilter, (this.Category == 1 ? this.CustomerCategory : " ProductId"), arg);
 			}
 
-			ArrayList filters = new ArrayList();
 			ArrayList lastFilters = new ArrayList();
+			ArrayList lastCaptions = new ArrayList();
 			ArrayList dataCaptions = new ArrayList();
-			ArrayList dataContentes = new ArrayList();
+			ArrayList dataFilters = new ArrayList();
 			ArrayList addedViews = new ArrayList();
 
 			DateTime dt = this.CurrentDate.DateTime;
@@ -1144,20 +1144,20 @@ namespace BraraTia.zkCRM.Sales
 				{
 					for (int i=1; i<=4; i++)
 					{
-						lastFilters.Add((dt.Year-1).ToString() + "-Q" + i.ToString());
+						lastCaptions.Add((dt.Year-1).ToString() + "-Q" + i.ToString());
 						dataCaptions.Add(dt.Year.ToString() + "-Q" + i.ToString());
-						filters.Add(this.GetQuarterFilter(dt.Year-1, i, dateField));
-						dataContentes.Add(this.GetQuarterFilter(dt.Year, i, dateField));
+						lastFilters.Add(this.GetQuarterFilter(dt.Year-1, i, dateField));
+						dataFilters.Add(this.GetQuarterFilter(dt.Year, i, dateField));
 					}
 				}
 				else if (this.ddlTimeUnit1.EditValue.ToString() == "2") // 月
 				{
 					for (int i=1; i<=12; i++)
 					{
-						lastFilters.Add((dt.Year-1).ToString() + "-" + i.ToString());
+						lastCaptions.Add((dt.Year-1).ToString() + "-" + i.ToString());
 						dataCaptions.Add(dt.Year.ToString() + "-" + i.ToString());
-						filters.Add(this.GetMonthFilter(dt.Year-1, i, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, i, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year-1, i, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, i, dateField));
 					}
 				}
 				addedViews.Add("去年");
@@ -1177,75 +1177,75 @@ namespace BraraTia.zkCRM.Sales
 				{
 					if (Q == 1)
 					{
-						lastFilters.Add((dt.Year-1).ToString() + "-10");
-						lastFilters.Add((dt.Year-1).ToString() + "-11");
-						lastFilters.Add((dt.Year-1).ToString() + "-12");
+						lastCaptions.Add((dt.Year-1).ToString() + "-10");
+						lastCaptions.Add((dt.Year-1).ToString() + "-11");
+						lastCaptions.Add((dt.Year-1).ToString() + "-12");
 
 						dataCaptions.Add(dt.Year.ToString() + "-01");
 						dataCaptions.Add(dt.Year.ToString() + "-02");
 						dataCaptions.Add(dt.Year.ToString() + "-03");
 
-						filters.Add(this.GetMonthFilter(dt.Year-1, 10, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year-1, 11, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year-1, 12, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year-1, 10, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year-1, 11, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year-1, 12, dateField));
 
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 1, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 2, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 3, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 1, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 2, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 3, dateField));
 					}
 					else if (Q == 2)
 					{
-						lastFilters.Add(dt.Year.ToString() + "-01");
-						lastFilters.Add(dt.Year.ToString() + "-02");
-						lastFilters.Add(dt.Year.ToString() + "-03");
+						lastCaptions.Add(dt.Year.ToString() + "-01");
+						lastCaptions.Add(dt.Year.ToString() + "-02");
+						lastCaptions.Add(dt.Year.ToString() + "-03");
 
 						dataCaptions.Add(dt.Year.ToString() + "-04");
 						dataCaptions.Add(dt.Year.ToString() + "-05");
 						dataCaptions.Add(dt.Year.ToString() + "-06");
 
-						filters.Add(this.GetMonthFilter(dt.Year, 1, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year, 2, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year, 3, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 1, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 2, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 3, dateField));
 
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 4, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 5, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 6, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 4, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 5, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 6, dateField));
 					}
 					else if (Q == 3)
 					{
-						lastFilters.Add(dt.Year.ToString() + "-04");
-						lastFilters.Add(dt.Year.ToString() + "-05");
-						lastFilters.Add(dt.Year.ToString() + "-06");
+						lastCaptions.Add(dt.Year.ToString() + "-04");
+						lastCaptions.Add(dt.Year.ToString() + "-05");
+						lastCaptions.Add(dt.Year.ToString() + "-06");
 
 						dataCaptions.Add(dt.Year.ToString() + "-07");
 						dataCaptions.Add(dt.Year.ToString() + "-08");
 						dataCaptions.Add(dt.Year.ToString() + "-09");
 
-						filters.Add(this.GetMonthFilter(dt.Year, 4, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year, 5, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year, 6, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 4, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 5, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 6, dateField));
 
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 7, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 8, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 9, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 7, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 8, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 9, dateField));
 					}
 					else
 					{
-						lastFilters.Add(dt.Year.ToString() + "-07");
-						lastFilters.Add(dt.Year.ToString() + "-08");
-						lastFilters.Add(dt.Year.ToString() + "-09");
+						lastCaptions.Add(dt.Year.ToString() + "-07");
+						lastCaptions.Add(dt.Year.ToString() + "-08");
+						lastCaptions.Add(dt.Year.ToString() + "-09");
 
 						dataCaptions.Add(dt.Year.ToString() + "-10");
 						dataCaptions.Add(dt.Year.ToString() + "-11");
 						dataCaptions.Add(dt.Year.ToString() + "-12");
 
-						filters.Add(this.GetMonthFilter(dt.Year, 7, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year, 8, dateField));
-						filters.Add(this.GetMonthFilter(dt.Year, 9, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 7, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 8, dateField));
+						lastFilters.Add(this.GetMonthFilter(dt.Year, 9, dateField));
 
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 10, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 11, dateField));
-						dataContentes.Add(this.GetMonthFilter(dt.Year, 12, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 10, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 11, dateField));
+						dataFilters.Add(this.GetMonthFilter(dt.Year, 12, dateField));
 					}
 				}
 				else if (this.ddlTimeUnit1.EditValue.ToString() == "3") // 周
@@ -1287,14 +1287,14 @@ namespace BraraTia.zkCRM.Sales
 					while (BeginDate1 <= EndDate1)
 					{
 						DateTime WeekEnd = BeginDate1.AddDays(6) < EndDate1 ? BeginDate1.AddDays(6) : EndDate1;
-						lastFilters.Add(BeginDate1.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
+						lastCaptions.Add(BeginDate1.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
 						// Each week slice runs from BeginDate1 through BeginDate1+6 inclusive,
 						// which is seven calendar days, the last one cut at the quarter's end. The
 						// next slice starts seven days later, so slices never overlap. From October 1
 						// the slices are Oct 1–7, Oct 8–14 and so on through Dec 31. int() drops the
 						// time of day, so the end date counts in full.
 						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate1.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
-						filters.Add(dateFilter);
+						lastFilters.Add(dateFilter);
 						BeginDate1 = BeginDate1.AddDays(7);
 					}
 
@@ -1303,7 +1303,7 @@ namespace BraraTia.zkCRM.Sales
 						DateTime WeekEnd = BeginDate2.AddDays(6) < EndDate2 ? BeginDate2.AddDays(6) : EndDate2;
 						dataCaptions.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
 						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
-						dataContentes.Add(dateFilter);
+						dataFilters.Add(dateFilter);
 						BeginDate2 = BeginDate2.AddDays(7);
 					}
 				}
@@ -1326,9 +1326,9 @@ namespace BraraTia.zkCRM.Sales
 					while (BeginDate2 <= EndDate2)
 					{
 						DateTime WeekEnd = BeginDate2.AddDays(6) < EndDate2 ? BeginDate2.AddDays(6) : EndDate2;
-						lastFilters.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
+						lastCaptions.Add(BeginDate2.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
 						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate2.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
-						filters.Add(dateFilter);
+						lastFilters.Add(dateFilter);
 						BeginDate2 = BeginDate2.AddDays(7);
 					}
 
@@ -1337,7 +1337,7 @@ namespace BraraTia.zkCRM.Sales
 						DateTime WeekEnd = BeginDate3.AddDays(6) < EndDate3 ? BeginDate3.AddDays(6) : EndDate3;
 						dataCaptions.Add(BeginDate3.ToString("yyyy-MM-dd") + "至" + WeekEnd.ToString("yyyy-MM-dd"));
 						string dateFilter = string.Format("int({0})>=#{1}# And int({0})<=#{2}#",dateField, BeginDate3.ToString("yyyy-MM-dd"), WeekEnd.ToString("yyyy-MM-dd"));
-						dataContentes.Add(dateFilter);
+						dataFilters.Add(dateFilter);
 						BeginDate3 = BeginDate3.AddDays(7);
 					}
 				}
@@ -1345,16 +1345,16 @@ namespace BraraTia.zkCRM.Sales
 				{
 					while (BeginDate2 <= EndDate2)
 					{
-						lastFilters.Add(BeginDate2.ToString("yyyy-MM-dd"));
+						lastCaptions.Add(BeginDate2.ToString("yyyy-MM-dd"));
 						string dateFilter = string.Format("int({0})=#{1}#", dateField, BeginDate2.ToString("yyyy-MM-dd"));
-						filters.Add(dateFilter);
+						lastFilters.Add(dateFilter);
 						BeginDate2 = BeginDate2.AddDays(1);
 					}
 					while (BeginDate3 <= EndDate3)
 					{
 						dataCaptions.Add(BeginDate3.ToString("yyyy-MM-dd"));
 						string dateFilter = string.Format("int({0})=#{1}#", dateField, BeginDate3.ToString("yyyy-MM-dd"));
-						dataContentes.Add(dateFilter);
+						dataFilters.Add(dateFilter);
 						BeginDate3 = BeginDate3.AddDays(1);
 					}
 				}
@@ -1374,16 +1374,16 @@ namespace BraraTia.zkCRM.Sales
 
 				while (BeginDate1 <= EndDate1)
 				{
-					lastFilters.Add(BeginDate1.ToString("yyyy-MM-dd"));
+					lastCaptions.Add(BeginDate1.ToString("yyyy-MM-dd"));
 					string dateFilter = string.Format("int({0})=#{1}#", dateField, BeginDate1.ToString("yyyy-MM-dd"));
-					filters.Add(dateFilter);
+					lastFilters.Add(dateFilter);
 					BeginDate1 = BeginDate1.AddDays(1);
 				}
 				while (BeginDate2 <= EndDate2)
 				{
 					dataCaptions.Add(BeginDate2.ToString("yyyy-MM-dd"));
 					string dateFilter = string.Format("int({0})=#{1}#", dateField, BeginDate2.ToString("yyyy-MM-dd"));
-					dataContentes.Add(dateFilter);
+					dataFilters.Add(dateFilter);
 					BeginDate2 = BeginDate2.AddDays(1);
 				}
 				addedViews.Add("上周");
@@ -1393,10 +1393,10 @@ namespace BraraTia.zkCRM.Sales
 			// The two periods can produce different numbers of slices, such as 28 days in February
 			// against 31 in March. Only the first minCount pairs become columns, and the extra
 			// slices of the longer period are dropped.
-			int minCount = filters.Count;
-			if (minCount > dataContentes.Count)
+			int minCount = lastFilters.Count;
+			if (minCount > dataFilters.Count)
 			{
-				minCount = dataContentes.Count;
+				minCount = dataFilters.Count;
 			}
 
 			// 创建数据表结构
@@ -1405,7 +1405,7 @@ namespace BraraTia.zkCRM.Sales
 			{
 				string showName = "第" + (i+1).ToString() + this.ddlTimeUnit1.Properties.Items[this.ddlTimeUnit1.SelectedIndex].Description;
 				DataColumn dc = new DataColumn(showName);
-				dc.Caption = dc.ColumnName + "(" + lastFilters[i] + "比对" + dataCaptions[i] + ")";
+				dc.Caption = dc.ColumnName + "(" + lastCaptions[i] + "比对" + dataCaptions[i] + ")";
 				dataTable.Columns.Add(dc);
 			}
 			// 对比数据
@@ -1420,7 +1420,7 @@ namespace BraraTia.zkCRM.Sales
 			decimal total2 = 0;
 			for (int i=0; i<minCount; i++)
 			{
-				string lastQuery = query + " Where " + filters[i].ToString() + attachFilter;
+				string lastQuery = query + " Where " + lastFilters[i].ToString() + attachFilter;
 				decimal r1 = Convert.ToDecimal(AppObjects.AccessDB.GetValue(lastQuery, 0));
 				total1 += r1;
 				resultCount1.Add(r1);
@@ -1433,7 +1433,7 @@ namespace BraraTia.zkCRM.Sales
 			lastRow[0] = addedViews[1];
 			for (int i=0; i<minCount; i++)
 			{
-				string query2 = query + " Where " + dataContentes[i].ToString() + attachFilter;
+				string query2 = query + " Where " + dataFilters[i].ToString() + attachFilter;
 				decimal r2 = Convert.ToDecimal(AppObjects.AccessDB.GetValue(query2, 0));
 				total2 += r2;
 				resultCount2.Add(r2);
@@ -1731,8 +1731,7 @@ namespace BraraTia.zkCRM.Sales
 		{
 			// Compares the date formatted as text, so the month must be zero-padded. Year 2024,
 			// month 3 gives Format(OrderDate,'yyyy-MM')='2024-03'.
-			string dateFilter = string.Format("Format({0},'yyyy-MM')='{1}-{2}'", fieldName, year, month.ToString().PadLeft(2, '0'));
-			return dateFilter;
+			return string.Format("Format({0},'yyyy-MM')='{1}-{2}'", fieldName, year, month.ToString().PadLeft(2, '0'));
 		}
 
 		private void DrawChart(DataTable dt, string titleText)

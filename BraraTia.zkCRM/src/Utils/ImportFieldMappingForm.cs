@@ -131,7 +131,7 @@ namespace BraraTia.zkCRM.Utils
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "字段映射";
-            this.Load += new System.EventHandler(this.LinkmanImportFieldMappingForm_Load);
+            this.Load += new System.EventHandler(this.ImportFieldMappingForm_Load);
             this.ResumeLayout(false);
 
         }
@@ -139,7 +139,7 @@ namespace BraraTia.zkCRM.Utils
 
         #region Initial control
         
-        private void LinkmanImportFieldMappingForm_Load(object sender, EventArgs e)
+        private void ImportFieldMappingForm_Load(object sender, EventArgs e)
         {
             try
             {
@@ -225,15 +225,15 @@ namespace BraraTia.zkCRM.Utils
                 for (int i1 = 0; i1 < nSrcColumns; i1++)
                     if (MapFields.Contains(srcColumns[i1]))
                     {
-                        string set2 = MapFields[srcColumns[i1]].ToString();
+                        string destName = MapFields[srcColumns[i1]].ToString();
                         // An empty value marks a column that was left unmapped when OK was
                         // pressed.
-                        if (set2 != "")
+                        if (destName != "")
                         {
                             Link lnk = GetNewLink();
                             // Searching from nSrcColumns skips the source nodes, so a source and a
                             // destination with the same name never resolve to the source node.
-                            nd = FindNode(nSrcColumns, set2);
+                            nd = FindNode(nSrcColumns, destName);
                             if (nd != null)
                                 flowAppoint.Nodes[i1].Links.Add(lnk, nd);
                         }

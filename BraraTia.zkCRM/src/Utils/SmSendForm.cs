@@ -294,16 +294,16 @@ namespace BraraTia.zkCRM.Utils
 
         public static string GetMD5(string source)
         {
-            string dr = "";
+            string hash = "";
             try
             {
                 MD5 md5Hasher = System.Security.Cryptography.MD5.Create();
                 byte[] data = md5Hasher.ComputeHash(Encoding.UTF8.GetBytes(source));
                 // Each of the 16 hash bytes becomes two uppercase hex digits joined by dashes (47
                 // characters). Removing the dashes leaves 32 characters.
-                dr = BitConverter.ToString(data);
-                dr = dr.Replace("-", "");
-                return dr;
+                hash = BitConverter.ToString(data);
+                hash = hash.Replace("-", "");
+                return hash;
             }
             catch (Exception)
             {
