@@ -19,7 +19,7 @@ namespace BraraTia.zkCRM
         public static DataSet Schema = null;
         public static XmlDataTypeSet DataTypeSet = null;
 
-        private static string[] m_CusotmerColumnCaptions = null;
+        private static string[] m_CustomerColumnCaptions = null;
         /// <summary>
         /// 取得客户信息列显示字段标题
         /// </summary>
@@ -27,7 +27,7 @@ namespace BraraTia.zkCRM
         {
             get
             {
-                if (m_CusotmerColumnCaptions != null) return m_CusotmerColumnCaptions;
+                if (m_CustomerColumnCaptions != null) return m_CustomerColumnCaptions;
                 string strColumnCaptions = "客户名称,手机,电话,传真,邮箱,网址,邮编,地址,备注,类型,来源,区域,标值";
                 System.Data.OleDb.OleDbDataReader dr;
                 dr = AppObjects.AccessDB.GetDataReader("Select Caption From System_CustomFields Where TableName='Customer_List' And Enabled=True");
@@ -36,8 +36,8 @@ namespace BraraTia.zkCRM
                     strColumnCaptions += "," + dr[0].ToString();
                 }
                 dr.Close();
-                m_CusotmerColumnCaptions = strColumnCaptions.Split(new Char[] { ',' });
-                return m_CusotmerColumnCaptions;
+                m_CustomerColumnCaptions = strColumnCaptions.Split(new Char[] { ',' });
+                return m_CustomerColumnCaptions;
             }
         }
 

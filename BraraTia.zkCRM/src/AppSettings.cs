@@ -107,12 +107,12 @@ namespace BraraTia.zkCRM
 		{
 			get 
 			{
-				string who = GetValue("BackupLastDate");
+				string lastDate = GetValue("BackupLastDate");
 				
-				if (who == "")
+				if (lastDate == "")
 					return DateTime.MinValue;
 				else
-					return DateTime.Parse(who);
+					return DateTime.Parse(lastDate);
 			}
 		}
 

@@ -134,26 +134,26 @@ namespace BraraTia.zkCRM
 					{
 						//动态添加业务类型数据项，此处未做同步检查
 						object type = 0;
-						string a = valueMap[srcfield].ToString();
+						string typeName = valueMap[srcfield].ToString();
 						if (destfield == "AreaType" && DestTable == "Customer_List")
 						{
-							type = AppObjects.AccessDB.GetValue("Select Id From Customer_AreaType Where Name=" + SqlHelper.SqlStr(a), 0);
+							type = AppObjects.AccessDB.GetValue("Select Id From Customer_AreaType Where Name=" + SqlHelper.SqlStr(typeName), 0);
 						}
 						else if (destfield == "OriginType" && DestTable == "Customer_List")
 						{
-							type = AppObjects.AccessDB.GetValue("Select Id From Customer_OriginType Where Name=" + SqlHelper.SqlStr(a), 0);
+							type = AppObjects.AccessDB.GetValue("Select Id From Customer_OriginType Where Name=" + SqlHelper.SqlStr(typeName), 0);
 						}
 						else if (destfield == "Type" && DestTable == "Customer_List")
 						{
-							type = AppObjects.AccessDB.GetValue("Select Id From Customer_Type Where Name=" + SqlHelper.SqlStr(a), 0);
+							type = AppObjects.AccessDB.GetValue("Select Id From Customer_Type Where Name=" + SqlHelper.SqlStr(typeName), 0);
 						}
 						else if (destfield == "Type" && DestTable == "Sales_Product_List")
 						{
-							type = AppObjects.AccessDB.GetValue("Select Id From Sales_Product_Type Where Name=" + SqlHelper.SqlStr(a), 0);
+							type = AppObjects.AccessDB.GetValue("Select Id From Sales_Product_Type Where Name=" + SqlHelper.SqlStr(typeName), 0);
 						}
 						valueMap[srcfield] = type;
 						// Only category names that were found are added to the search text.
-						if ((int)type >0) fullText += a;
+						if ((int)type >0) fullText += typeName;
 					}
 					else
 					{

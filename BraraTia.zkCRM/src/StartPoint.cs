@@ -190,8 +190,7 @@ namespace BraraTia.zkCRM {
 			// mdbFile. The database stays open from here until the process ends or the lock dialog
 			// is cancelled.
 			conStr = string.Format(conStr, Tools.GetPublicKey(), mdbFile);
-			MSAccessEntry msAccess = new MSAccessEntry(conStr);
-			AppObjects.AccessDB = msAccess;
+			AppObjects.AccessDB = new MSAccessEntry(conStr);
 			AppObjects.AccessDB.Open();
 		}
 		#endregion
@@ -201,14 +200,14 @@ namespace BraraTia.zkCRM {
 			//判断备份
 			if (AppSettings.BackupEnabled) {
 				//获取备份间隔天数
-				int n1 = Int32.Parse(AppSettings.GetValue("BackupDays"));
+				int backupDays = Int32.Parse(AppSettings.GetValue("BackupDays"));
 				//计算上次备份时间和今天的间隔
-				DateTime dtYMDTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+				DateTime today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
 				// Days is counted from midnight today. With BackupDays 7 and a last date 7 or more
 				// days back, a backup runs. A value of 0 backs up on every start.
-				int n2 = dtYMDTime.Subtract(AppSettings.BackupLastDate).Days;
+				int daysSinceBackup = today.Subtract(AppSettings.BackupLastDate).Days;
 				//判断是否需要备份
-				if (n2 >= n1) {
+				if (daysSinceBackup >= backupDays) {
 					//获取备份路径
 					string backupPath = AppSettings.GetValue("BackupPath");
 					//判断路径是否存在

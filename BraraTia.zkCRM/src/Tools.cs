@@ -329,8 +329,8 @@ namespace BraraTia.zkCRM {
         }
         // 绑定数据到图形控件
         public static void DrawChart(ChartControl chart, DataTable chartData, ViewType viewType,
-            string paletteName, string chartTitleText, bool showLabel, bool showLegend, bool valueAsPercentl) {
-            DrawChart(chart, chartData, viewType, paletteName, chartTitleText, showLabel, showLegend, valueAsPercentl, false, 0);
+            string paletteName, string chartTitleText, bool showLabel, bool showLegend, bool valueAsPercent) {
+            DrawChart(chart, chartData, viewType, paletteName, chartTitleText, showLabel, showLegend, valueAsPercent, false, 0);
         }
         // 绑定数据到图形控件
         public static void DrawChart(ChartControl chart, DataTable chartData, ViewType viewType,
@@ -383,14 +383,14 @@ namespace BraraTia.zkCRM {
                     AreaSeriesView areaView = (AreaSeriesView)series.View;
                     areaView.MarkerOptions.Visible = true;
                     areaView.FillStyle.FillMode = FillMode.Hatch;
-                    areaView.Transparency = (byte)135;
+                    areaView.Transparency = 135;
                     areaView.ColorEach = true;
                 } else if (viewType == ViewType.RadarArea) {
                     RadarAreaSeriesView areaView = (RadarAreaSeriesView)series.View;
                     areaView.MarkerOptions.Visible = true;
                     areaView.FillStyle.FillMode = FillMode.Hatch;
                     areaView.MarkerOptions.Kind = MarkerKind.Circle;
-                    areaView.Transparency = (byte)135;
+                    areaView.Transparency = 135;
                     areaView.ColorEach = true;
                 } else if (viewType == ViewType.RadarPoint) {
                     RadarPointSeriesView pointView = (RadarPointSeriesView)series.View;
@@ -421,13 +421,13 @@ namespace BraraTia.zkCRM {
                     pointView.ColorEach = true;
                     pointView.PointMarkerOptions.Size = 12;
                 } else if (viewType == ViewType.Bar3D) {
-                    Bar3DSeriesView areaView = (Bar3DSeriesView)series.View;
-                    areaView.BarDepthAuto = true;
-                    areaView.FillStyle.FillMode = FillMode3D.Gradient;
-                    areaView.ColorEach = true;
+                    Bar3DSeriesView bar3DView = (Bar3DSeriesView)series.View;
+                    bar3DView.BarDepthAuto = true;
+                    bar3DView.FillStyle.FillMode = FillMode3D.Gradient;
+                    bar3DView.ColorEach = true;
                 } else if (viewType == ViewType.StackedBar3D) {
-                    StackedBar3DSeriesView areaView = (StackedBar3DSeriesView)series.View;
-                    areaView.ColorEach = true;
+                    StackedBar3DSeriesView stackedBar3DView = (StackedBar3DSeriesView)series.View;
+                    stackedBar3DView.ColorEach = true;
                 } else if (viewType == ViewType.Bar) {
                     BarSeriesView barView = (BarSeriesView)series.View;
                     barView.ColorEach = true;
@@ -505,8 +505,8 @@ namespace BraraTia.zkCRM {
         // 快捷方式总是指向当前操作系统语系下的特定目录
         public static void CreateShortCut() {
             IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShellClass();
-            string fileName1 = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + @"\知客CRM创业版.lnk";
-            IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(fileName1);
+            string shortcutFile = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + @"\知客CRM创业版.lnk";
+            IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutFile);
             shortcut.TargetPath = FileHelper.CurrentProcessDirectory + "zkCRM.exe";
             shortcut.WorkingDirectory = FileHelper.CurrentProcessDirectory;
             shortcut.WindowStyle = 1;
@@ -516,7 +516,7 @@ namespace BraraTia.zkCRM {
             string startMenu = Environment.GetFolderPath(Environment.SpecialFolder.StartMenu);
             // Mono has no start menu folder (""): the copy would go to the file system root and fail unless root.
             if (startMenu != "") {
-                File.Copy(fileName1, startMenu + @"\知客CRM创业版.lnk", true);
+                File.Copy(shortcutFile, startMenu + @"\知客CRM创业版.lnk", true);
             }
         } // end CreateShortCut
         /// <summary>
@@ -679,18 +679,18 @@ namespace BraraTia.zkCRM {
             return typeName;
         } // end
         // 获取订单编号
-        public static string GetFlowNumber(string var) {
+        public static string GetFlowNumber(string flowType) {
             string aDate = DateTime.Now.ToString("yyyyMMdd");
             int currentOrder = 1;
             string aOrder;
             string tableName = "";
             string fieldName = "";
             string defaultLetter = ""; //默认客户编号为C，订单编号为S
-            if (var == "Customer") {
+            if (flowType == "Customer") {
                 tableName = "Customer_List";
                 fieldName = "Title";
                 defaultLetter = "C";
-            } else if (var == "Order") {
+            } else if (flowType == "Order") {
                 tableName = "Sales_Order_List";
                 fieldName = "Title";
                 defaultLetter = "S";
@@ -951,8 +951,8 @@ namespace BraraTia.zkCRM {
             string xString = x.ToString("0.###############", System.Globalization.CultureInfo.InvariantCulture);
             string[] values = xString.Split('.');
             if (values.Length > 1) {
-                int num = int.Parse(values[1].Substring(0, 1));
-                if (num >= 5) {
+                int firstDecimal = int.Parse(values[1].Substring(0, 1));
+                if (firstDecimal >= 5) {
                     return int.Parse(values[0]) + (x < 0 ? -1 : 1);
                 } else {
                     return int.Parse(values[0]);
