@@ -311,8 +311,8 @@ namespace BraraTia.zkCRM.Customer
                 // The customer just saved is taken to be the one with the highest Id.
                 int id = (int)AppObjects.AccessDB.GetMaxValue("Customer_List", "Id");
                 SqlRecord record = new SqlRecord("Customer_List", id);
-                string filter = this.GetSqlQuery("Id=" + id);
-                record.FetchRow(row, filter);
+                string query = this.GetSqlQuery("Id=" + id);
+                record.FetchRow(row, query);
                 dt.Rows.Add(row);
                 gridView1.RefreshData();
                 this.SetButtons();
@@ -353,8 +353,8 @@ namespace BraraTia.zkCRM.Customer
                 // present in the current list.
                 DataRow row = dt.Select("ID=" + id)[0];
 				SqlRecord record=new SqlRecord("Customer_List",id);
-                string filter = this.GetSqlQuery("Id=" + id);
-                record.FetchRow(row, filter);
+                string query = this.GetSqlQuery("Id=" + id);
+                record.FetchRow(row, query);
 				gridView1.RefreshData();
 			}
             dlg.Dispose();
@@ -477,8 +477,8 @@ namespace BraraTia.zkCRM.Customer
                 DataTable dt = (DataTable)gridControl1.DataSource;
                 DataRow row = dt.Select("ID=" + id)[0];
                 SqlRecord record = new SqlRecord("Customer_List", id);
-                string filter = this.GetSqlQuery("Id=" + id);
-                record.FetchRow(row, filter);
+                string query = this.GetSqlQuery("Id=" + id);
+                record.FetchRow(row, query);
                 gridView1.RefreshData();
             }
             dlg.Dispose();
@@ -592,11 +592,10 @@ namespace BraraTia.zkCRM.Customer
                     // name and mobile come from the table and not from the grid cells.
                     record.ChangeId((int)list[i1]);
                     record.FetchValue();
-                    string name1 = record["Name"].ToString();
-                    string tg = String.Format(composeStr, record["Address"].ToString(), name1, record["Mobile"].ToString());
+                    string labelText = String.Format(composeStr, record["Address"].ToString(), record["Name"].ToString(), record["Mobile"].ToString());
                     // Each placeholder includes its closing brace, so replacing {MailCard1} leaves
                     // {MailCard10} to {MailCard19} untouched.
-                    str.Replace("{MailCard" + j + "}", tg);
+                    str.Replace("{MailCard" + j + "}", labelText);
                     j++;
                 }
                 // Blank the slots left over after the last customer. With 25 customers,

@@ -183,7 +183,7 @@ namespace BraraTia.zkCRM.Customer
         private void Count28()
         {
             string Conditions = "";
-            string strIdList = "";
+            string strYearList = "";
             string strYear = "";
             string strSql;
             int i;
@@ -199,26 +199,26 @@ namespace BraraTia.zkCRM.Customer
                 BarCheckItem item = (BarCheckItem)bsYear.ItemLinks[i].Item;
                 if (item.Checked)
                 {
-                    if (strIdList != "")
+                    if (strYearList != "")
                     {
-                        strIdList += ",";
+                        strYearList += ",";
                         strYear += "、";
                     }
-                    strIdList += item.Tag;
+                    strYearList += item.Tag;
                     strYear += item.Caption;
                 }
             }
 
             // With no year checked, "1=1" keeps the WHERE clause valid and the status text reads
             // as all years.
-            if (strIdList == "")
+            if (strYearList == "")
             {
                 Conditions = "1=1";
                 strYear = "全部";
             }
             else
             {
-                Conditions = "DatePart('yyyy',OrderDate) In (" + strIdList + ")";
+                Conditions = "DatePart('yyyy',OrderDate) In (" + strYearList + ")";
             }
 
             DataTable dt = new DataTable();
@@ -234,31 +234,30 @@ namespace BraraTia.zkCRM.Customer
             strSql = "Select Sum({0}) From Sales_Order_List Where {1}";
             strSql = string.Format(strSql, strField, Conditions);
             decimal Total = Convert.ToDecimal(AppObjects.AccessDB.GetValue(strSql, 0));
-            int Count = 0, Percent = 0;
+            int topCount = 0, tailCount = 0;
 
             if (chkObject1.Checked)
             {
                 // 客户分析
                 int CountCustomers = Convert.ToInt32(AppObjects.AccessDB.GetValue("SELECT Count(CustomerId) From (Select DISTINCT CustomerId FROM Sales_Order_List Where " + Conditions + ")", 0));
                 // Splits the distinct count into a top 20% and the remainder. For example, 10
-                // customers give Count 2 and Percent 8, so the two views together cover every
+                // customers give topCount 2 and tailCount 8, so the two views together cover every
                 // customer once.
-                Count = Tools.Round(CountCustomers * 0.2);
-                Percent = CountCustomers - Count;
+                topCount = Tools.Round(CountCustomers * 0.2);
+                tailCount = CountCustomers - topCount;
                 // With no customers in range both parts are 0. The long-tail query is kept at TOP
                 // 1 rather than TOP 0.
-                if (Percent == 0) Percent = 1;
+                if (tailCount == 0) tailCount = 1;
 
                 strSql = "SELECT TOP {0} CustomerId, CustomerName, SUM({1}) AS {1} FROM Sales_Order_List_View Where {2} GROUP BY CustomerId, CustomerName ORDER BY Sum({1}) {3}";
-                // The 80% view takes the lowest Percent sums in ascending order, which is the
-                // complement of the top Count taken in descending order.
-                strSql = string.Format(strSql, chkPoint1.Checked ? Count : Percent, strField, Conditions, chkPoint1.Checked ? "Desc" : "ASC");
-                decimal SubTotal = 0, CustomerSalesPrice;
+                // The 80% view takes the lowest tailCount sums in ascending order, which is the
+                // complement of the topCount taken in descending order.
+                strSql = string.Format(strSql, chkPoint1.Checked ? topCount : tailCount, strField, Conditions, chkPoint1.Checked ? "Desc" : "ASC");
+                decimal SubTotal = 0;
                 OleDbDataReader reader = AppObjects.AccessDB.GetDataReader(strSql);
                 while (reader.Read())
                 {
-                    CustomerSalesPrice = Convert.ToDecimal(reader[strField]);
-                    SubTotal += CustomerSalesPrice;
+                    SubTotal += Convert.ToDecimal(reader[strField]);
 
                     DataRow dr = dt.NewRow();
                     dr["Id"] = reader["CustomerId"];
@@ -273,13 +272,13 @@ namespace BraraTia.zkCRM.Customer
 
                 gridControl1.DataSource = dt;
 
-                string Percent1;
+                string shareText;
                 // Decimal division by a zero Total would throw, so an empty range or a zero sum
                 // shows "0%" instead.
                 if (SubTotal == 0 || Total == 0)
-                    Percent1 = "0%";
+                    shareText = "0%";
                 else
-                    Percent1 = (SubTotal / Total).ToString("p");
+                    shareText = (SubTotal / Total).ToString("p");
 
                 // {1} appears twice so that the measure name (sales or gross profit) fills both
                 // places in the sentence.
@@ -290,7 +289,7 @@ namespace BraraTia.zkCRM.Customer
                                                   chkPoint1.Checked ? "20" : "80",
                                                   "客户",
                                                   SubTotal.ToString("c"),
-                                                  Percent1);
+                                                  shareText);
 
                 CreateCustomerChart();
             }
@@ -298,18 +297,17 @@ namespace BraraTia.zkCRM.Customer
             {
                 // 产品贡献率决算分布
                 int CountProducts = Convert.ToInt32(AppObjects.AccessDB.GetValue("SELECT COUNT(ProductId) From (Select DISTINCT ProductId FROM Sales_Order_Product_View Where " + Conditions + ")", 0));
-                Count = Tools.Round(CountProducts * 0.2);
-                Percent = CountProducts - Count;
-                if (Percent == 0) Percent = 1;
+                topCount = Tools.Round(CountProducts * 0.2);
+                tailCount = CountProducts - topCount;
+                if (tailCount == 0) tailCount = 1;
 
                 strSql = "SELECT TOP {0} ProductId, ProductName, SUM({1}) AS {1} FROM Sales_Order_Product_View Where {2} GROUP BY ProductId, ProductName ORDER BY Sum({1}) {3}";
-                strSql = string.Format(strSql, chkPoint1.Checked ? Count : Percent, strField, Conditions, chkPoint1.Checked ? "Desc" : "ASC");
-                decimal SubTotal = 0, CustomerSalesPrice;
+                strSql = string.Format(strSql, chkPoint1.Checked ? topCount : tailCount, strField, Conditions, chkPoint1.Checked ? "Desc" : "ASC");
+                decimal SubTotal = 0;
                 OleDbDataReader reader = AppObjects.AccessDB.GetDataReader(strSql);
                 while (reader.Read())
                 {
-                    CustomerSalesPrice = Convert.ToDecimal(reader[strField]);
-                    SubTotal += CustomerSalesPrice;
+                    SubTotal += Convert.ToDecimal(reader[strField]);
 
                     DataRow dr = dt.NewRow();
                     dr["Id"] = reader["ProductId"];
@@ -322,11 +320,11 @@ namespace BraraTia.zkCRM.Customer
 
                 gridControl1.DataSource = dt;
 
-                string Percent1;
+                string shareText;
                 if (SubTotal == 0 || Total == 0)
-                    Percent1 = "0%";
+                    shareText = "0%";
                 else
-                    Percent1 = (SubTotal / Total).ToString("p");
+                    shareText = (SubTotal / Total).ToString("p");
 
                 lblStatus.Caption = string.Format("时间范围：{0}，总{1}：{2}，其中{3}%的{4}{1}为{5}，占总业绩的{6}。",
                                                   strYear,
@@ -335,7 +333,7 @@ namespace BraraTia.zkCRM.Customer
                                                   chkPoint1.Checked ? "20" : "80",
                                                   "产品",
                                                   SubTotal.ToString("c"),
-                                                  Percent1);
+                                                  shareText);
 
                 CreateProductChart(dt);
             }
@@ -390,9 +388,9 @@ namespace BraraTia.zkCRM.Customer
             // clicks call this method without calling Count28. The split must stay identical to
             // Count28's so the chart and grid describe the same group.
             int CountCustomers = Convert.ToInt32(AppObjects.AccessDB.GetValue("SELECT Count(CustomerId) From (Select DISTINCT CustomerId FROM Sales_Order_List" + strWhere + ")", 0));
-            int Count = Tools.Round(CountCustomers * 0.2);
-            int Percent = CountCustomers - Count;
-            if (Percent == 0) Percent = 1;
+            int topCount = Tools.Round(CountCustomers * 0.2);
+            int tailCount = CountCustomers - topCount;
+            if (tailCount == 0) tailCount = 1;
 
             // The subquery yields the ids of the selected customer group and is embedded into each
             // per-category filter below.
@@ -402,12 +400,12 @@ namespace BraraTia.zkCRM.Customer
 
             if (chkPoint1.Checked)
             {
-                strSubSql = string.Format(strSubSql, Count, strWhere, strField, "DESC");
+                strSubSql = string.Format(strSubSql, topCount, strWhere, strField, "DESC");
                 chartTitle = "百分之二十的重点客户" + SelectedDataCaption;
             }
             else
             {
-                strSubSql = string.Format(strSubSql, Percent, strWhere, strField, "ASC");
+                strSubSql = string.Format(strSubSql, tailCount, strWhere, strField, "ASC");
                 chartTitle = "百分之八十的长尾" + SelectedDataCaption;
             }
 
@@ -435,7 +433,7 @@ namespace BraraTia.zkCRM.Customer
                 }
             }
             else
-                dtt = (XmlDataTypeTable)AppObjects.DataTypeSet.Tables[strField1];
+                dtt = AppObjects.DataTypeSet.Tables[strField1];
 
             // The previous table is released before rebuilding. The field keeps the latest data so
             // DrawChart() can redraw after an options change without re-querying.
@@ -463,26 +461,25 @@ namespace BraraTia.zkCRM.Customer
 
             for (i = 0; i < dtt.DataTypes.Count; i++)
             {
-                XmlDataType dt = dtt.DataTypes[i];
+                XmlDataType dataType = dtt.DataTypes[i];
                 string strWhere1;
 
                 // A non-zero Id matches the Id column named by Arg. Id 0 matches the attribute
                 // column against the quoted option text.
-                if (dt.Id != 0)
+                if (dataType.Id != 0)
                 {
-                    strWhere1 = string.Format("{0}={1} And Id In ({2})", arg1, dt.Id, strSubSql);
+                    strWhere1 = string.Format("{0}={1} And Id In ({2})", arg1, dataType.Id, strSubSql);
                 }
                 else
                 {
-                    strWhere1 = string.Format("{0}={1} And Id In ({2})", strField1, SqlHelper.SqlStr(dt.Name), strSubSql);
+                    strWhere1 = string.Format("{0}={1} And Id In ({2})", strField1, SqlHelper.SqlStr(dataType.Name), strSubSql);
                 }
 
                 // Matching customer ids are resolved first, and the sales for those ids are then
                 // summed in a separate query.
                 string strIdSql = "(" + SqlHelper.GetIdString("Select Id From Customer_List Where " + strWhere1) + ")";
                 strSql = string.Format("Select Sum({0}) From (Select * From Sales_Order_List{2}) Where CustomerId In {1}", strField, strIdSql, strWhere);
-                decimal Value = Convert.ToDecimal(AppObjects.AccessDB.GetValue(strSql, 0));
-                row[i + 1] = Value;
+                row[i + 1] = Convert.ToDecimal(AppObjects.AccessDB.GetValue(strSql, 0));
             }
 
             chartData.Rows.Add(row);
