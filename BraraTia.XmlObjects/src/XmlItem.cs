@@ -208,12 +208,12 @@ namespace BraraTia.XmlObjects
 		private string GetXmlString(string nodeName,object item)
 		{
 			StringBuilder stb = new StringBuilder();
-			string newForObj;
-			string newForStr;
-			string newForCols;
+			string itemAttributes;
+			string childXml;
+			string collectionXml;
 			ItemType itemType = new ItemType(item);
-			newForObj = GetItemAttributes(nodeName,item);
-			stb.Append(newForObj);
+			itemAttributes = GetItemAttributes(nodeName,item);
+			stb.Append(itemAttributes);
 			object oField;
 			FieldInfo[] fields = itemType.GetXmlItemFields();
 			PropertyInfo[] propertys = itemType.GetXmlItemProperties();
@@ -224,10 +224,10 @@ namespace BraraTia.XmlObjects
 				if ( oField != null )
 				{
 					string mappingName = itemType.GetMappingName(fields[i].Name);
-					newForStr = GetXmlString(mappingName, oField);
-					if ( newForStr != "" )
+					childXml = GetXmlString(mappingName, oField);
+					if ( childXml != "" )
 					{
-						stb.Append(newForStr);
+						stb.Append(childXml);
 					}
 				}
 			}
@@ -237,10 +237,10 @@ namespace BraraTia.XmlObjects
 				if ( oField != null )
 				{
 					string mappingName = itemType.GetMappingName(propertys[i].Name);
-					newForStr = GetXmlString(mappingName, oField);
-					if ( newForStr != "" )
+					childXml = GetXmlString(mappingName, oField);
+					if ( childXml != "" )
 					{
-						stb.Append(newForStr);
+						stb.Append(childXml);
 					}
 				}
 			}
@@ -249,8 +249,8 @@ namespace BraraTia.XmlObjects
 			string[] listPropertys = list.GetAllKeys();
 			for ( int i=0 ; i<list.Count ; i++ )
 			{
-				newForCols = GetCollectionXmlString(itemType,listPropertys[i],list[i]);
-				stb.Append(newForCols);
+				collectionXml = GetCollectionXmlString(itemType,listPropertys[i],list[i]);
+				stb.Append(collectionXml);
 			}
 			stb.Append("</" + nodeName + ">");
 			return stb.ToString();
@@ -492,8 +492,8 @@ namespace BraraTia.XmlObjects
 				for ( int j=0;j<list.Count;j++ )
 				{
 					ItemType newItemType = new ItemType(list[j]);
-					string newTemp = GetCollectionXmlString(newItemType,listPropertys[j],list[j]);
-					stb.Append(newTemp); 
+					string collectionXml = GetCollectionXmlString(newItemType,listPropertys[j],list[j]);
+					stb.Append(collectionXml); 
 				}
 				stb.Append("</" + nodeName + ">");
 			}
